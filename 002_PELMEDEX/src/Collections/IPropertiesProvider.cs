@@ -1,0 +1,7 @@
+namespace PELMEDEX.Collections
+{
+   public interface IPropertiesProvider
+   {
+      NamedValueCollection<object> Properties { get; set; }
+   }
+}

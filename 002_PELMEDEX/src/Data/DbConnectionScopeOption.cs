@@ -1,0 +1,9 @@
+namespace PELMEDEX.Data
+{
+   public enum DbConnectionScopeOption
+   {
+      Required,
+      RequiresNew,
+      Suppress,
+   }
+}

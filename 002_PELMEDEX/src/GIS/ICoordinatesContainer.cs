@@ -1,0 +1,7 @@
+namespace PELMEDEX.GIS
+{
+   public interface ICoordinatesContainer
+   {
+      Coordinates Coordinates { get; set; }
+   }
+}

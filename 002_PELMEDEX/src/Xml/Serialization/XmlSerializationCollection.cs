@@ -1,0 +1,13 @@
+using System;
+
+namespace PELMEDEX.Xml.Serialization
+{
+   [Serializable]
+   public abstract class XmlSerializationCollection : XmlSerializationCollection<object>
+   {
+      protected XmlSerializationCollection()
+         : base()
+      {
+      }
+   }
+}

@@ -1,0 +1,226 @@
+using System;
+
+using PELMEDEX;
+
+using PELMEDEX.GIS;
+using System.Drawing;
+
+namespace SELDALIA.StellarResults
+{
+	/// <summary>
+	/// Stateless; every method works only from its arguments.
+	/// </summary>
+	public class AstronomicalCalculations
+	{
+		/// <summary>
+		/// Called from the dates function to convert a calendar date to a Julian date.
+		/// </summary>
+		/// <param name="dt">A <see cref="System.DateTime"/>.</param>
+		/// <returns>A <see cref="Double"/>.</returns>
+		public double ConvertDateToJulian(DateTime dt)
+		{
+			double rJulianDate;
+
+			int inYear = dt.Year;
+			int inMonth = dt.Month;
+			int inDay = dt.Day;
+			int inHour = dt.Hour;
+			int inMinute = dt.Minute;
+			int inSecond = dt.Second;
+
+			int ja = 0;
+			int jy = 0;
+			int jm = 0;
+			int jul = 0;
+
+			jm = inMonth;
+			jy = inYear;
+			if (jm <= 2)
+			{
+				jy = jy - 1;
+				jm = jm + 12;
+			}
+			// Dates before 15 Oct 1582 as tested here get no Gregorian leap-day correction (ja =
+			// 0).
+			if ((inYear < 1582) || (inYear == 1582 && (inMonth < 9 || (inMonth == 9 && inDay < 5))))
+				ja = 0;
+			else
+			{
+				// Example: for jy = 2000, jul = 20 and ja = 2 - 20 + 5 = -13.
+				jul = jy / 100;
+				ja = 2 - jul + (jul / 4);
+			}
+
+			// The 1524.5 offset puts the result at midnight, since Julian days start at noon; for
+			// 1 Jan 2000 00:00 this gives 2451544.5.
+			rJulianDate = (long)(365.25 * (jy + 4716)) + (int)(30.6001 * (jm + 1)) + inDay + ja - 1524.5;
+			// Only whole seconds are used; the DateTime's milliseconds are dropped.
+			rJulianDate += (1.0 * (inSecond + 60.0 * (inMinute + 60.0 * inHour)) / 86400.0);
+
+			return rJulianDate;
+		}
+		/// <summary>
+		/// This function converts a Julian date to a calendar date.
+		/// </summary>
+		/// <param name="jd">A Julian date to convert.
+		/// </param>
+		/// <returns>A <see cref="System.DateTime"/>.</returns>
+		/// <remarks>
+		/// Algorithm from the book Numerical Recipes in FORTRAN 77: The Art of Scientific Computing, Volume 1
+		/// (ISBN 0-521-43064-X)
+		/// </remarks>
+		public DateTime ConvertJulianToDate(double jd)
+		{
+			// Julian days start at noon, so adding 0.5 makes the fraction count from midnight.
+			jd = jd + 0.5;            // Astronomical to civil 
+
+			DateTime dt;
+
+			// igreg is the last valid date with the Julian calendar
+			int year, month, day, hour, minute, second; // Integer output variables 
+			double igreg = 2299161;
+
+			double ja = Math.Floor(jd);
+			double jb, jc, jd2, je, jf;
+
+			// Below 2299161 the Julian calendar applies and no century correction is made.
+			if (ja < igreg)
+				jb = ja;
+			else
+			{
+				double alpha = Math.Floor((ja - 1867216.25) / 36524.25);
+				jb = ja + 1 + alpha - Math.Floor(alpha / 4);
+			}
+
+			jc = jb + 1524;
+			jd2 = Math.Floor((jc - 122.1) / 365.25);
+			je = Math.Floor(365.25 * jd2);
+			jf = Math.Floor((jc - je) / 30.6001);
+
+			day = (int)(jc - je - Math.Floor(30.6001 * jf) + jd - ja);
+			month = (int)(jf < 14 ? jf - 1 : jf - 13);
+			year = (int)(month > 2 ? jd2 - 4716 : jd2 - 4715);
+
+			jd -= ja;
+			// The added 0.5 rounds to the nearest second; a fraction just under one day gives hour
+			// 24, which DateTime rejects.
+			double dblSecond = (double)(jd * 86400.0 + 0.5);
+
+			hour = (int)(dblSecond / 3600L);
+			minute = (int)((dblSecond / 60L) % 60L);
+			second = (int)(dblSecond % 60L);
+
+			// The result has DateTimeKind.Unspecified.
+			dt = new DateTime(year, month, day, hour, minute, second);
+			return dt;
+		}
+		/// <summary>
+		/// This function computes the Greenwich Mean Sidereal Time.
+		/// </summary>
+		/// <param name="dtGMT">The Greenwich Mean Time to compute from.
+		/// </param>
+		/// <returns>The Sidereal Time of the plantet.</returns>
+		/// <remarks>
+		/// It uses the equation governed by the
+		/// IERS(International Earth Rotation Service). It is
+		/// giving a result of 23.934 hours
+		/// </remarks>
+		public double ComputeSiderealTimeGMT ( DateTime dtGMT )
+		{
+			double rJulianDate = ConvertDateToJulian(dtGMT);
+			return ComputeSiderealTimeGMT(rJulianDate);
+		}
+		public double ComputeSiderealTimeGMT(double jdGMT)
+		{
+			// The result is the Julian date scaled by the sidereal rate; it is not reduced to a
+			// range of hours or degrees.
+			double sidTime = 1.00273790935 * jdGMT;
+			return sidTime;
+		}
+		/// <summary>
+		/// This method computes the Local Sidereal Time.
+		/// </summary>
+		/// <param name="dtLocal">Local <see cref="System.DateTime"/>.</param>
+		/// <param name="lg">Longitude, in degrees, where the observatory is situated.
+		/// </param>
+		/// <returns>
+		/// Returns the Local Sidereal Time at the moment. This value
+		/// varies with every four minutes.
+		/// </returns>
+		public double ComputeSiderealTimeLocal(DateTime dtLocal, double lg)
+		{
+			double result;
+			// ToUniversalTime treats an Unspecified-kind value as local time.
+			DateTime dtGMT = dtLocal.ToUniversalTime();
+			result = ConvertDateToJulian(dtGMT);
+			return ComputeSiderealTimeLocal(result, lg);
+		}
+		/// <summary>
+		/// Computes the local siderial Time.
+		/// </summary>
+		/// <param name="jdGMT"></param>
+		/// <param name="lg"></param>
+		/// <returns></returns>
+		public double ComputeSiderealTimeLocal(double jdGMT, double lg)
+		{
+			double sidTime = ComputeSiderealTimeGMT(jdGMT);
+
+			// Example: lg = 90 gives an offset of 0.25, and 0.25 / 24 is added to the sidereal
+			// value.
+			double dblOffset = lg / 360;
+			double LMST = sidTime + (dblOffset/24);
+			return LMST;
+		}
+
+		/// <summary>
+		/// This function takes a star placed at some constant position in the sky
+		/// (expressed in RightAscension and Declination) and some reference frame
+		/// (there can be many possibilities) and transforms the star postion given
+		/// with respect to a Greenwich Observer to a frame centered with respect
+		/// to the local observer.
+		/// </summary>
+		/// <param name="astronomicalObject">Star under given position.
+		/// </param>
+		/// <param name="observatory">Location of the observer.
+		/// </param>
+		/// <param name="dateTime">A <see cref="System.DateTime">DateTime</see> object that may be varying.
+		/// </param>
+		public Coordinates LocateStellarObject(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime)
+		{
+			double lLST, lRA, lHA, lDECR, lDEC;
+			PELMEDEX.GIS.Coordinates coordinates = new Coordinates( 0, 0 );
+
+			lLST = ComputeSiderealTimeLocal(dateTime, observatory.Coordinates.Longitude);
+			lRA = astronomicalObject.Position.RightAscension;
+			// Hour angle is local sidereal value minus right ascension, in whatever units those
+			// two share.
+			lHA = lLST - lRA;
+			coordinates.Longitude = lHA;
+
+			lDEC = astronomicalObject.Position.Declination;
+			// Latitude of the result is declination less the observatory latitude.
+			lDECR = lDEC - observatory.Coordinates.Latitude;
+			coordinates.Latitude = lDECR;
+
+			return coordinates;
+		}
+		public Point LocateObjectInView(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime,
+			int radius)
+		{
+			Coordinates location = LocateStellarObject(astronomicalObject, observatory, dateTime);
+			Coordinates adjustedLocation = new Coordinates();
+			// Offsets the star by the telescope pointing so the result is relative to the view
+			// centre.
+			adjustedLocation.Longitude = location.Longitude - (double)observatory.Azimuth;
+			adjustedLocation.Latitude = location.Latitude - (double)observatory.Altitude;
+
+			// Sine of the offset over sine of the view radius scales the point so an offset equal
+			// to ViewRadius lands at distance radius; a ViewRadius of 0 divides by zero.
+			return new Point(0, 0)
+			{
+				X = (int)(radius * Math.Sin(adjustedLocation.Longitude * Math.PI / 180) / Math.Sin((double)observatory.ViewRadius * Math.PI / 180)),
+				Y = (int)(radius * Math.Sin(adjustedLocation.Latitude * Math.PI / 180) / Math.Sin((double)observatory.ViewRadius * Math.PI / 180))
+			};
+		}
+	}
+}
