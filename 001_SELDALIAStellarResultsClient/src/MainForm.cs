@@ -964,7 +964,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(7, 6.2);
 				astronomicalObject.Speed = 20;
 				astronomicalObject.Distance = 200;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -976,7 +976,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(-12.5, 23.1);
 				astronomicalObject.Speed = -20;
 				astronomicalObject.Distance = 150;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -988,7 +988,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(75, 6.5);
 				astronomicalObject.Speed = -20;
 				astronomicalObject.Distance = 600;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -1010,7 +1010,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(-1, 9);
 				astronomicalObject.Speed = -120;
 				astronomicalObject.Distance = 500;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 5;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -1022,7 +1022,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(0, 0);
 				astronomicalObject.Speed = 10;
 				astronomicalObject.Distance = 40;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -1034,7 +1034,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(90, 12);
 				astronomicalObject.Speed = 60;
 				astronomicalObject.Distance = 900;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
@@ -1046,7 +1046,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.Position = new Position(19, 7.39);
 				astronomicalObject.Speed = -0.55;
 				astronomicalObject.Distance = 8000;
-				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometer;
+				astronomicalObject.DistanceUnit = PELMEDEX.Measurement.MetricLengthUnit.Kilometers;
 				astronomicalObject.DiameterInPixels = 4;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 

@@ -412,19 +412,19 @@ namespace PELMEDEX
         {
             switch (dateTimeUnit)
             {
-                case DateTimeUnit.Milliseconds:
+                case DateTimeUnit.Millisecond:
                     // Every case casts the interval to int, so any fraction is dropped: 2.9
                     // seconds gives 2 seconds.
                     return new System.TimeSpan(0, 0, 0, 0, (int)dateTimeInterval);
-                case DateTimeUnit.Seconds:
+                case DateTimeUnit.Second:
                     return new System.TimeSpan(0, 0, 0, (int)dateTimeInterval);
-                case DateTimeUnit.Minutes:
+                case DateTimeUnit.Minute:
                     return new System.TimeSpan(0, 0, (int)dateTimeInterval, 0);
-                case DateTimeUnit.Hours:
+                case DateTimeUnit.Hour:
                     return new System.TimeSpan((int)dateTimeInterval, 0, 0);
-                case DateTimeUnit.Days:
+                case DateTimeUnit.Day:
                     return new System.TimeSpan((int)dateTimeInterval, 0, 0, 0);
-                case DateTimeUnit.Weeks:
+                case DateTimeUnit.Week:
                     // The cast happens before the multiply, so 1.5 weeks becomes 1 * 7 = 7 days.
                     int days = (int)dateTimeInterval * 7;
                     return new System.TimeSpan(days, 0, 0, 0);
@@ -446,16 +446,16 @@ namespace PELMEDEX
         {
             switch (dateTimeUnit)
             {
-                case DateTimeUnit.Milliseconds:
+                case DateTimeUnit.Millisecond:
                     return dateTimeInterval;
-                case DateTimeUnit.Seconds:
+                case DateTimeUnit.Second:
                     // The result is in milliseconds and keeps fractions: 1.5 seconds gives 1500.
                     return (double)(dateTimeInterval * 1000);
-                case DateTimeUnit.Minutes:
+                case DateTimeUnit.Minute:
                     return (double)(dateTimeInterval * 60000);
-                case DateTimeUnit.Hours:
+                case DateTimeUnit.Hour:
                     return (double)(dateTimeInterval * 3600000);
-                case DateTimeUnit.Days:
+                case DateTimeUnit.Day:
                     // One day is 24 * 60 * 60 * 1000 = 86,400,000 ms.
                     return (double)(dateTimeInterval * 86400000);
                 // Weeks has no case here, so this method throws for weeks even though
