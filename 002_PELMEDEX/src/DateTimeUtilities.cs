@@ -425,8 +425,8 @@ namespace PELMEDEX
                 case DateTimeUnit.Day:
                     return new System.TimeSpan((int)dateTimeInterval, 0, 0, 0);
                 case DateTimeUnit.Week:
-                    // The cast happens before the multiply, so 1.5 weeks becomes 1 * 7 = 7 days.
-                    int days = (int)dateTimeInterval * 7;
+                    // Multiplied before the cast, so 1.5 weeks becomes 10 days.
+                    int days = (int)(dateTimeInterval * 7);
                     return new System.TimeSpan(days, 0, 0, 0);
                 default:
                     // Any unit without a case here, such as a combined unit, is rejected.
@@ -458,8 +458,8 @@ namespace PELMEDEX
                 case DateTimeUnit.Day:
                     // One day is 24 * 60 * 60 * 1000 = 86,400,000 ms.
                     return (double)(dateTimeInterval * 86400000);
-                // Weeks has no case here, so this method throws for weeks even though
-                // GetTimeSpanFromDateTimeUnit accepts them.
+                case DateTimeUnit.Week:
+                    return (double)(dateTimeInterval * 604800000);
                 default:
                     throw new ArgumentException(Properties.Resources.InvalidTimerIntervalFromDateTimeUnit);
             }

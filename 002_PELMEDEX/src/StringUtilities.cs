@@ -20,7 +20,7 @@ namespace PELMEDEX {
          return m_IsNumeric.IsMatch(text);
       }
 
-      private static Regex m_IsBoolean = new Regex("true|false", RegexOptions.None);
+      private static Regex m_IsBoolean = new Regex("^(true|false)$", RegexOptions.None);
 
       /// <summary>
       /// Returns true or false depending on if the text is a boolean value.
@@ -74,8 +74,8 @@ namespace PELMEDEX {
          // Convert words that end with 's' into ones that end with 'ses'
          if (plural.EndsWith("s"))
             plural += "es";
-         // Convert words that end with 'y' into ones that end with 'ies'
-         else if (plural.EndsWith("y"))
+         // Convert words that end with a consonant and 'y' into ones that end with 'ies'
+         else if (plural.EndsWith("y") && (plural.Length < 2 || "aeiou".IndexOf(plural[plural.Length - 2]) < 0))
             plural = plural.Substring(0, plural.Length - 1) + "ies";
          // Else assume regular plurality and just add a 's'
          else

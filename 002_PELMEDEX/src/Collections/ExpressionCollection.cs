@@ -18,23 +18,19 @@ namespace PELMEDEX.Collections
 
 		public void SplitFilter(string holeFilterExpression)
 		{
+			// One pass from the left, so AND and OR split in the order they appear.
 			int pri=0;
-			for(int i=5;i<=holeFilterExpression.Length-5;i++)
+			for(int i=4;i<=holeFilterExpression.Length;i++)
 			{
-				string temp=holeFilterExpression.Substring(i-5,5).ToUpper();
-				if(temp==" AND " )
+				if(holeFilterExpression.Substring(i-4,4).ToUpper()==" OR ")
+				{
+					this.Add(new Expression(holeFilterExpression.Substring(pri,i-pri-4)));
+					pri=i;
+				}
+				else if(i>=5 && holeFilterExpression.Substring(i-5,5).ToUpper()==" AND ")
 				{
 					this.Add(new Expression(holeFilterExpression.Substring(pri,i-pri-5)));
-					pri=i;				  
-				}
-			}
-			for(int j=4;j<=holeFilterExpression.Length-4;j++)
-			{
-				string temp=holeFilterExpression.Substring(j-4,4).ToUpper();
-				if(temp==" OR ")
-				{
-					this.Add(new Expression(holeFilterExpression.Substring(pri,j-pri-4)));
-					pri=j;
+					pri=i;
 				}
 			}
 			this.Add(new Expression(holeFilterExpression.Substring(pri)));

@@ -113,8 +113,9 @@ namespace PELMEDEX.Reflection.InterfacePluginModel
         /// <returns><c>true</c> if plugin was removed; <c>false</c> otherwise.</returns>
         public bool Remove(object ID)
         {
-            // Only the first plugin with an equal ID is removed; any duplicates stay.
-            Plugin objPlugin = Find(ID);
+            // Only the first plugin with an equal ID is removed; any duplicates stay. A Plugin
+            // passed here (Remove(plugin) binds this overload) is removed itself.
+            Plugin objPlugin = (ID as Plugin) ?? Find(ID);
             if (objPlugin != null)
             {
                 base.Remove(objPlugin);
@@ -124,7 +125,9 @@ namespace PELMEDEX.Reflection.InterfacePluginModel
         }
 
         /// <summary>
-        /// Finds the <see cref="Plugin"/> for a specified assembly file.
+        /// Finds the <see cref="Plugin"/> for a specified assembly file, or else the plugin
+        /// whose string <see cref="PELMEDEX.Reflection.InterfacePluginModel.Plugin.ID"/> it is
+        /// (Find("id") binds this overload).
         /// </summary>
         /// <param name="pluginPath">The path for the plugin assembly to search for.</param>
         /// <returns>Returns the plugin for the specified <paramref name="pluginPath"/>.
@@ -140,7 +143,7 @@ namespace PELMEDEX.Reflection.InterfacePluginModel
                     return objPlugin;
                 }
             }
-            return null;
+            return Find((object) pluginPath);
         }
 
         /// <summary>
