@@ -1,0 +1,80 @@
+using System.Configuration;
+using System.Configuration.Provider;
+using NUnit.Framework;
+using PELMEDEX.Configuration.Provider;
+using PELMEDEX.GIS;
+using PELMEDEX.GIS.Configuration.Provider;
+using PELMEDEX.GIS.YahooMaps;
+
+namespace SELDALIA.StellarResults.UnitTest
+{
+	[TestFixture()]
+	public class GISTest
+	{
+		/// <summary>
+		/// The calculator's four conversions.
+		/// </summary>
+		[Test()]
+		public void CalculatorConversions()
+		{
+			int a, b, c;
+			Assert.AreEqual(10.51, GISUtilities.ConvertSexagecimalToDouble(10, 30, 36), 1e-9);
+			GISUtilities.ConvertDoubleToSexagecimal(10.51, out a, out b, out c);
+			Assert.AreEqual(new int[] { 10, 30, 36 }, new int[] { a, b, c });
+			Assert.AreEqual(83.5, GISUtilities.ConvertHMSToDouble(5, 34, 0), 1e-9);
+			GISUtilities.ConvertDoubleToHMS(83.5, out a, out b, out c);
+			Assert.AreEqual(new int[] { 5, 34, 0 }, new int[] { a, b, c });
+		}
+
+		/// <summary>
+		/// Seconds round with a carry, and a sign below one degree stays on the minutes.
+		/// </summary>
+		[Test()]
+		public void NegativeAndRoundedSexagecimal()
+		{
+			int a, b, c;
+			GISUtilities.ConvertDoubleToSexagecimal(-0.5, out a, out b, out c);
+			Assert.AreEqual(new int[] { 0, -30, 0 }, new int[] { a, b, c });
+			Assert.AreEqual(-0.5, GISUtilities.ConvertSexagecimalToDouble(a, b, c), 1e-9);
+			GISUtilities.ConvertDoubleToSexagecimal(-12.99999, out a, out b, out c);
+			Assert.AreEqual(new int[] { -13, 0, 0 }, new int[] { a, b, c });
+		}
+
+		/// <summary>
+		/// The geocoder form's provider comes from the gisConfiguration section with its
+		/// application ID.
+		/// </summary>
+		[Test()]
+		public void RepositoryCreatesConfiguredProvider()
+		{
+			GISProviderBase provider = GISRepository.Provider;
+
+			Assert.IsInstanceOf<YahooMapsProvider>(provider);
+			Assert.AreEqual("YahooMaps", provider.Name);
+			Assert.AreEqual("unit-test", provider.GeoCoder.ApplicationID);
+		}
+
+		[Test()]
+		public void AddressText()
+		{
+			IAddress address = new Address();
+			address.StreetAddress = "1 Main St";
+			address.City = "Springfield";
+			address.State = "IL";
+			address.Zip = "62701";
+			address.Country = "USA";
+
+			Assert.AreEqual("1 Main St, Springfield, IL 62701, USA", Address.Create(address).ToString());
+		}
+
+		[Test()]
+		public void FaultyProviderSections()
+		{
+			Assert.Throws<ConfigurationErrorsException>(delegate { object p = new ProviderRepository<GISProviderBase>("noSuchConfiguration").Provider; });
+			ConfigurationErrorsException ex = Assert.Throws<ConfigurationErrorsException>(delegate { object p = new ProviderRepository<GISProviderBase>("missingDefaultConfiguration").Provider; });
+			StringAssert.Contains("'Other'", ex.Message);
+			ex = Assert.Throws<ConfigurationErrorsException>(delegate { object p = new ProviderRepository<ProviderBase>("wrongTypeConfiguration").Providers; });
+			StringAssert.Contains("not derived from", ex.Message);
+		}
+	}
+}
