@@ -211,16 +211,46 @@ namespace SELDALIA.StellarResults
 			Coordinates adjustedLocation = new Coordinates();
 			// Offsets the star by the telescope pointing so the result is relative to the view
 			// centre.
-			adjustedLocation.Longitude = location.Longitude - (double)observatory.Azimuth;
-			adjustedLocation.Latitude = location.Latitude - (double)observatory.Altitude;
+			adjustedLocation.Longitude = location.Longitude - observatory.Altazimuth.Azimuth;
+			adjustedLocation.Latitude = location.Latitude - observatory.Altazimuth.Altitude;
 
-			// Sine of the offset over sine of the view radius scales the point so an offset equal
-			// to ViewRadius lands at distance radius; a ViewRadius of 0 divides by zero.
+			// Sine of the offset over sine of the view angle scales the point so an offset equal
+			// to ViewAngle lands at distance radius; a ViewAngle of 0 divides by zero.
 			return new Point(0, 0)
 			{
-				X = (int)(radius * Math.Sin(adjustedLocation.Longitude * Math.PI / 180) / Math.Sin((double)observatory.ViewRadius * Math.PI / 180)),
-				Y = (int)(radius * Math.Sin(adjustedLocation.Latitude * Math.PI / 180) / Math.Sin((double)observatory.ViewRadius * Math.PI / 180))
+				X = (int)(radius * Math.Sin(adjustedLocation.Longitude * Math.PI / 180) / Math.Sin(observatory.ViewAngle * Math.PI / 180)),
+				Y = (int)(radius * Math.Sin(adjustedLocation.Latitude * Math.PI / 180) / Math.Sin(observatory.ViewAngle * Math.PI / 180))
 			};
+		}
+		/// <summary>
+		/// Computes how far, in degrees, an object lies from the centre of a view, and whether it
+		/// is seen in it.
+		/// </summary>
+		/// <param name="viewAltitude">The altitude of the centre of the view.</param>
+		/// <param name="viewAzimuth">The azimuth of the centre of the view.</param>
+		/// <param name="objectAltitude">The altitude of the object.</param>
+		/// <param name="objectAzimuth">The azimuth of the object.</param>
+		/// <param name="viewAngle">The degrees from the centre of the view to its edge.</param>
+		/// <param name="altitudeDelta">The altitude distance, without its sign.</param>
+		/// <param name="azimuthDelta">The azimuth distance the shorter way round, 0 to 180.</param>
+		/// <param name="visible">True when the object is above the horizon and falls within the
+		/// circle that ViewOffset draws the view in.</param>
+		public static void ComputeDeltas(double viewAltitude, double viewAzimuth, double objectAltitude, double objectAzimuth,
+			double viewAngle, out double altitudeDelta, out double azimuthDelta, out bool visible)
+		{
+			altitudeDelta = Math.Abs(objectAltitude - viewAltitude);
+			azimuthDelta = Math.Abs(objectAzimuth - viewAzimuth) % 360;
+			if (azimuthDelta > 180)
+			{
+				azimuthDelta = 360 - azimuthDelta;
+			}
+
+			// ViewOffset places the object at sin(delta) / sin(viewAngle) of the view's radius on
+			// each axis.
+			double x = Math.Sin(azimuthDelta * Math.PI / 180);
+			double y = Math.Sin(altitudeDelta * Math.PI / 180);
+			double edge = Math.Sin(viewAngle * Math.PI / 180);
+			visible = objectAltitude >= 0 && altitudeDelta <= 90 && azimuthDelta <= 90 && x * x + y * y <= edge * edge;
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 
 using PELMEDEX;
+using PELMEDEX.Measurement;
 using PELMEDEX.Xml.Serialization;
 
 namespace SELDALIA.StellarResults
@@ -18,7 +19,12 @@ namespace SELDALIA.StellarResults
 		private string m_Name = string.Empty;
 		private string m_Description = string.Empty;
 		private PositionType m_PositionType;
-		private decimal m_Speed;
+		private AstronomicalObjectType m_AstronomicalObjectType;
+		private string m_Constellation = string.Empty;
+		private double m_Magnitude;
+		private double m_Distance;
+		private MetricLengthUnit m_DistanceUnit;
+		private double m_Speed;
 		/// <summary>
 		/// Created here so Position is never null unless a caller sets it so.
 		/// </summary>
@@ -77,11 +83,61 @@ namespace SELDALIA.StellarResults
 			set { this.m_PositionType = value; }
 		}
 		/// <summary>
+		/// Gets or sets the type of the object.
+		/// </summary>
+		[CategoryAttribute("AstronomicalObject")]
+		[DescriptionAttribute("Gets or sets the type of the object.")]
+		public AstronomicalObjectType AstronomicalObjectType
+		{
+			get { return this.m_AstronomicalObjectType; }
+			set { this.m_AstronomicalObjectType = value; }
+		}
+		/// <summary>
+		/// Gets or sets the abbreviation of the constellation the object is in.
+		/// </summary>
+		[CategoryAttribute("AstronomicalObject")]
+		[DescriptionAttribute("Gets or sets the abbreviation of the constellation the object is in.")]
+		public string Constellation
+		{
+			get { return this.m_Constellation; }
+			set { this.m_Constellation = value; }
+		}
+		/// <summary>
+		/// Gets or sets the apparent magnitude.
+		/// </summary>
+		[CategoryAttribute("AstronomicalObject")]
+		[DescriptionAttribute("Gets or sets the apparent magnitude.")]
+		public double Magnitude
+		{
+			get { return this.m_Magnitude; }
+			set { this.m_Magnitude = value; }
+		}
+		/// <summary>
+		/// Gets or sets the distance, in DistanceUnit.
+		/// </summary>
+		[CategoryAttribute("AstronomicalObject")]
+		[DescriptionAttribute("Gets or sets the distance, in DistanceUnit.")]
+		public double Distance
+		{
+			get { return this.m_Distance; }
+			set { this.m_Distance = value; }
+		}
+		/// <summary>
+		/// Gets or sets the unit of the distance.
+		/// </summary>
+		[CategoryAttribute("AstronomicalObject")]
+		[DescriptionAttribute("Gets or sets the unit of the distance.")]
+		public MetricLengthUnit DistanceUnit
+		{
+			get { return this.m_DistanceUnit; }
+			set { this.m_DistanceUnit = value; }
+		}
+		/// <summary>
 		/// Gets or sets the speed.
 		/// </summary>
 		[DescriptionAttribute("Gets or sets the speed.")]
 		[CategoryAttribute("AstronomicalObject")]
-		public decimal Speed
+		public double Speed
 		{
 			get { return this.m_Speed; }
 			set { this.m_Speed = value; }

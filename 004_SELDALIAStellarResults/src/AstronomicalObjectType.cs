@@ -12,13 +12,13 @@ namespace SELDALIA.StellarResults
 		Star = 1,
 
 		/// <summary>Celestial object type.</summary>
-		StarDouble = 2,
+		DoubleStar = 2,
 
 		/// <summary>Celestial object type.</summary>
-		Satellite = 3,
+		ManmadeSatellite = 3,
 
 		/// <summary>Celestial object type.</summary>
-		SuperNovaRemnant = 4,
+		SupernovaRemnant = 4,
 
 		/// <summary>Celestial object type.</summary>
 		GlobularCluster = 5,
@@ -45,6 +45,9 @@ namespace SELDALIA.StellarResults
 		Asteroid = 12,
 
 		/// <summary>Celestial object type.</summary>
-		Comet = 13
+		Comet = 13,
+
+		/// <summary>Celestial object type.</summary>
+		CenterLock = 14
 	}
 }

@@ -16,15 +16,15 @@ namespace SELDALIA.StellarResults
 
 		/// <summary>
 		/// Ticks every 1000 ms of wall time; each tick advances the simulated clock by
-		/// SpeedInterval of SpeedUnit, so the defaults run at 5 simulated minutes per real second.
+		/// Speed, so the default runs at 5 simulated minutes per real second.
 		/// </summary>
 		private Timer m_Timer;
 		private DateTime m_CurrentDateTimeUTC;
-		private DateTimeUnit m_SpeedUnit = DateTimeUnit.Minute;
-		private double m_SpeedInterval = 5;
+		private DateTimeInterval m_Speed = new DateTimeInterval(5, DateTimeUnit.Minute);
 
 		private EventHandler m_TimerElapsed;
 		private EventHandler<EventArgs<DateTime>> m_CurrentDateTimeChanged;
+		private EventHandler<EventArgs<DateTimeInterval>> m_SpeedChanged;
 
 		/// <summary>
 		/// Occurs when the Enabled property has been changed.
@@ -42,6 +42,14 @@ namespace SELDALIA.StellarResults
 		{
 			add { m_CurrentDateTimeChanged += value; }
 			remove { m_CurrentDateTimeChanged -= value; }
+		}
+		/// <summary>
+		/// Occurs when the unit or the value of the Speed has been changed.
+		/// </summary>
+		public event EventHandler<EventArgs<DateTimeInterval>> SpeedChanged
+		{
+			add { m_SpeedChanged += value; }
+			remove { m_SpeedChanged -= value; }
 		}
 		/// <summary>
 		/// Occurs when the Timer has elapsed.
@@ -70,11 +78,13 @@ namespace SELDALIA.StellarResults
 		public AstronomicalTimer()
 		{
 			// On a fresh instance the field is always DateTime.MinValue here, so this always seeds
-			// the clock with DateTime.Now, which is local time, not UTC.
+			// the clock with the current UTC time.
 			if (m_CurrentDateTimeUTC == DateTime.MinValue)
 			{
-				m_CurrentDateTimeUTC = DateTime.Now;
+				m_CurrentDateTimeUTC = DateTime.UtcNow;
 			}
+
+			m_Speed.PropertyChanged += new PropertyChangedEventHandler(m_Speed_PropertyChanged);
 
 			// 1000 ms
 			m_Timer = new Timer(1000);
@@ -122,20 +132,12 @@ namespace SELDALIA.StellarResults
 			}
 		}
 		/// <summary>
-		/// Gets or sets the speed unit, i.e. the unit that the SpeedInterval is in.
+		/// Gets the speed, i.e. how many seconds/minutes/etc. to pass each interval; setting its
+		/// Unit or Value raises SpeedChanged.
 		/// </summary>
-		public DateTimeUnit SpeedUnit
+		public DateTimeInterval Speed
 		{
-			get { return this.m_SpeedUnit; }
-			set { this.m_SpeedUnit = value; }
-		}
-		/// <summary>
-		/// Gets or sets the speed interval, i.e. how many seconds/minutes/etc. to pass each interval.
-		/// </summary>
-		public double SpeedInterval
-		{
-			get { return this.m_SpeedInterval; }
-			set { this.m_SpeedInterval = value; }
+			get { return this.m_Speed; }
 		}
 
 		#endregion
@@ -182,22 +184,22 @@ namespace SELDALIA.StellarResults
 		{
 			// Month and Year are refused because they have no fixed length; an Unknown or other
 			// unit throws on the timer thread on every tick, not when SpeedUnit is set.
-			switch (this.m_SpeedUnit)
+			switch (this.m_Speed.Unit)
 			{
 				case DateTimeUnit.Millisecond:
-					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddMilliseconds(this.m_SpeedInterval);
+					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddMilliseconds(this.m_Speed.Value);
 					break;
 				case DateTimeUnit.Second:
-					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddSeconds(this.m_SpeedInterval);
+					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddSeconds(this.m_Speed.Value);
 					break;
 				case DateTimeUnit.Minute:
-					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddMinutes(this.m_SpeedInterval);
+					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddMinutes(this.m_Speed.Value);
 					break;
 				case DateTimeUnit.Hour:
-					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddHours(this.m_SpeedInterval);
+					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddHours(this.m_Speed.Value);
 					break;
 				case DateTimeUnit.Day:
-					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddDays(this.m_SpeedInterval);
+					CurrentDateTimeUTC = m_CurrentDateTimeUTC.AddDays(this.m_Speed.Value);
 					break;
 				case DateTimeUnit.Month:
 				case DateTimeUnit.Year:
@@ -211,6 +213,17 @@ namespace SELDALIA.StellarResults
 			if (m_TimerElapsed != null)
 			{
 				m_TimerElapsed(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Called when the Unit or the Value of the Speed has changed.
+		/// </summary>
+		private void m_Speed_PropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			if (this.m_SpeedChanged != null)
+			{
+				this.m_SpeedChanged(this, new EventArgs<DateTimeInterval>(this.m_Speed));
 			}
 		}
 
@@ -249,6 +262,7 @@ namespace SELDALIA.StellarResults
 				this.m_CurrentDateTimeChanged = null;
 				this.m_TimerElapsed = null;
 				this.m_EnabledChanged = null;
+				this.m_SpeedChanged = null;
 
 				if (this.m_Timer != null)
 				{

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Timers;
+using System.Xml.Serialization;
 
 using PELMEDEX;
 using PELMEDEX.Xml.Serialization;
@@ -12,7 +13,7 @@ namespace SELDALIA.StellarResults
 	/// Encapsulates the description of a telescope.
 	/// </summary>
 	[SerializableAttribute()]
-	public class Observatory : XmlSerializationBase, ICoordinatesContainer, IDisposable, INotifyPropertyChanged
+	public class Observatory : XmlSerializationBase, ICoordinatesContainer, IAltazimuthContainer, IDisposable, INotifyPropertyChanged
 	{
 		#region - Protected Class Members -
 
@@ -29,13 +30,18 @@ namespace SELDALIA.StellarResults
 		private int m_CommunicationDelayToCentralComputer = 5;
 		private int m_UTCOffset;
 
-		private decimal m_Azimuth;
 		/// <summary>
 		/// A new observatory points at 90 degrees altitude.
 		/// </summary>
-		private decimal m_Altitude = 90;
-		private decimal m_ViewRadius;
+		private Altazimuth m_Altazimuth = new Altazimuth(90, 0);
+		private double m_ViewAngle;
 		private decimal m_EarthAltitude;
+		private string m_AstronomicalObjectBeingTracked = string.Empty;
+		/// <summary>
+		/// The simulated time that passes in one real second; moves run at MovePerSecond degrees
+		/// per simulated second.
+		/// </summary>
+		private DateTimeInterval m_ChangePositionInterval = new DateTimeInterval(1, DateTimeUnit.Second);
 
 		private bool m_IsPositionable = true;
 
@@ -48,8 +54,8 @@ namespace SELDALIA.StellarResults
 		/// </summary>
 		private double m_TimerDelay = 0;
 
-		private decimal m_AltitudeToMoveTo;
-		private decimal m_AzimuthToMoveTo;
+		private double m_AltitudeToMoveTo;
+		private double m_AzimuthToMoveTo;
 
 		private bool m_IsDisposed;
 
@@ -68,6 +74,38 @@ namespace SELDALIA.StellarResults
 			remove { this.m_ObservatoryPositionChanged -= value; }
 		}
 
+		private EventHandler<EventArgs<Reading[]>> m_ReadingsTaken;
+
+		/// <summary>
+		/// Occurs when readings have been taken.
+		/// </summary>
+		public event EventHandler<EventArgs<Reading[]>> ReadingsTaken
+		{
+			add { this.m_ReadingsTaken += value; }
+			remove { this.m_ReadingsTaken -= value; }
+		}
+
+		private EventHandler<EventArgs<string>> m_AstronomicalObjectBeingTrackedChanged;
+
+		/// <summary>
+		/// Occurs when the astronomical object being tracked has changed.
+		/// </summary>
+		public event EventHandler<EventArgs<string>> AstronomicalObjectBeingTrackedChanged
+		{
+			add { this.m_AstronomicalObjectBeingTrackedChanged += value; }
+			remove { this.m_AstronomicalObjectBeingTrackedChanged -= value; }
+		}
+
+		private EventHandler<EventArgs<double>> m_ObservatoryViewAngleChanged;
+
+		/// <summary>
+		/// Occurs when the view angle has changed.
+		/// </summary>
+		public event EventHandler<EventArgs<double>> ObservatoryViewAngleChanged
+		{
+			add { this.m_ObservatoryViewAngleChanged += value; }
+			remove { this.m_ObservatoryViewAngleChanged -= value; }
+		}
 
 		#endregion
 
@@ -78,8 +116,8 @@ namespace SELDALIA.StellarResults
 		/// </summary>
 		public Observatory()
 		{
-			// Ticks every 250 ms, but each tick moves a full MovePerSecond step, so the actual
-			// speed is four steps per second.
+			// Ticks every 250 ms; each tick moves the part of a MovePerSecond step that its
+			// simulated time takes.
 			m_ChangePositionTimer.Interval = 250;
 			m_ChangePositionTimer.Elapsed += new ElapsedEventHandler(m_Timer_Elapsed);
 		}
@@ -177,31 +215,18 @@ namespace SELDALIA.StellarResults
 			}
 		}
 		/// <summary>
-		/// Gets or sets the orientation of the telescope.  This will be between 0 and 360 degrees.
+		/// Gets or sets the angle (between 0 and 90 degrees) and the orientation (between 0 and 360
+		/// degrees) of the telescope.
 		/// </summary>
 		[CategoryAttribute("Observatory")]
-		[DescriptionAttribute("Gets or sets the orientation of the telescope. This will be between 0 and 360 degrees.")]
-		public decimal Azimuth
+		[DescriptionAttribute("Gets or sets the angle (between 0 and 90 degrees) and the orientation (between 0 and 360 degrees) of the telescope.")]
+		public Altazimuth Altazimuth
 		{
-			get { return this.m_Azimuth; }
+			get { return this.m_Altazimuth; }
 			set 
 			{ 
-				this.m_Azimuth = value;
-				OnPropertyChanged("Azimuth");
-			}
-		}
-		/// <summary>
-		/// Gets or sets the angle of the telescope.  This will be between 0 and 90 degrees.
-		/// </summary>
-		[DescriptionAttribute("Gets or sets the angle of the telescope. This will be between 0 and 90 degrees.")]
-		[CategoryAttribute("Observatory")]
-		public decimal Altitude
-		{
-			get { return this.m_Altitude; }
-			set 
-			{ 
-				m_Altitude = value;
-				OnPropertyChanged("Altitude");
+				this.m_Altazimuth = value;
+				OnPropertyChanged("Altazimuth");
 			}
 		}
 
@@ -298,18 +323,54 @@ namespace SELDALIA.StellarResults
 			}
 		}
 		/// <summary>
-		/// Gets or sets the view radius.
+		/// Gets or sets the view angle: the degrees from the centre of the view to its edge.
 		/// </summary>
-		[DescriptionAttribute("Gets or sets the view radius.")]
+		[DescriptionAttribute("Gets or sets the view angle: the degrees from the centre of the view to its edge.")]
 		[CategoryAttribute("Observatory")]
-		public decimal ViewRadius
+		public double ViewAngle
 		{
-			get { return this.m_ViewRadius; }
+			get { return this.m_ViewAngle; }
 			set 
 			{ 
-				this.m_ViewRadius = value;
-				OnPropertyChanged("ViewRadius");
+				this.m_ViewAngle = value;
+				OnPropertyChanged("ViewAngle");
+				if (this.m_ObservatoryViewAngleChanged != null)
+				{
+					this.m_ObservatoryViewAngleChanged(this, new EventArgs<double>(value));
+				}
 			}
+		}
+		/// <summary>
+		/// Gets or sets the ID of the astronomical object the telescope follows.
+		/// </summary>
+		[DescriptionAttribute("Gets or sets the ID of the astronomical object the telescope follows.")]
+		[CategoryAttribute("Observatory")]
+		public string AstronomicalObjectBeingTracked
+		{
+			get { return this.m_AstronomicalObjectBeingTracked; }
+			set
+			{
+				if (this.m_AstronomicalObjectBeingTracked != value)
+				{
+					this.m_AstronomicalObjectBeingTracked = value;
+					OnPropertyChanged("AstronomicalObjectBeingTracked");
+					if (this.m_AstronomicalObjectBeingTrackedChanged != null)
+					{
+						this.m_AstronomicalObjectBeingTrackedChanged(this, new EventArgs<string>(value));
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Gets or sets the simulated time that passes in one real second while the telescope
+		/// moves (the simulation clock's speed).
+		/// </summary>
+		[XmlIgnore]
+		[Browsable(false)]
+		public DateTimeInterval ChangePositionInterval
+		{
+			get { return this.m_ChangePositionInterval; }
+			set { this.m_ChangePositionInterval = value; }
 		}
 
 		/// <summary>
@@ -334,7 +395,7 @@ namespace SELDALIA.StellarResults
 		{
 			if (this.m_ObservatoryPositionChanged != null)
 			{
-				this.m_ObservatoryPositionChanged(this, new ObservatoryPositionChangeEventArgs(this.Azimuth, this.Altitude));
+				this.m_ObservatoryPositionChanged(this, new ObservatoryPositionChangeEventArgs((decimal)this.Altazimuth.Azimuth, (decimal)this.Altazimuth.Altitude));
 			}
 		}
 
@@ -348,60 +409,69 @@ namespace SELDALIA.StellarResults
 				return;
 			}
 
+			double altitude = Altazimuth.Altitude;
+			double azimuth = Altazimuth.Azimuth;
+
 			// check and see if we should stop first
-			if (Altitude == m_AltitudeToMoveTo && Azimuth == m_AzimuthToMoveTo)
+			if (altitude == m_AltitudeToMoveTo && azimuth == m_AzimuthToMoveTo)
 			{
 				StopChangePosition();
 				return;
 			}
 
-			if (Altitude != m_AltitudeToMoveTo)
+			// The simulated seconds this tick stands for.
+			double seconds = m_ChangePositionTimer.Interval / 1000 * DateTimeUtilities.GetTimerIntervalFromDateTimeUnit(m_ChangePositionInterval.Unit, m_ChangePositionInterval.Value) / 1000;
+			double altitudeStep = m_AltitudeMovePerSecond * seconds;
+			double azimuthStep = m_AzimuthMovePerSecond * seconds;
+
+			if (altitude != m_AltitudeToMoveTo)
 			{
 				// When the remainder is within one step the value snaps to the target, so it never
 				// overshoots.
-				if (Math.Abs(m_AltitudeToMoveTo - this.Altitude) <= this.m_AltitudeMovePerSecond)
+				if (Math.Abs(m_AltitudeToMoveTo - altitude) <= altitudeStep)
 				{
-					Altitude = m_AltitudeToMoveTo;
+					altitude = m_AltitudeToMoveTo;
 					m_AltitudeMoveDirection = MoveDirection.None;
 				}
 				else if (m_AltitudeMoveDirection == MoveDirection.Down)
 				{
-					Altitude -= m_AltitudeMovePerSecond;
+					altitude -= altitudeStep;
 				}
 				else
 				{
-					Altitude += m_AltitudeMovePerSecond;
+					altitude += altitudeStep;
 				}
 			}
-			if (Azimuth != m_AzimuthToMoveTo)
+			if (azimuth != m_AzimuthToMoveTo)
 			{
 
-				if (Math.Abs(m_AzimuthToMoveTo - this.Azimuth) <= this.m_AzimuthMovePerSecond)
+				if (Math.Abs(m_AzimuthToMoveTo - azimuth) <= azimuthStep)
 				{
-					Azimuth = m_AzimuthToMoveTo;
+					azimuth = m_AzimuthToMoveTo;
 					m_AzimuthMoveDirection = MoveDirection.None;
 				}
 				else if (m_AzimuthMoveDirection == MoveDirection.Down)
 				{
-					Azimuth -= m_AzimuthMovePerSecond;
+					azimuth -= azimuthStep;
 				}
 				else
 				{
-					Azimuth += m_AzimuthMovePerSecond;
+					azimuth += azimuthStep;
 				}
 			}
 
 			// Wrapping runs after the step, so a target past 360 is compared against the wrapped
 			// value.
-			if (Azimuth > 360)
+			if (azimuth > 360)
 			{
-				Azimuth -= 360;
+				azimuth -= 360;
 			}
-			if (Azimuth < 0)
+			if (azimuth < 0)
 			{
-				// Example: an azimuth of -5 becomes 365 here, not 355.
-				Azimuth = 360 - Azimuth;
+				// Example: an azimuth of -5 becomes 355.
+				azimuth += 360;
 			}
+			Altazimuth = new Altazimuth(altitude, azimuth);
 
 			// Raised every tick that moves, on the timer thread, with the values after wrapping.
 			OnObservatoryPositionChanged();
@@ -417,8 +487,8 @@ namespace SELDALIA.StellarResults
 		public void StopChangePosition()
 		{
 			// Setting the targets to the current values makes a later tick a no-op stop.
-			m_AltitudeToMoveTo = Altitude;
-			m_AzimuthToMoveTo = Azimuth;
+			m_AltitudeToMoveTo = Altazimuth.Altitude;
+			m_AzimuthToMoveTo = Altazimuth.Azimuth;
 			m_AltitudeMoveDirection = MoveDirection.None;
 			m_AzimuthMoveDirection = MoveDirection.None;
 
@@ -427,22 +497,28 @@ namespace SELDALIA.StellarResults
 		/// <summary>
 		/// Set the position.
 		/// </summary>
-		/// <param name="azimuth">Azimuth in degrees.</param>
-		/// <param name="altitude">Altitude in degrees.</param>
-		public void ChangePosition(decimal azimuth, decimal altitude)
+		/// <param name="altazimuth">Altitude and azimuth in degrees.</param>
+		public void ChangePosition(Altazimuth altazimuth)
 		{
-			ChangePosition(azimuth, altitude, true);
+			ChangePosition(altazimuth, true);
 		}
 		/// <summary>
 		/// Set the position.
 		/// </summary>
-		/// <param name="azimuth">Azimuth in degrees.</param>
-		/// <param name="altitude">Altitude in degrees.</param>
+		/// <param name="altazimuth">Altitude and azimuth in degrees.</param>
 		/// <param name="useDelayToComputer">If the CommunicationDelayToCentralComputer should be used.</param>
-		public void ChangePosition(decimal azimuth, decimal altitude, bool useDelayToComputer)
+		public void ChangePosition(Altazimuth altazimuth, bool useDelayToComputer)
 		{
+			double altitude = altazimuth.Altitude;
+			// The target azimuth is taken into 0 to 360, where the moves wrap the azimuth.
+			double azimuth = altazimuth.Azimuth % 360;
+			if (azimuth < 0)
+			{
+				azimuth += 360;
+			}
+
 			// If the telescope is already at the target, the call only stops any move in progress.
-			if (Altitude != altitude || Azimuth != azimuth)
+			if (Altazimuth.Altitude != altitude || Altazimuth.Azimuth != azimuth)
 			{
 				this.m_TimerDelay = 0;
 				if (useDelayToComputer)
@@ -455,11 +531,9 @@ namespace SELDALIA.StellarResults
 				m_AzimuthToMoveTo = azimuth;
 				m_AltitudeToMoveTo = altitude;
 
-				if (Altitude != m_AltitudeToMoveTo)
+				if (Altazimuth.Altitude != m_AltitudeToMoveTo)
 				{
-					// This compares against the field m_Altitude, which holds the same value as
-					// the Altitude property.
-					if (m_AltitudeToMoveTo < m_Altitude)
+					if (m_AltitudeToMoveTo < Altazimuth.Altitude)
 					{
 						m_AltitudeMoveDirection = MoveDirection.Down;
 					}
@@ -475,9 +549,9 @@ namespace SELDALIA.StellarResults
 
 				// Azimuth direction is taken from the sign of the difference, not the shorter way
 				// round the circle.
-				if (Azimuth != m_AzimuthToMoveTo)
+				if (Altazimuth.Azimuth != m_AzimuthToMoveTo)
 				{
-					if (m_AzimuthToMoveTo < Azimuth)
+					if (m_AzimuthToMoveTo < Altazimuth.Azimuth)
 					{
 						m_AzimuthMoveDirection = MoveDirection.Down;
 					}
@@ -571,6 +645,9 @@ namespace SELDALIA.StellarResults
 				{
 					this.m_PropertyChanged = null;
 					this.m_ObservatoryPositionChanged = null;
+					this.m_ReadingsTaken = null;
+					this.m_AstronomicalObjectBeingTrackedChanged = null;
+					this.m_ObservatoryViewAngleChanged = null;
 
 					if (this.m_ChangePositionTimer != null)
 					{

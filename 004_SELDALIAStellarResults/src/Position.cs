@@ -58,11 +58,11 @@ namespace SELDALIA.StellarResults
 		{
 		}
 		/// <summary>
-		/// A constructor which takes the declination and right ascension.
+		/// A constructor which takes the right ascension and declination.
 		/// </summary>
-		/// <param name="declination"></param>
 		/// <param name="rightAscension"></param>
-		public Position(double declination, double rightAscension)
+		/// <param name="declination"></param>
+		public Position(double rightAscension, double declination)
 		{
 			this.m_Declination = declination;
 			this.m_RightAscension = rightAscension;
@@ -78,8 +78,8 @@ namespace SELDALIA.StellarResults
 		/// <returns></returns>
 		public override string ToString()
 		{
-			// Declination is written first, in the order the two-argument constructor takes.
-			return string.Format("{0}, {1}", this.m_Declination, this.m_RightAscension);
+			// Right ascension is written first, in the order the two-argument constructor takes.
+			return string.Format("{0}, {1}", this.m_RightAscension, this.m_Declination);
 		}
 
 		#endregion

@@ -17,9 +17,7 @@ namespace SELDALIA.StellarResults
             // Builds a calculator for every object already in the list before the handler is
             // attached, so a fresh instance starts with one calculator per object.
             OnAstronomicalObjectsChanged();
-            // The handler is attached only to the list created by the field initializer; a list
-            // assigned later through AstronomicalObjects is not subscribed, so its later changes
-            // do not add calculators.
+            // A list assigned later through AstronomicalObjects is subscribed by the setter.
             m_AstronomicalObjects.Modified += new EventHandler(m_AstronomicalObjects_Modified);
 
             // Field initializers leave these times at DateTime.MinValue, so a new instance is
@@ -241,10 +239,25 @@ namespace SELDALIA.StellarResults
                 // pass that adds calculators for its objects.
                 if (this.m_AstronomicalObjects != value)
                 {
+                    this.m_AstronomicalObjects.Modified -= new EventHandler(m_AstronomicalObjects_Modified);
                     this.m_AstronomicalObjects = value;
+                    this.m_AstronomicalObjects.Modified += new EventHandler(m_AstronomicalObjects_Modified);
                     OnAstronomicalObjectsChanged();
                 }
             }
+        }
+
+        private bool m_IsSimulationRunning;
+        /// <summary>
+        /// Gets or sets a value indicating whether the simulation clock is running.
+        /// </summary>
+        /// <value><c>true</c> while the simulation runs.</value>
+        [XmlIgnore]
+        [Browsable(false)]
+        public bool IsSimulationRunning
+        {
+            get { return this.m_IsSimulationRunning; }
+            set { this.m_IsSimulationRunning = value; }
         }
 
         /// <summary>
@@ -285,8 +298,10 @@ namespace SELDALIA.StellarResults
     /// </summary>
     public enum PositionType
     {
-        Fixed,
-        Orbit
+        /// <summary>Fixed in the sky at its right ascension and declination.</summary>
+        RightAscensionDeclination,
+        /// <summary>Orbiting: its right ascension moves by its speed.</summary>
+        Orbital
     }
 
     /// <summary>
@@ -294,9 +309,12 @@ namespace SELDALIA.StellarResults
     /// </summary>
     public enum ObservationType
     {
-        FixedInSky,
-        OrbitAroundFixedEarth,
-        OrbitAroundRotatingEarth
+        /// <summary>The real sky: the Earth turns as it does, objects fixed in the sky.</summary>
+        Astronomic,
+        /// <summary>The sky stays as it was at the start; orbiting objects move.</summary>
+        FixedEarth,
+        /// <summary>The Earth turns from the start; orbiting objects move.</summary>
+        RotatingEarth
     }
 
     #endregion

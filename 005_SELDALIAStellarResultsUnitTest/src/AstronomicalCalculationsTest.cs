@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using NUnit.Framework;
-using SELDALIA.StellarResults.Library;
+using SELDALIA.StellarResults;
 
 [assembly: SuppressMessage("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes", Scope = "namespace", Target = "SELDALIA.StellarResults.UnitTest")]
 namespace SELDALIA.StellarResults.UnitTest {
@@ -39,7 +39,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 			//Nov 15, 21:30 Indianapolis time.
 			AObj.Position.Declination = -30;
 			AObj.Position.RightAscension = 150;
-			AObj.PositionType = PositionType.Fixed;
+			AObj.PositionType = PositionType.RightAscensionDeclination;
 
 			// The local clock time is converted to UTC, so the expected values hold only when
 			// tests run in the Indianapolis time zone.
@@ -55,7 +55,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 
 			AObj.Position.Declination = 0.25;
 			AObj.Position.RightAscension = 345;
-			AObj.PositionType = PositionType.Fixed;
+			AObj.PositionType = PositionType.RightAscensionDeclination;
 
 			// The 2004 and 2001 times also go through local-to-UTC conversion, so daylight saving
 			// rules for those dates apply.
@@ -69,7 +69,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 
 			AObj.Position.Declination = 80.25;
 			AObj.Position.RightAscension = 45;
-			AObj.PositionType = PositionType.Fixed;
+			AObj.PositionType = PositionType.RightAscensionDeclination;
 
 			altaz = AstronomicalCalculations.ComputeAzimuthAngle(AObj, ON, OT, new DateTime(2001, 11, 29, 5, 30, 0, DateTimeKind.Local).ToUniversalTime(), DateTime.Now);
 			Assert.IsTrue(Math.Abs(altaz.Altitude - 38.41) < 1);
@@ -96,7 +96,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 			AObj.Speed = 15;
 			// Orbiting objects also use Speed; each case changes the speed together with the
 			// position.
-			AObj.PositionType = PositionType.Orbiting;
+			AObj.PositionType = PositionType.Orbital;
 
 			// These times are given in UTC directly, so this test does not depend on the local
 			// time zone.
@@ -111,7 +111,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 			AObj.Position.Declination = -80;
 			AObj.Position.RightAscension = 15;
 			AObj.Speed = 60;
-			AObj.PositionType = PositionType.Orbiting;
+			AObj.PositionType = PositionType.Orbital;
 
 			altaz = AstronomicalCalculations.ComputeAzimuthAngle(AObj, ON, OT, new DateTime(2000, 1, 2, 0, 0, 0, DateTimeKind.Utc), DateTime.Now);
 			// Adding 29.91 means the expected altitude is -29.91.
@@ -125,7 +125,7 @@ namespace SELDALIA.StellarResults.UnitTest {
 			AObj.Position.Declination = 0;
 			AObj.Position.RightAscension = 0;
 			AObj.Speed = 90;
-			AObj.PositionType = PositionType.Orbiting;
+			AObj.PositionType = PositionType.Orbital;
 
 			altaz = AstronomicalCalculations.ComputeAzimuthAngle(AObj, ON, OT, new DateTime(2000, 1, 2, 0, 0, 0, DateTimeKind.Utc), DateTime.Now);
 			Assert.IsTrue(Math.Abs(altaz.Altitude - 47.81) < 1);

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using NUnit.Framework;
-using SELDALIA.StellarResults.Library;
+using SELDALIA.StellarResults;
 
 [assembly: SuppressMessage("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes", Scope="namespace", Target="SELDALIA.StellarResults.UnitTest")]
 namespace SELDALIA.StellarResults.UnitTest {

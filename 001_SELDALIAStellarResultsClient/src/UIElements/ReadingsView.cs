@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using SELDALIA.StellarResults.Library;
+using SELDALIA.StellarResults;
 
 namespace SELDALIA.StellarResults.Client.UIElements
 {
