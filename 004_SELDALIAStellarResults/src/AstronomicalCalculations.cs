@@ -17,7 +17,7 @@ namespace SELDALIA.StellarResults
 		/// </summary>
 		/// <param name="dt">A <see cref="System.DateTime"/>.</param>
 		/// <returns>A <see cref="Double"/>.</returns>
-		public double ConvertDateToJulian(DateTime dt)
+		public static double ConvertDateToJulian(DateTime dt)
 		{
 			double rJulianDate;
 
@@ -40,9 +40,8 @@ namespace SELDALIA.StellarResults
 				jy = jy - 1;
 				jm = jm + 12;
 			}
-			// Dates before 15 Oct 1582 as tested here get no Gregorian leap-day correction (ja =
-			// 0).
-			if ((inYear < 1582) || (inYear == 1582 && (inMonth < 9 || (inMonth == 9 && inDay < 5))))
+			// Dates before 15 Oct 1582 get no Gregorian leap-day correction (ja = 0).
+			if ((inYear < 1582) || (inYear == 1582 && (inMonth < 10 || (inMonth == 10 && inDay < 15))))
 				ja = 0;
 			else
 			{
@@ -69,7 +68,7 @@ namespace SELDALIA.StellarResults
 		/// Algorithm from the book Numerical Recipes in FORTRAN 77: The Art of Scientific Computing, Volume 1
 		/// (ISBN 0-521-43064-X)
 		/// </remarks>
-		public DateTime ConvertJulianToDate(double jd)
+		public static DateTime ConvertJulianToDate(double jd)
 		{
 			// Julian days start at noon, so adding 0.5 makes the fraction count from midnight.
 			jd = jd + 0.5;            // Astronomical to civil 
@@ -119,23 +118,21 @@ namespace SELDALIA.StellarResults
 		/// </summary>
 		/// <param name="dtGMT">The Greenwich Mean Time to compute from.
 		/// </param>
-		/// <returns>The Sidereal Time of the plantet.</returns>
+		/// <returns>The Sidereal Time of the plantet, in degrees from 0 to 360.</returns>
 		/// <remarks>
 		/// It uses the equation governed by the
-		/// IERS(International Earth Rotation Service). It is
-		/// giving a result of 23.934 hours
+		/// IERS(International Earth Rotation Service): a sidereal day lasts 23.934 hours.
 		/// </remarks>
-		public double ComputeSiderealTimeGMT ( DateTime dtGMT )
+		public static double ComputeSiderealTimeGMT ( DateTime dtGMT )
 		{
 			double rJulianDate = ConvertDateToJulian(dtGMT);
 			return ComputeSiderealTimeGMT(rJulianDate);
 		}
-		public double ComputeSiderealTimeGMT(double jdGMT)
+		public static double ComputeSiderealTimeGMT(double jdGMT)
 		{
-			// The result is the Julian date scaled by the sidereal rate; it is not reduced to a
-			// range of hours or degrees.
-			double sidTime = 1.00273790935 * jdGMT;
-			return sidTime;
+			// Counted from J2000.0 (2451545.0, 1 Jan 2000 12:00 UT), when it stood at 280.46 degrees.
+			double sidTime = (280.46061837 + 360.98564736629 * (jdGMT - 2451545.0)) % 360;
+			return sidTime < 0 ? sidTime + 360 : sidTime;
 		}
 		/// <summary>
 		/// This method computes the Local Sidereal Time.
@@ -144,10 +141,10 @@ namespace SELDALIA.StellarResults
 		/// <param name="lg">Longitude, in degrees, where the observatory is situated.
 		/// </param>
 		/// <returns>
-		/// Returns the Local Sidereal Time at the moment. This value
+		/// Returns the Local Sidereal Time at the moment, in degrees. This value
 		/// varies with every four minutes.
 		/// </returns>
-		public double ComputeSiderealTimeLocal(DateTime dtLocal, double lg)
+		public static double ComputeSiderealTimeLocal(DateTime dtLocal, double lg)
 		{
 			double result;
 			// ToUniversalTime treats an Unspecified-kind value as local time.
@@ -161,15 +158,13 @@ namespace SELDALIA.StellarResults
 		/// <param name="jdGMT"></param>
 		/// <param name="lg"></param>
 		/// <returns></returns>
-		public double ComputeSiderealTimeLocal(double jdGMT, double lg)
+		public static double ComputeSiderealTimeLocal(double jdGMT, double lg)
 		{
 			double sidTime = ComputeSiderealTimeGMT(jdGMT);
 
-			// Example: lg = 90 gives an offset of 0.25, and 0.25 / 24 is added to the sidereal
-			// value.
-			double dblOffset = lg / 360;
-			double LMST = sidTime + (dblOffset/24);
-			return LMST;
+			// East longitudes are positive: lg = 90 adds 90 degrees to the sidereal value.
+			double LMST = (sidTime + lg) % 360;
+			return LMST < 0 ? LMST + 360 : LMST;
 		}
 
 		/// <summary>
@@ -185,7 +180,7 @@ namespace SELDALIA.StellarResults
 		/// </param>
 		/// <param name="dateTime">A <see cref="System.DateTime">DateTime</see> object that may be varying.
 		/// </param>
-		public Coordinates LocateStellarObject(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime)
+		public static Coordinates LocateStellarObject(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime)
 		{
 			double lLST, lRA, lHA, lDECR, lDEC;
 			PELMEDEX.GIS.Coordinates coordinates = new Coordinates( 0, 0 );
@@ -204,7 +199,7 @@ namespace SELDALIA.StellarResults
 
 			return coordinates;
 		}
-		public Point LocateObjectInView(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime,
+		public static Point LocateObjectInView(AstronomicalObject astronomicalObject, Observatory observatory, DateTime dateTime,
 			int radius)
 		{
 			Coordinates location = LocateStellarObject(astronomicalObject, observatory, dateTime);
@@ -221,6 +216,45 @@ namespace SELDALIA.StellarResults
 				X = (int)(radius * Math.Sin(adjustedLocation.Longitude * Math.PI / 180) / Math.Sin(observatory.ViewAngle * Math.PI / 180)),
 				Y = (int)(radius * Math.Sin(adjustedLocation.Latitude * Math.PI / 180) / Math.Sin(observatory.ViewAngle * Math.PI / 180))
 			};
+		}
+		/// <summary>
+		/// Computes the altitude and the azimuth (from north through east) at which an observatory
+		/// sees an object.
+		/// </summary>
+		/// <param name="astronomicalObject">The object; its right ascension and declination in degrees.</param>
+		/// <param name="observatory">The observatory; its latitude and longitude in degrees.</param>
+		/// <param name="observationType">
+		/// How time acts: Astronomic shows the real sky at nowUtc; FixedEarth keeps the sky as it
+		/// was at startUtc and RotatingEarth turns it to nowUtc, and in both an Orbital object's
+		/// right ascension moves by its Speed, in degrees an hour, since startUtc.
+		/// </param>
+		/// <param name="nowUtc">The simulated time (UTC).</param>
+		/// <param name="startUtc">The start of the simulation (UTC).</param>
+		/// <returns>The altitude and azimuth, in degrees.</returns>
+		public static Altazimuth ComputeAzimuthAngle(AstronomicalObject astronomicalObject, Observatory observatory,
+			ObservationType observationType, DateTime nowUtc, DateTime startUtc)
+		{
+			double rightAscension = astronomicalObject.Position.RightAscension;
+			DateTime skyUtc = nowUtc;
+
+			if (observationType != ObservationType.Astronomic && astronomicalObject.PositionType == PositionType.Orbital)
+			{
+				rightAscension += astronomicalObject.Speed * (nowUtc - startUtc).TotalHours;
+			}
+			if (observationType == ObservationType.FixedEarth)
+			{
+				skyUtc = startUtc;
+			}
+
+			double hourAngle = (ComputeSiderealTimeLocal(ConvertDateToJulian(skyUtc), observatory.Coordinates.Longitude) - rightAscension) * Math.PI / 180;
+			double declination = astronomicalObject.Position.Declination * Math.PI / 180;
+			double latitude = observatory.Coordinates.Latitude * Math.PI / 180;
+
+			double altitude = Math.Asin(Math.Sin(declination) * Math.Sin(latitude) + Math.Cos(declination) * Math.Cos(latitude) * Math.Cos(hourAngle));
+			double azimuth = Math.Atan2(-Math.Sin(hourAngle) * Math.Cos(declination),
+				Math.Sin(declination) * Math.Cos(latitude) - Math.Cos(declination) * Math.Sin(latitude) * Math.Cos(hourAngle)) * 180 / Math.PI;
+
+			return new Altazimuth(altitude * 180 / Math.PI, azimuth < 0 ? azimuth + 360 : azimuth);
 		}
 		/// <summary>
 		/// Computes how far, in degrees, an object lies from the centre of a view, and whether it

@@ -133,9 +133,9 @@ namespace SELDALIA.StellarResults
 			set { this.m_DistanceUnit = value; }
 		}
 		/// <summary>
-		/// Gets or sets the speed.
+		/// Gets or sets the speed of an orbiting object, in degrees of right ascension an hour.
 		/// </summary>
-		[DescriptionAttribute("Gets or sets the speed.")]
+		[DescriptionAttribute("Gets or sets the speed of an orbiting object, in degrees of right ascension an hour.")]
 		[CategoryAttribute("AstronomicalObject")]
 		public double Speed
 		{

@@ -16,8 +16,7 @@ namespace SELDALIA.StellarResults
 		#region - Private Class Members -
 
 		/// <summary>
-		/// Units are not fixed here; AstronomicalCalculations subtracts these directly from
-		/// sidereal time and latitude.
+		/// In degrees, as AstronomicalCalculations uses them with sidereal time and latitude.
 		/// </summary>
 		private double m_Declination;
 		private double m_RightAscension;

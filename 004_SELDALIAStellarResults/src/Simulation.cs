@@ -309,7 +309,7 @@ namespace SELDALIA.StellarResults
     /// </summary>
     public enum ObservationType
     {
-        /// <summary>The real sky: the Earth turns as it does, objects fixed in the sky.</summary>
+        /// <summary>The real sky: the Earth turns, and every object keeps its position.</summary>
         Astronomic,
         /// <summary>The sky stays as it was at the start; orbiting objects move.</summary>
         FixedEarth,
