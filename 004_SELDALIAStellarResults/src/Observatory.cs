@@ -574,6 +574,35 @@ namespace SELDALIA.StellarResults
 			}
 		}
 
+		/// <summary>
+		/// Takes a reading of each object, where it is and where the telescope points, and raises
+		/// ReadingsTaken with them.
+		/// </summary>
+		/// <param name="astronomicalObjects">The objects to read.</param>
+		/// <param name="observationType">The observation type of the simulation.</param>
+		/// <param name="nowUtc">The simulated time (UTC).</param>
+		/// <param name="startUtc">The start of the simulation (UTC).</param>
+		public void TakeReadings(AstronomicalObject[] astronomicalObjects, ObservationType observationType, DateTime nowUtc, DateTime startUtc)
+		{
+			Altazimuth current = new Altazimuth(Altazimuth.Altitude, Altazimuth.Azimuth);
+			Reading[] readings = new Reading[astronomicalObjects.Length];
+
+			for (int i = 0; i < astronomicalObjects.Length; i++)
+			{
+				Altazimuth needed = AstronomicalCalculations.ComputeAzimuthAngle(astronomicalObjects[i], this, observationType, nowUtc, startUtc);
+				double altitudeDelta, azimuthDelta;
+				bool visible;
+				AstronomicalCalculations.ComputeDeltas(current.Altitude, current.Azimuth, needed.Altitude, needed.Azimuth, m_ViewAngle, out altitudeDelta, out azimuthDelta, out visible);
+
+				readings[i] = new Reading(nowUtc, current, needed, astronomicalObjects[i], astronomicalObjects[i].Position, visible);
+			}
+
+			if (this.m_ReadingsTaken != null)
+			{
+				this.m_ReadingsTaken(this, new EventArgs<Reading[]>(readings));
+			}
+		}
+
 		#endregion
 
 		#region - Private Methods -
