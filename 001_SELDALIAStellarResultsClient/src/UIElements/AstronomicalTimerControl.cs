@@ -310,7 +310,7 @@ public class AstronomicalTimerControl : System.Windows.Forms.UserControl
 		this.m_StopButton = new System.Windows.Forms.Button();
 		this.m_StartButton = new System.Windows.Forms.Button();
 		this.m_SpeedTrackBar = new System.Windows.Forms.TrackBar();
-		this.m_AstronomicalTimer = new SELDALIA.StellarResults.Client.UIElements.AstronomicalTimer(this.components);
+		this.m_AstronomicalTimer = new SELDALIA.StellarResults.AstronomicalTimer(this.components);
 		this.m_ToolTip = new System.Windows.Forms.ToolTip(this.components);
 		this.m_TimeGroupBox.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)(this.m_SpeedTrackBar)).BeginInit();

@@ -333,8 +333,23 @@ public class SimulationView : System.Windows.Forms.UserControl
 		/// </summary>
 		private void AstronomicalTimer_CurrentDateTimeChanged( object sender, PELMEDEX.EventArgs<DateTime> e )
 		{
+			// The timer raises this on a thread-pool thread; Invoke re-enters this handler on the
+			// thread that owns the controls. A tick that arrives as the view goes away is dropped.
+			if (this.InvokeRequired)
+			{
+				try
+				{
+					this.Invoke(
+						new System.EventHandler<PELMEDEX.EventArgs<DateTime>>(this.AstronomicalTimer_CurrentDateTimeChanged),
+						new object[] { sender, e } );
+				}
+				catch (ObjectDisposedException)
+				{}
+				catch (InvalidOperationException)
+				{}
+			}
 			// MinValue means no time is set, so no readings are taken and the viewer is not moved.
-			if (e.Data != DateTime.MinValue)
+			else if (e.Data != DateTime.MinValue)
 			{
 				this.TakeReadings(e.Data);
 				this.m_ObservatoriesViewerControl.CurrentDateTimeUTC = e.Data;
