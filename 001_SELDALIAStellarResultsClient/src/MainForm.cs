@@ -327,7 +327,7 @@ namespace SELDALIA.StellarResults.Client
 			// m_CloseSimulationAction
 			// 
 			this.m_CloseSimulationAction.Checked = false;
-			this.m_CloseSimulationAction.Enabled = true;
+			this.m_CloseSimulationAction.Enabled = false;
 			this.m_CloseSimulationAction.Hint = null;
 			this.m_CloseSimulationAction.Icon = null;
 			this.m_CloseSimulationAction.InternalName = "";
@@ -384,7 +384,7 @@ namespace SELDALIA.StellarResults.Client
 			// m_PrintPreviewAction
 			// 
 			this.m_PrintPreviewAction.Checked = false;
-			this.m_PrintPreviewAction.Enabled = true;
+			this.m_PrintPreviewAction.Enabled = false;
 			this.m_PrintPreviewAction.Hint = null;
 			this.m_PrintPreviewAction.Icon = null;
 			resources.ApplyResources(this.m_PrintPreviewAction, "m_PrintPreviewAction");
@@ -719,8 +719,11 @@ namespace SELDALIA.StellarResults.Client
 		private void m_EditSimulationAction_Execute(object sender, EventArgs e)
 		{
 			// The current file name is taken from settings. This relies on LoadSimulation and
-			// OpenSimulationEditor keeping that setting in step with the simulation shown.
-			OpenSimulationEditor(m_SimulationView.Simulation, Properties.Settings.Default.SimulationFileName);
+			// OpenSimulationEditor keeping that setting in step with the simulation shown. The
+			// editor works on a copy, so Cancel leaves the simulation shown as it was.
+			OpenSimulationEditor(
+				(Simulation)XmlSerializationBase.LoadFromString(m_SimulationView.Simulation.SaveToString(), typeof(Simulation)),
+				Properties.Settings.Default.SimulationFileName);
 		}
 
 		/// <summary>

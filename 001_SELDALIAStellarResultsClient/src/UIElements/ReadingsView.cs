@@ -92,6 +92,8 @@ namespace SELDALIA.StellarResults.Client.UIElements
                     ReadingsControl control = new ReadingsControl(components, observatory);
 
                     control.Dock = DockStyle.Fill;
+                    // A new control takes the button's current state, not only the one at start.
+                    control.WriteNonVisibleObjects = m_WriteNonVisibleToolStripButton.Checked;
 
                     tabPage.Controls.Add(control);
                     m_TabControl.Controls.Add(tabPage);
