@@ -896,7 +896,7 @@ namespace SELDALIA.StellarResults.Client
 				astronomicalObject.DiameterInPixels = 5;
 				simulation.AstronomicalObjects.Add(astronomicalObject);
 
-			astronomicalObject = new AstronomicalObject("M31 (NGC224)", "Pleiades", "Gold");
+			astronomicalObject = new AstronomicalObject("M45", "Pleiades", "Gold");
 				astronomicalObject.Description = "";
 				astronomicalObject.AstronomicalObjectType = AstronomicalObjectType.Galaxy;
 				astronomicalObject.Constellation = "And";
