@@ -141,10 +141,11 @@ public class AstronomicalTimerControl : System.Windows.Forms.UserControl
 		/// </summary>
 		private void OnCurrentDateTimeChanged()
 		{
-			// DateTime.MinValue counts as no time set, so the picker keeps its current value.
+			// DateTime.MinValue counts as no time set, so the picker keeps its current value. The
+			// value is set, not the text: Mono's picker parses its text only in its own format.
 			if (this.m_AstronomicalTimer.CurrentDateTimeUTC != DateTime.MinValue)
 			{
-				this.m_CurrentDateTimePicker.Text = this.m_AstronomicalTimer.CurrentDateTimeUTC.ToLocalTime().ToString();
+				this.m_CurrentDateTimePicker.Value = this.m_AstronomicalTimer.CurrentDateTimeUTC.ToLocalTime();
 			}
 		}
 
