@@ -217,6 +217,8 @@ namespace SELDALIA.StellarResults.Client
 			}
 			else
 			{
+				// An earlier lookup's values would otherwise stay beside the failed address.
+				m_LatitudeTextBox.Text = m_LongitudeTextBox.Text = string.Empty;
 				MessageBox.Show(this, Resources.FailedToGeoCode, Resources.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
