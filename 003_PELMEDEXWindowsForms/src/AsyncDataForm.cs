@@ -31,7 +31,7 @@ namespace PELMEDEX.Windows.Forms
             InitializeComponent();
 
             // Set the picture for the loader.
-            _LoaderPictureBox.Image = global::Terminal.Properties.Resources.ProgressSpinner_Large;
+            _LoaderPictureBox.Image = global::PELMEDEX.Windows.Forms.Properties.Resources.ProgressSpinner_Large;
 
             // With this constructor, tracing goes to the shared PELMEDEXWindowsForms topic.
             _Tracer = TraceTopics.PELMEDEXWindowsForms;
@@ -42,7 +42,7 @@ namespace PELMEDEX.Windows.Forms
             InitializeComponent();
 
             // Set the picture for the loader.
-            _LoaderPictureBox.Image = global::Terminal.Properties.Resources.ProgressSpinner_Large;
+            _LoaderPictureBox.Image = global::PELMEDEX.Windows.Forms.Properties.Resources.ProgressSpinner_Large;
 
             _Tracer = tracer;
         }
@@ -135,32 +135,32 @@ namespace PELMEDEX.Windows.Forms
         #region Localization Overridables
         protected virtual string ErrorCaptionError
         {
-            get { return Terminal.Properties.Resources.ErrorCaptionError; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorCaptionError; }
         }
 
         protected virtual string ErrorCaptionAlert
         {
-            get { return Terminal.Properties.Resources.ErrorCaptionAlert; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorCaptionAlert; }
         }
 
         protected virtual string ErrorMessageSavingData
         {
-            get { return Terminal.Properties.Resources.ErrorMessageSavingData; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorMessageSavingData; }
         }
 
         protected virtual string ErrorMessageLoadingData
         {
-            get { return Terminal.Properties.Resources.ErrorMessageLoadingData; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorMessageLoadingData; }
         }
 
         protected virtual string ErrorMessageRetrievingDataFromUI
         {
-            get { return Terminal.Properties.Resources.ErrorMessageRetrievingDataFromUI; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorMessageRetrievingDataFromUI; }
         }
 
         protected virtual string ErrorMessageValidatingData
         {
-            get { return Terminal.Properties.Resources.ErrorMessageValidatingData; }
+            get { return global::PELMEDEX.Windows.Forms.Properties.Resources.ErrorMessageValidatingData; }
         }
         #endregion
 

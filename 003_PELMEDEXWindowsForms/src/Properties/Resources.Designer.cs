@@ -49,5 +49,69 @@ namespace PELMEDEX.Windows.Forms.Properties {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Alert.
+        /// </summary>
+        internal static string ErrorCaptionAlert {
+            get {
+                return ResourceManager.GetString("ErrorCaptionAlert", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ErrorCaptionError {
+            get {
+                return ResourceManager.GetString("ErrorCaptionError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An error occurred while loading the data..
+        /// </summary>
+        internal static string ErrorMessageLoadingData {
+            get {
+                return ResourceManager.GetString("ErrorMessageLoadingData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The data could not be read from the form..
+        /// </summary>
+        internal static string ErrorMessageRetrievingDataFromUI {
+            get {
+                return ResourceManager.GetString("ErrorMessageRetrievingDataFromUI", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An error occurred while saving the data..
+        /// </summary>
+        internal static string ErrorMessageSavingData {
+            get {
+                return ResourceManager.GetString("ErrorMessageSavingData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The data is not valid. Please check your entries..
+        /// </summary>
+        internal static string ErrorMessageValidatingData {
+            get {
+                return ResourceManager.GetString("ErrorMessageValidatingData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ProgressSpinner_Large {
+            get {
+                object obj = ResourceManager.GetObject("ProgressSpinner_Large", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

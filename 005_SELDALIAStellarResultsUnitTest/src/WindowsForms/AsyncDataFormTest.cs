@@ -1,0 +1,146 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using NUnit.Framework;
+using PELMEDEX.Windows.Forms;
+
+namespace SELDALIA.StellarResults.UnitTest.WindowsForms
+{
+	[TestFixture()]
+	public class AsyncDataFormTest
+	{
+		/// <summary>
+		/// A form over the library's AsyncDataForm that records each step of its cycle.
+		/// </summary>
+		private class RecordingForm : AsyncDataForm
+		{
+			public bool Loaded, Stored, Valid = true, FailLoad;
+			public bool ControlsShown { get { return _FormControlsPanel.Visible; } }
+			public void MarkDirty() { IsDirty = true; }
+			public void ClickOk() { _OkButton.PerformClick(); }
+
+			protected override bool PerformDataRetrievalSequence()
+			{
+				if (FailLoad)
+				{
+					throw new InvalidOperationException("no data");
+				}
+				Loaded = true;
+				return true;
+			}
+
+			protected override bool PerformSynchronousDataValidation()
+			{
+				return Valid;
+			}
+
+			protected override bool PerformDataStorageSequence()
+			{
+				Stored = true;
+				return true;
+			}
+		}
+
+		private static void PumpUntil(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!done() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+		}
+
+		/// <summary>
+		/// Closes the first message box that opens while the timer runs and returns its caption.
+		/// </summary>
+		private static System.Windows.Forms.Timer CloseMessageBox(Action<string> caption)
+		{
+			System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
+			closer.Interval = 100;
+			closer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+				{
+					if (open.GetType().Name.Contains("MessageBox"))
+					{
+						closer.Stop();
+						caption(open.Text);
+						open.Invoke(new MethodInvoker(open.Close));
+						break;
+					}
+				}
+			};
+			closer.Start();
+			return closer;
+		}
+
+		[Test()]
+		public void LoadThenOkStoresTheChangesAndCloses()
+		{
+			RecordingForm form = new RecordingForm();
+			form.Show();
+			PumpUntil(() => form.ControlsShown);
+			Assert.IsTrue(form.Loaded);
+
+			form.MarkDirty();
+			form.ClickOk();
+			PumpUntil(() => form.IsDisposed);
+			Assert.IsTrue(form.Stored);
+			Assert.AreEqual(DialogResult.OK, form.DialogResult);
+			Assert.IsTrue(form.IsDisposed);
+		}
+
+		[Test()]
+		public void OkOnAnUnchangedFormClosesWithoutStoring()
+		{
+			RecordingForm form = new RecordingForm();
+			form.Show();
+			PumpUntil(() => form.ControlsShown);
+
+			form.ClickOk();
+			PumpUntil(() => form.IsDisposed);
+			Assert.IsFalse(form.Stored);
+			Assert.AreEqual(DialogResult.OK, form.DialogResult);
+		}
+
+		[Test()]
+		public void InvalidDataShowsTheErrorAndStoresNothing()
+		{
+			RecordingForm form = new RecordingForm();
+			form.Valid = false;
+			form.Show();
+			PumpUntil(() => form.ControlsShown);
+			form.MarkDirty();
+
+			string caption = null;
+			using (CloseMessageBox(text => caption = text))
+			{
+				form.ClickOk();
+			}
+
+			Assert.AreEqual("Error", caption);
+			Assert.IsFalse(form.Stored);
+			Assert.IsFalse(form.IsDisposed);
+			form.Close();
+		}
+
+		[Test()]
+		public void AFailedLoadShowsTheErrorAndThenTheForm()
+		{
+			RecordingForm form = new RecordingForm();
+			form.FailLoad = true;
+			string caption = null;
+			using (CloseMessageBox(text => caption = text))
+			{
+				form.Show();
+				PumpUntil(() => form.ControlsShown);
+			}
+
+			Assert.AreEqual("Error", caption);
+			Assert.IsFalse(form.Loaded);
+			Assert.IsTrue(form.ControlsShown);
+			form.Close();
+		}
+	}
+}
