@@ -460,6 +460,7 @@ namespace PELMEDEX.Windows.Forms.Audio
       this.lnkCloseAll.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
       this.lnkCloseAll.Visible = false;
       this.lnkCloseAll.Click += new System.EventHandler(this.OnCloseAllClick);
+      this._controlLayout.Controls.Add(this.lnkCloseAll);
 
       // Under right-to-left layout these two controls are anchored to the right edge instead of
       // the default.

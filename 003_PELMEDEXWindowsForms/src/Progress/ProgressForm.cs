@@ -246,6 +246,7 @@ namespace PELMEDEX.Windows.Forms.Progress
 
         private void InitializeComponent()
         {
+            this.components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(ProgressForm));
             this.m_TableLayoutPanel = new TableLayoutPanel();
             this.label1 = new Label();

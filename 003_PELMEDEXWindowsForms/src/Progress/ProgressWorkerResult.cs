@@ -1,0 +1,11 @@
+namespace PELMEDEX.Windows.Forms.Progress
+{
+    /// <summary>
+    /// How an IProgressWorker's job ended.
+    /// </summary>
+    public enum ProgressWorkerResult
+    {
+        Failure,
+        Success
+    }
+}
