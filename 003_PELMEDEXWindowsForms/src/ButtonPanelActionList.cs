@@ -6,7 +6,7 @@ using System.Windows.Forms.Design;
 
 using PELMEDEX.Windows.Forms.Design;
 
-namespace PELMEDEX.Windows.Forms
+namespace PELMEDEX.Windows.Forms.ButtonPanel
 {
   /// <summary>
   /// Custom smart tags for the ButtonPanel.

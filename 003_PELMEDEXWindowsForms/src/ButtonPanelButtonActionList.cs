@@ -3,7 +3,7 @@ using System.Windows.Forms.Design;
 
 using PELMEDEX.Windows.Forms.Design;
 
-namespace PELMEDEX.Windows.Forms
+namespace PELMEDEX.Windows.Forms.ButtonPanel
 {
   /// <summary>
   /// Custom smart tags for the ButtonPanelButton.
@@ -23,7 +23,7 @@ namespace PELMEDEX.Windows.Forms
     /// <summary>
     /// The ButtonPanelButton Alignment property.
     /// </summary>
-    public ButtonPanelButtonAlignment Alignment
+    public ButtonPanelButton.ButtonAlignment Alignment
     {
       get { return this.TargetComponent.Alignment; }
       // SetProperty keeps the change visible to undo and serialization.

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 
-namespace PELMEDEX.Windows.Forms
+namespace PELMEDEX.Windows.Forms.ButtonPanel
 {
   /// <summary>
   /// A control designer for the ButtonPanelButton control.

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 
-namespace PELMEDEX.Windows.Forms
+namespace PELMEDEX.Windows.Forms.ButtonPanel
 {
   /// <summary>
   /// Designer for the ButtonPanel control.

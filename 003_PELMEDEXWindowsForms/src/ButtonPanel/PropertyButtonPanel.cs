@@ -127,7 +127,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
 
         private void GetImages()
         {
-            btnAdvanced.Image = Resources.dropdown13x5;
+            btnAdvanced.Image = Properties.Resources.dropdown13x5;
         }
 
 

@@ -49,5 +49,15 @@ namespace PELMEDEX.Windows.Forms.Properties {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap dropdown13x5 {
+            get {
+                object obj = ResourceManager.GetObject("dropdown13x5", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
