@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Configuration.Provider;
 using PELMEDEX.Logging;
 using PELMEDEX.Configuration.Provider;
 

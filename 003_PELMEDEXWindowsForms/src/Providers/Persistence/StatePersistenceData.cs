@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using PELMEDEX.Collections;
 using PELMEDEX.Xml.Serialization;
-using PELMEDEX.Windows.Forms.FilterDataGridView;
-using PELMEDEX.Windows.Forms.BindingListView;
 
 using System.Windows.Forms;
 
@@ -321,7 +319,7 @@ namespace PELMEDEX.Windows.Forms.Providers.Persistence
             m_ControlName = m_IsForm ? ((Form)o).Name : m_Parent.Name;
             if (m_IsForm)
                 stateData = new FormPersistenceData(m_ControlName);
-            else if (o is FilterDataGridView.FilterDataGridView || o is DataGridView)
+            else if (o is DataGridView)
                 stateData = new FilterDataGridPersistenceData(m_ControlName);
             else
                 stateData = new ControlPersistenceData(m_ControlName);
