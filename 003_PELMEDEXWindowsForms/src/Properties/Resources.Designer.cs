@@ -51,6 +51,16 @@ namespace PELMEDEX.Windows.Forms.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap dropdown13x5 {
+            get {
+                object obj = ResourceManager.GetObject("dropdown13x5", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Alert.
         /// </summary>
         internal static string ErrorCaptionAlert {
