@@ -1,8 +1,7 @@
 // Stand-in for DevComponents DotNetBar's PanelEx (a commercial control library that can't be had
-// here): a Panel that paints its background as a two-colour gradient from system colours, with an
-// optional single-line border. Only the members the project sets are here.
+// here): a Panel whose background is the system colour its Style names, with an optional
+// single-line border. Only the members the project sets are here.
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace DevComponents.DotNetBar
@@ -84,18 +83,20 @@ namespace DevComponents.DotNetBar
 
         public bool TextDockConstrained { get; set; }
 
+        /// <summary>
+        /// The first background colour of the Style when it has one, so that child controls
+        /// such as a title label take it up as their background.
+        /// </summary>
+        public override Color BackColor
+        {
+            get { return Style.BackColor1.ColorSchemePart != eColorSchemePart.None ? Style.BackColor1.Color : base.BackColor; }
+            set { base.BackColor = value; }
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
             Rectangle bounds = ClientRectangle;
-            if (Style.BackColor1.ColorSchemePart != eColorSchemePart.None && bounds.Width > 0 && bounds.Height > 0)
-            {
-                Color second = Style.BackColor2.ColorSchemePart == eColorSchemePart.None ? Style.BackColor1.Color : Style.BackColor2.Color;
-                using (Brush brush = new LinearGradientBrush(bounds, Style.BackColor1.Color, second, Style.GradientAngle))
-                {
-                    e.Graphics.FillRectangle(brush, bounds);
-                }
-            }
             if (Style.Border == eBorderType.SingleLine)
             {
                 using (Pen pen = new Pen(Style.BorderColor.Color))
