@@ -6,8 +6,7 @@
  * Binding the sinks opens the log folder that the registry key
  * HKLM\SOFTWARE\Example Vendor\TraceLib\LogFiles names in its "Path" value (I3NetTrace.SetupLogPath
  * writes it). The key is read from Mono's registry store: $MONO_REGISTRY_PATH, else
- * /etc/mono/registry. Mono saves a new key about three seconds after it is set, so binding waits up
- * to five seconds for it; without the key the log goes to the current folder.
+ * /etc/mono/registry; without the key the log goes to the current folder.
  * The log file is <subsystem>[_<instance>][_<process id>].log; each traced message is one line:
  *   2024-05-01 10:00:00.000 <topic> <level> <message type> <message>[ (<file>:<line>)]
  * A message is traced when its level is at or below its topic's level; new topics trace at 41
@@ -42,16 +41,12 @@ static int read_log_folder(char *folder, size_t size)
 {
 	const char *store = getenv("MONO_REGISTRY_PATH");
 	char path[4096], text[8192], *value, *end, *out;
-	FILE *file = NULL;
+	FILE *file;
 	size_t length;
-	int wait;
 
 	snprintf(path, sizeof(path), "%s/LocalMachine/software/example vendor/tracelib/logfiles/values.xml",
 		store != NULL ? store : "/etc/mono/registry");
-	for (wait = 0; wait < 50 && (file = fopen(path, "r")) == NULL; wait++) {
-		usleep(100000);
-	}
-	if (file == NULL) {
+	if ((file = fopen(path, "r")) == NULL) {
 		return 0;
 	}
 	length = fread(text, 1, sizeof(text) - 1, file);

@@ -210,6 +210,8 @@ namespace PELMEDEX.Logging {
           result = SetupLogPathResult.KeyCreated;
         }
       }
+      // Closing the key saves it, so the native library reads it when its sinks are bound.
+      subKey.Close();
 
       return result;
     }
