@@ -49,5 +49,79 @@ namespace PELMEDEX.Windows.Forms {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fast.
+        /// </summary>
+        internal static string AnimationSpeedFast {
+            get {
+                return ResourceManager.GetString("AnimationSpeedFast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Medium.
+        /// </summary>
+        internal static string AnimationSpeedMedium {
+            get {
+                return ResourceManager.GetString("AnimationSpeedMedium", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No animation.
+        /// </summary>
+        internal static string AnimationSpeedNone {
+            get {
+                return ResourceManager.GetString("AnimationSpeedNone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Slow.
+        /// </summary>
+        internal static string AnimationSpeedSlow {
+            get {
+                return ResourceManager.GetString("AnimationSpeedSlow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap main_pointer {
+            get {
+                object obj = ResourceManager.GetObject("main_pointer", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ».
+        /// </summary>
+        internal static string PanelHeaderCollapseCharacter {
+            get {
+                return ResourceManager.GetString("PanelHeaderCollapseCharacter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DropDownPanel.
+        /// </summary>
+        internal static string PanelHeaderText {
+            get {
+                return ResourceManager.GetString("PanelHeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap sub_pointer {
+            get {
+                object obj = ResourceManager.GetObject("sub_pointer", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -1,0 +1,81 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using NUnit.Framework;
+using PELMEDEX.Windows.Forms.AccentListViewControl;
+
+namespace SELDALIA.StellarResults.UnitTest.WindowsForms
+{
+	[TestFixture()]
+	public class AccentListViewTest
+	{
+		/// <summary>
+		/// Paints the list, then clicks it through its own handler at the middle of the given row
+		/// (rows count the open item's subitems too).
+		/// </summary>
+		private static void ClickRow(AccentListView view, int row)
+		{
+			Panel content = (Panel)typeof(AccentListView).GetField("pnlContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+			content.Refresh();
+			MethodInfo click = typeof(AccentListView).GetMethod("pnlContent_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+			click.Invoke(view, new object[] { content, new MouseEventArgs(MouseButtons.Left, 1, 30, row * view.ItemHeight + view.ItemHeight / 2, 0) });
+		}
+
+		[Test()]
+		public void ClickingItemsSelectsThemAndRaisesTheEvent()
+		{
+			using (Form form = new Form())
+			{
+				AccentListView view = new AccentListView();
+				AccentListViewItem mauna = view.Items.Add(new AccentListViewItem("Mauna Kea", new string[] { "Keck I", "Keck II" }));
+				AccentListViewItem silla = view.Items.Add("La Silla");
+				view.Items.Add("Paranal");
+				form.Controls.Add(view);
+				form.Show();
+				int raised = 0;
+				view.SelectedItemChanged += (s, e) => raised++;
+
+				// The first item opens with its first subitem selected.
+				ClickRow(view, 0);
+				Assert.AreSame(mauna, view.Items.SelectedItem);
+				Assert.IsTrue(view.IsSubItemSelected);
+				Assert.AreEqual("Keck I", mauna.SubItems.SelectedItem.Text);
+
+				// Rows 1 and 2 are its subitems, row 3 is La Silla.
+				ClickRow(view, 3);
+				Assert.AreSame(silla, view.Items.SelectedItem);
+				Assert.IsTrue(silla.Selected);
+				Assert.IsFalse(mauna.Selected);
+				Assert.IsFalse(view.IsSubItemSelected);
+				Assert.Greater(raised, 1);
+
+				// Mauna Kea closed again: reopen it and pick its second subitem.
+				ClickRow(view, 0);
+				ClickRow(view, 2);
+				Assert.AreSame(mauna, view.Items.SelectedItem);
+				Assert.AreEqual("Keck II", mauna.SubItems.SelectedItem.Text);
+				Assert.IsTrue(view.IsSubItemSelected);
+				form.Close();
+			}
+		}
+
+		[Test()]
+		public void RemovingRenumbersAndUniqueNamesSkipTakenOnes()
+		{
+			using (AccentListView view = new AccentListView())
+			{
+				AccentListViewItem first = view.Items.Add("A");
+				AccentListViewItem second = view.Items.Add("B");
+				AccentListViewItem third = view.Items.Add("C");
+				third.Name = "AccentListViewItem4";
+				Assert.AreEqual("AccentListViewItem5", view.GetUniqueName());
+
+				view.Items.Remove(first);
+				Assert.AreEqual(0, second.Index);
+				Assert.AreEqual(1, third.Index);
+				Assert.IsNull(first.Parent);
+				Assert.AreEqual("AccentListViewItem3", view.GetUniqueName());
+			}
+		}
+	}
+}
