@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Linq;
+using PELMEDEX.ResourcesCommon.Enumerated;
 
 namespace PELMEDEX.Windows.Forms.Audio
 {
