@@ -101,11 +101,15 @@ namespace PELMEDEX.ThirdParty.HtmlWriter
         /// </summary>
         public void PrintPreview()
         {
+            // Mono's preview leaves its own print controller on the document; without the
+            // printer's controller back, a later Print would draw into a preview again.
+            PrintController printController = m_PrintDocument.PrintController;
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = m_PrintDocument;
                 dialog.ShowDialog(this);
             }
+            m_PrintDocument.PrintController = printController;
         }
         #endregion Public Methods
 
