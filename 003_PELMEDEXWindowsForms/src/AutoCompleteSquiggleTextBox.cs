@@ -13,17 +13,6 @@ namespace PELMEDEX.Windows.Forms
     /// </summary>
     public class AutoCompleteSquiggleTextBox : SquiggleTextBox
     {
-        #region "Constants"
-        /// <summary>
-        /// The virtual-key codes and the key-up flag are passed to keybd_event in TabKey to
-        /// synthesize a Tab or Shift+Tab press.
-        /// </summary>
-        private const byte VK_TAB = 0x09;
-        private const byte VK_LSHIFT = 0xa0;
-        private const int KEYEVENTF_KEYUP = 2;
-
-        #endregion
-
         #region "Events"
 
         /// <summary>
@@ -59,9 +48,6 @@ namespace PELMEDEX.Windows.Forms
         private bool _caseSensativeMatch = false;
 
         #endregion
-
-        [DllImport("user32.dll", EntryPoint = "keybd_event", SetLastError = true)]
-        internal static extern void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
 
         #region "Constructor & Deconstructors"
 
@@ -807,21 +793,12 @@ namespace PELMEDEX.Windows.Forms
 
         private void TabKey(bool shift)
         {
-            if (shift)
+            // Moves the focus on in the tab order, backwards for Shift+Tab, as the Tab key would.
+            Control container = TopLevelControl ?? Parent;
+            if (container != null)
             {
-                // Sends a left Shift down, then a Tab press and release, then the Shift release.
-                // Windows sees this as a real Tab or Shift+Tab and moves focus.
-                keybd_event(VK_LSHIFT, 0x45, 0, 0);
+                container.SelectNextControl(this, !shift, true, true, true);
             }
-
-            keybd_event(VK_TAB, 0x45, 0, 0);
-            keybd_event(VK_TAB, 0x45, KEYEVENTF_KEYUP, 0);
-
-            if (shift)
-            {
-                keybd_event(VK_LSHIFT, 0x45, KEYEVENTF_KEYUP, 0);
-            }
-
         }
         #endregion
     }

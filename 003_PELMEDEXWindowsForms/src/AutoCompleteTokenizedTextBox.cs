@@ -14,9 +14,6 @@ namespace PELMEDEX.Windows.Forms
     /// </summary>
     public class AutoCompleteTokenizedTextBox : TextBox
     {
-        private const byte VK_TAB = 0x9;
-        private const byte VK_LSHIFT = 0xA0;  // left shift key 
-        private const int KEYEVENTF_KEYUP = 0x0002;
 
 
 
@@ -1360,28 +1357,13 @@ _lvAutoComplete_Click;
 
         private void TabKey(bool shift)
         {
-            if (shift)
+            // Moves the focus on in the tab order, backwards for Shift+Tab, as the Tab key would.
+            Control container = TopLevelControl ?? Parent;
+            if (container != null)
             {
-                // Shift is pressed before the synthetic Tab and released after it, so the system
-                // sees Shift+Tab.
-                keybd_event(VK_LSHIFT, 0x45, 0, 0);  // key down for left shift
-            }
-
-            keybd_event(VK_TAB, 0x45, 0, 0);  // key down for tab key
-            keybd_event(VK_TAB, 0x45, KEYEVENTF_KEYUP, 0);  // key up for tab key
-
-            if (shift)
-            {
-                keybd_event(VK_LSHIFT, 0x45, KEYEVENTF_KEYUP, 0);  // key up for left shift key
+                container.SelectNextControl(this, !shift, true, true, true);
             }
         }
-
-        [DllImport("user32.dll", EntryPoint = "keybd_event", SetLastError = true)]
-        internal static extern void keybd_event(
-            byte bVk,
-            byte bScan,
-            int dwFlags,
-            int dwExtraInfo);
         #endregion
 
         /// <summary>

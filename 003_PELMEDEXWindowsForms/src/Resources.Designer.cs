@@ -49,5 +49,41 @@ namespace PELMEDEX.Windows.Forms {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Change All cannot be used after the text around the misspelled word has been edited. Use Change instead..
+        /// </summary>
+        internal static string InvalidSuggestionTextReplaceAll {
+            get {
+                return ResourceManager.GetString("InvalidSuggestionTextReplaceAll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The spelling check is complete..
+        /// </summary>
+        internal static string SpellCheckComplete {
+            get {
+                return ResourceManager.GetString("SpellCheckComplete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (no spelling suggestions).
+        /// </summary>
+        internal static string SpellCheckNoSuggestions {
+            get {
+                return ResourceManager.GetString("SpellCheckNoSuggestions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Spelling.
+        /// </summary>
+        internal static string SpellCheckTitle {
+            get {
+                return ResourceManager.GetString("SpellCheckTitle", resourceCulture);
+            }
+        }
     }
 }

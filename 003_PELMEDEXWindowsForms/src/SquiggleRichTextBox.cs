@@ -220,8 +220,9 @@ namespace PELMEDEX.Windows.Forms
             int squiggleRightEdge = Width - 1 - padding;
             nextPointForSquiggle.X = squiggleRightEdge;
             // Starting at the character under the right edge, the loop walks left until a
-            // character's left X plus its measured width fits inside the limit.
-            int charIdx = GetCharIndexFromPosition(nextPointForSquiggle);
+            // character's left X plus its measured width fits inside the limit. Past the end of
+            // the text Mono answers the text length, so the index is kept on the last character.
+            int charIdx = Math.Min(GetCharIndexFromPosition(nextPointForSquiggle), len - 1);
 
             do
             {

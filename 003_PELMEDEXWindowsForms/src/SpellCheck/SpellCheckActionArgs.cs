@@ -2,6 +2,7 @@
 
 using System;
 using System.ComponentModel;
+using CheckedWord = PELMEDEX.Windows.Forms.SpellCheck.SpellCheck.CheckedWord;
 
 #endregion
 

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using CheckedWord = PELMEDEX.Windows.Forms.SpellCheck.SpellCheck.CheckedWord;
 
 #endregion
 
@@ -39,7 +40,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 		/// Pending words in the order they arrived. Index 0 is always the word shown next, and
 		/// _SyncRoot guards most access to the list.
 		/// </summary>
-		private List<PELMEDEX.Windows.Forms.SpellCheck.CheckedWord> _listWordsToCheck = new List<PELMEDEX.Windows.Forms.SpellCheck.CheckedWord>();
+		private List<CheckedWord> _listWordsToCheck = new List<CheckedWord>();
 		/// <summary>
 		/// Holds the context snippet shown in the rich text box. Its iWordStart is the body offset
 		/// where that snippet begins, so an edited snippet can replace that whole span.

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 using PELMEDEX.Collections;
 using PELMEDEX.Interop.Windows;
-using InteropForms = PELMEDEX.Interop.Windows.Forms;
+using InteropForms = PELMEDEX.Interop.Windows.Forms.ControlExtensions;
 
 #endregion
 

@@ -5,7 +5,6 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 	using System.Drawing;
 	using System.Xml.Serialization;
 	using PELMEDEX.Collections;
-	using RTEH = PELMEDEX.Windows.Forms.TextEditor.RichTextEditorConstants;
 	using Forms = System.Windows.Forms;
 
 	/// <summary>

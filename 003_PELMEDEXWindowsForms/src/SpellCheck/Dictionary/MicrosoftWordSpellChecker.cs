@@ -253,13 +253,13 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
                 // The count may be zero for a correct word, which leaves an empty array.
                 correct = (wordResults.SpellingErrorType == WdSpellingErrorType.wdSpellingCorrect);
                 var count = wordResults.Count;
-                suggestions = new WordSpellingSuggestion[count];
+                suggestions = new WintertreeSpellingSuggestion[count];
 
                 // Reason for wierd +1... http://msdn.microsoft.com/en-us/library/bb237573.aspx
                 for (var i = 0; i < count; i++)
                 {
                     SpellingSuggestion suggestion = wordResults[i + 1];
-                    suggestions[i] = new WordSpellingSuggestion(suggestion.Name);
+                    suggestions[i] = new WintertreeSpellingSuggestion(suggestion.Name);
                 }
             }
             catch (Exception ex)
