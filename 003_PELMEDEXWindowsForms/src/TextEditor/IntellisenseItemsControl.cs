@@ -410,19 +410,25 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                 elementFont = new ElementFont(this.Font, this.ForeColor);
             }
 
-            // This assigns a font on every draw. ToFont caches it per ElementFont, but the
-            // fallback ElementFont above is new on each call.
-            e.Item.Font = elementFont.ToFont();
-
-            if (e.Item.Selected)
+            // Setting an item's font or colours repaints the item (under Mono always, even with
+            // the same value), so each is set only when it changes; otherwise every draw would
+            // ask for the next and the list would repaint without end. ToFont caches the font per
+            // ElementFont, but the fallback ElementFont above is new on each call.
+            Font font = elementFont.ToFont();
+            if (!font.Equals(e.Item.Font))
             {
-                e.Item.BackColor = SystemColors.Highlight;
-                e.Item.ForeColor = SystemColors.HighlightText;
+                e.Item.Font = font;
             }
-            else
+
+            Color backColor = e.Item.Selected ? SystemColors.Highlight : this.BackColor;
+            Color foreColor = e.Item.Selected ? SystemColors.HighlightText : elementFont.ForeColor;
+            if (e.Item.BackColor != backColor)
             {
-                e.Item.BackColor = this.BackColor;
-                e.Item.ForeColor = elementFont.ForeColor;
+                e.Item.BackColor = backColor;
+            }
+            if (e.Item.ForeColor != foreColor)
+            {
+                e.Item.ForeColor = foreColor;
             }
 
             e.DrawBackground();

@@ -38,13 +38,25 @@ namespace PELMEDEX.Interop.Windows
 		private const short KEY_DOWN = unchecked((short)0xFF80);
 
 		/// <summary>
-		/// Returns the handle of the active window of this application, or IntPtr.Zero when
-		/// another application is in front.
+		/// Returns the handle of the window of this application that the user works in: the
+		/// active form, or where no window manager tells which form is active, the form that holds
+		/// the keyboard focus. Returns IntPtr.Zero when another application is in front.
 		/// </summary>
 		public static IntPtr GetForegroundWindow()
 		{
-			Form activeForm = Form.ActiveForm;
-			return activeForm != null ? activeForm.Handle : IntPtr.Zero;
+			Form foreground = Form.ActiveForm;
+			if (foreground == null)
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.ContainsFocus)
+					{
+						foreground = form;
+						break;
+					}
+				}
+			}
+			return foreground != null ? foreground.Handle : IntPtr.Zero;
 		}
 
 		/// <summary>

@@ -1,0 +1,111 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using NUnit.Framework;
+using PELMEDEX.Windows.Forms.TextEditor;
+
+namespace SELDALIA.StellarResults.UnitTest.WindowsForms
+{
+	/// <summary>
+	/// The text editor on a shown form: element colouring, its own undo and redo, the suggestion list.
+	/// </summary>
+	[TestFixture()]
+	public class EditorRichTextBoxTest
+	{
+		private class KeyedEditor : EditorRichTextBox
+		{
+			public void Type(char key) { OnKeyPress(new KeyPressEventArgs(key)); }
+		}
+
+		private Form _Form;
+		private KeyedEditor _Editor;
+
+		[SetUp()]
+		public void ShowEditor()
+		{
+			_Editor = new KeyedEditor { Location = new Point(10, 10), Size = new Size(300, 100) };
+			_Editor.WordSeperators.Add(' ');
+			var planets = new ElementClassification("Planets", new ElementFont(_Editor.Font, Color.Blue));
+			planets.Items.Add(new ElementItem("Saturn", "The sixth planet"));
+			planets.Items.Add(new ElementItem("Sun", "The star"));
+			planets.Items.Add(new ElementItem("Mars", "The fourth planet"));
+			_Editor.ElementDefinitions.Add(planets);
+
+			_Form = new Form { ClientSize = new Size(320, 160) };
+			_Form.Controls.Add(_Editor);
+			_Form.Show();
+			_Editor.Focus();
+			Application.DoEvents();
+		}
+
+		[TearDown()]
+		public void CloseEditor()
+		{
+			_Editor.HideIntellisense();
+			_Form.Close();
+			_Form.Dispose();
+		}
+
+		private Color ColorAt(int start, int length)
+		{
+			_Editor.Select(start, length);
+			return _Editor.SelectionColor;
+		}
+
+		[Test()]
+		public void RecognisedElementIsColoured()
+		{
+			_Editor.Text = "see Saturn rise \"Mars\"";
+
+			Assert.AreEqual(Color.Blue.ToArgb(), ColorAt(4, 6).ToArgb());
+			Assert.AreNotEqual(Color.Blue.ToArgb(), ColorAt(0, 3).ToArgb());
+			// A quoted word is a string, not an element.
+			Assert.AreEqual(ElementFont.GetDefaultStringElementFont().ForeColor.ToArgb(), ColorAt(17, 4).ToArgb());
+			Assert.AreEqual("Saturn", _Editor.GetElementItemSelection(5).ElementItem.Text);
+			Assert.IsNull(_Editor.GetElementItemSelection(1));
+		}
+
+		[Test()]
+		public void UndoAndRedoStepThroughTheEdits()
+		{
+			_Editor.Text = "Mars";
+			_Editor.Text = "Mars rises";
+			Assert.IsTrue(_Editor.CanUndo);
+
+			_Editor.Undo();
+			Assert.AreEqual("Mars", _Editor.Text);
+			Assert.AreEqual(Color.Blue.ToArgb(), ColorAt(0, 4).ToArgb());
+			_Editor.Undo();
+			Assert.AreEqual("", _Editor.Text);
+
+			_Editor.Redo();
+			_Editor.Redo();
+			Assert.AreEqual("Mars rises", _Editor.Text);
+			Assert.IsFalse(_Editor.CanRedo);
+
+			_Editor.Undo();
+			_Editor.Text = "Mars sets";
+			Assert.IsFalse(_Editor.CanRedo);
+		}
+
+		[Test()]
+		public void SuggestionListShowsTheMatchingElementsAndTabTakesOne()
+		{
+			_Editor.Text = "see S";
+			_Editor.SelectionStart = _Editor.Text.Length;
+			_Editor.ShowIntellisense();
+			Application.DoEvents();
+
+			Assert.IsTrue(_Editor.IsIntellisenseOpen);
+			var list = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<IntellisenseItemsControl>()).Single();
+			CollectionAssert.AreEqual(new[] { "Saturn", "Sun" }, list.GetTextItems());
+
+			list.SelectedIndex = 1;
+			_Editor.Focus();
+			_Editor.Type('\t');
+
+			Assert.AreEqual("see Sun", _Editor.Text);
+			Assert.IsFalse(_Editor.IsIntellisenseOpen);
+		}
+	}
+}
