@@ -187,9 +187,9 @@ namespace PELMEDEX.Windows.Forms.TextEditor
         /// </summary>
         public int GetIndexOfItem(string text)
         {
-            // IndexOfKey matches on ListViewItem.Name. ToListViewItem never sets the name, so this
-            // finds only items that have one.
-            return this.Items.IndexOfKey(text);
+            // The text list runs parallel to the rows (ToListViewItem gives the rows no Name, so
+            // Items.IndexOfKey would never find one).
+            return this._TextItems.IndexOf(text);
         }
 
         /// <summary>

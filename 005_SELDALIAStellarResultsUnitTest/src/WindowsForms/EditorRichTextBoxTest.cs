@@ -46,6 +46,14 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			_Form.Dispose();
 		}
 
+		/// <summary>
+		/// The suggestion list in the popup that is shown now.
+		/// </summary>
+		private static IntellisenseItemsControl ShownList()
+		{
+			return Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(f => f.Controls.OfType<IntellisenseItemsControl>()).Single();
+		}
+
 		private Color ColorAt(int start, int length)
 		{
 			_Editor.Select(start, length);
@@ -97,7 +105,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			Application.DoEvents();
 
 			Assert.IsTrue(_Editor.IsIntellisenseOpen);
-			var list = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<IntellisenseItemsControl>()).Single();
+			var list = ShownList();
 			CollectionAssert.AreEqual(new[] { "Saturn", "Sun" }, list.GetTextItems());
 
 			list.SelectedIndex = 1;
@@ -106,6 +114,19 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			Assert.AreEqual("see Sun", _Editor.Text);
 			Assert.IsFalse(_Editor.IsIntellisenseOpen);
+		}
+
+		[Test()]
+		public void UnfilteredSuggestionListHoldsEveryElementAndSelectsTheNearest()
+		{
+			_Editor.FilterIntellisenseAsTyping = false;
+			_Editor.Text = "see Su";
+			_Editor.SelectionStart = _Editor.Text.Length;
+			_Editor.ShowIntellisense();
+
+			var list = ShownList();
+			CollectionAssert.AreEqual(new[] { "Mars", "Saturn", "Sun" }, list.GetTextItems());
+			Assert.AreEqual("Sun", list.SelectedItem);
 		}
 	}
 }
