@@ -41,9 +41,12 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		[TearDown()]
 		public void CloseEditor()
 		{
-			_Editor.HideIntellisense();
 			_Form.Close();
 			_Form.Dispose();
+			foreach (var popup in Application.OpenForms.OfType<PELMEDEX.Windows.Forms.ControlHost>().ToList())
+			{
+				popup.Dispose();
+			}
 		}
 
 		/// <summary>
