@@ -42,7 +42,7 @@ namespace SELDALIA.StellarResults.UnitTest
 
 		/// <summary>
 		/// The geocoder form's provider comes from the gisConfiguration section with its
-		/// application ID.
+		/// application ID and service address.
 		/// </summary>
 		[Test()]
 		public void RepositoryCreatesConfiguredProvider()
@@ -52,6 +52,7 @@ namespace SELDALIA.StellarResults.UnitTest
 			Assert.IsInstanceOf<YahooMapsProvider>(provider);
 			Assert.AreEqual("YahooMaps", provider.Name);
 			Assert.AreEqual("unit-test", provider.GeoCoder.ApplicationID);
+			Assert.AreEqual("http://127.0.0.1:8421/MapsService/V1/geocode", ((YahooMapsGeoCoder) provider.GeoCoder).ServiceAddress);
 		}
 
 		[Test()]

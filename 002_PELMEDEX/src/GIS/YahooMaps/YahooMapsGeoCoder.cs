@@ -18,6 +18,8 @@ namespace PELMEDEX.GIS.YahooMaps {
 
     private string m_ApplicationID = string.Empty;
 
+    private string m_ServiceAddress = "http://local.yahooapis.com/MapsService/V1/geocode";
+
 
     #region *** IGeoCoder Interface Members ***
 
@@ -31,6 +33,18 @@ namespace PELMEDEX.GIS.YahooMaps {
     }
 
     #endregion
+
+    /// <summary>
+    /// Gets or sets the address of the geocode web service that is asked.
+    /// </summary>
+    public string ServiceAddress {
+      get {
+        return m_ServiceAddress;
+      }
+      set {
+        m_ServiceAddress = value;
+      }
+    }
 
     public YahooMapsGeoCoder() {
     }
@@ -48,7 +62,7 @@ namespace PELMEDEX.GIS.YahooMaps {
       List<string> addressResults = new List<string>();
       XmlDocument geoCodeResponse = GetGeoCodeResponse(address);
 
-      XmlNodeList resultNodes = geoCodeResponse.GetElementsByTagName("result");
+      XmlNodeList resultNodes = geoCodeResponse.GetElementsByTagName("Result");
       foreach (XmlNode resultNode in resultNodes) {
         Address newAddress = new Address();
         // Each result element must carry all five child elements; a missing one makes
@@ -110,7 +124,7 @@ namespace PELMEDEX.GIS.YahooMaps {
         else {
           // Falls back to the "test" application ID when none is set; the address is escaped so
           // spaces and commas survive in the query string.
-          HttpWebRequest geocodeRequest = (HttpWebRequest) HttpWebRequest.Create(string.Format("http://local.yahooapis.com/MapsService/V1/geocode?appid={0}&location={1}", string.IsNullOrEmpty(m_ApplicationID) ? "test" : m_ApplicationID, Uri.EscapeDataString(address)));
+          HttpWebRequest geocodeRequest = (HttpWebRequest) HttpWebRequest.Create(string.Format("{0}?appid={1}&location={2}", m_ServiceAddress, string.IsNullOrEmpty(m_ApplicationID) ? "test" : m_ApplicationID, Uri.EscapeDataString(address)));
           HttpWebResponse geocodeResponse = null;
           Stream geocodeResultStream = null;
           StreamReader reader = null;

@@ -23,6 +23,9 @@ namespace PELMEDEX.GIS.YahooMaps {
       m_GeoCoder.ApplicationID = Configuration["applicationID"];
       if (string.IsNullOrEmpty(m_GeoCoder.ApplicationID))
         throw new GISException("An applicationID is required for Yahoo Maps. This must be added to the app.config");
+      // An optional "serviceAddress" points the geocoder at another geocode service.
+      if (!string.IsNullOrEmpty(Configuration["serviceAddress"]))
+        ((YahooMapsGeoCoder) m_GeoCoder).ServiceAddress = Configuration["serviceAddress"];
     }
 
     #endregion
