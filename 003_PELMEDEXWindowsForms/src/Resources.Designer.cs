@@ -49,5 +49,151 @@ namespace PELMEDEX.Windows.Forms {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &amp;Apply.
+        /// </summary>
+        internal static string ApplyButtonText {
+            get {
+                return ResourceManager.GetString("ApplyButtonText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string CancelButtonText {
+            get {
+                return ResourceManager.GetString("CancelButtonText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &amp;Help.
+        /// </summary>
+        internal static string HelpButtonText {
+            get {
+                return ResourceManager.GetString("HelpButtonText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string OkButtonText {
+            get {
+                return ResourceManager.GetString("OkButtonText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fast.
+        /// </summary>
+        internal static string AnimationSpeedFast {
+            get {
+                return ResourceManager.GetString("AnimationSpeedFast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Medium.
+        /// </summary>
+        internal static string AnimationSpeedMedium {
+            get {
+                return ResourceManager.GetString("AnimationSpeedMedium", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No animation.
+        /// </summary>
+        internal static string AnimationSpeedNone {
+            get {
+                return ResourceManager.GetString("AnimationSpeedNone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Slow.
+        /// </summary>
+        internal static string AnimationSpeedSlow {
+            get {
+                return ResourceManager.GetString("AnimationSpeedSlow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap main_pointer {
+            get {
+                object obj = ResourceManager.GetObject("main_pointer", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ».
+        /// </summary>
+        internal static string PanelHeaderCollapseCharacter {
+            get {
+                return ResourceManager.GetString("PanelHeaderCollapseCharacter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DropDownPanel.
+        /// </summary>
+        internal static string PanelHeaderText {
+            get {
+                return ResourceManager.GetString("PanelHeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap sub_pointer {
+            get {
+                object obj = ResourceManager.GetObject("sub_pointer", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Change All cannot be used after the text around the misspelled word has been edited. Use Change instead..
+        /// </summary>
+        internal static string InvalidSuggestionTextReplaceAll {
+            get {
+                return ResourceManager.GetString("InvalidSuggestionTextReplaceAll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The spelling check is complete..
+        /// </summary>
+        internal static string SpellCheckComplete {
+            get {
+                return ResourceManager.GetString("SpellCheckComplete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (no spelling suggestions).
+        /// </summary>
+        internal static string SpellCheckNoSuggestions {
+            get {
+                return ResourceManager.GetString("SpellCheckNoSuggestions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Spelling.
+        /// </summary>
+        internal static string SpellCheckTitle {
+            get {
+                return ResourceManager.GetString("SpellCheckTitle", resourceCulture);
+            }
+        }
     }
 }
