@@ -141,10 +141,11 @@ public class AstronomicalTimerControl : System.Windows.Forms.UserControl
 		/// </summary>
 		private void OnCurrentDateTimeChanged()
 		{
-			// DateTime.MinValue counts as no time set, so the picker keeps its current value.
+			// DateTime.MinValue counts as no time set, so the picker keeps its current value. The
+			// value is set, not the text: Mono's picker parses its text only in its own format.
 			if (this.m_AstronomicalTimer.CurrentDateTimeUTC != DateTime.MinValue)
 			{
-				this.m_CurrentDateTimePicker.Text = this.m_AstronomicalTimer.CurrentDateTimeUTC.ToLocalTime().ToString();
+				this.m_CurrentDateTimePicker.Value = this.m_AstronomicalTimer.CurrentDateTimeUTC.ToLocalTime();
 			}
 		}
 
@@ -310,7 +311,7 @@ public class AstronomicalTimerControl : System.Windows.Forms.UserControl
 		this.m_StopButton = new System.Windows.Forms.Button();
 		this.m_StartButton = new System.Windows.Forms.Button();
 		this.m_SpeedTrackBar = new System.Windows.Forms.TrackBar();
-		this.m_AstronomicalTimer = new SELDALIA.StellarResults.Client.UIElements.AstronomicalTimer(this.components);
+		this.m_AstronomicalTimer = new SELDALIA.StellarResults.AstronomicalTimer(this.components);
 		this.m_ToolTip = new System.Windows.Forms.ToolTip(this.components);
 		this.m_TimeGroupBox.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)(this.m_SpeedTrackBar)).BeginInit();
