@@ -41,15 +41,6 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			}
 		}
 
-		private static void PumpUntil(Func<bool> done)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!done() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-		}
 
 		/// <summary>
 		/// Closes the first message box that opens while the timer runs and returns its caption.
@@ -80,12 +71,12 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		{
 			RecordingForm form = new RecordingForm();
 			form.Show();
-			PumpUntil(() => form.ControlsShown);
+			ClientDriver.PumpUntil(() => form.ControlsShown);
 			Assert.IsTrue(form.Loaded);
 
 			form.MarkDirty();
 			form.ClickOk();
-			PumpUntil(() => form.IsDisposed);
+			ClientDriver.PumpUntil(() => form.IsDisposed);
 			Assert.IsTrue(form.Stored);
 			Assert.AreEqual(DialogResult.OK, form.DialogResult);
 			Assert.IsTrue(form.IsDisposed);
@@ -96,10 +87,10 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		{
 			RecordingForm form = new RecordingForm();
 			form.Show();
-			PumpUntil(() => form.ControlsShown);
+			ClientDriver.PumpUntil(() => form.ControlsShown);
 
 			form.ClickOk();
-			PumpUntil(() => form.IsDisposed);
+			ClientDriver.PumpUntil(() => form.IsDisposed);
 			Assert.IsFalse(form.Stored);
 			Assert.AreEqual(DialogResult.OK, form.DialogResult);
 		}
@@ -110,7 +101,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			RecordingForm form = new RecordingForm();
 			form.Valid = false;
 			form.Show();
-			PumpUntil(() => form.ControlsShown);
+			ClientDriver.PumpUntil(() => form.ControlsShown);
 			form.MarkDirty();
 
 			string caption = null;
@@ -134,7 +125,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			using (CloseMessageBox(text => caption = text))
 			{
 				form.Show();
-				PumpUntil(() => form.ControlsShown);
+				ClientDriver.PumpUntil(() => form.ControlsShown);
 			}
 
 			Assert.AreEqual("Error", caption);

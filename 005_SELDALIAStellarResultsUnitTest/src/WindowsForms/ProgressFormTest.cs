@@ -38,15 +38,6 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			}
 		}
 
-		private static void PumpUntil(Func<bool> done)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!done() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-		}
 
 		private static T Find<T>(Form form, string name) where T : Control
 		{
@@ -64,7 +55,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			PropertyButtonPanel buttons = Find<PropertyButtonPanel>(form, "m_PropertyButtonPanel");
 			Button open = Find<Button>(form, "btnOpen");
 
-			PumpUntil(() => bar.Value == 50);
+			ClientDriver.PumpUntil(() => bar.Value == 50);
 			Assert.AreSame(parameters, worker.Parameters);
 			Assert.AreEqual("Writing rows", buttons.Message);
 			StringAssert.Contains("50", Find<Label>(form, "m_PercentLoadedLabel").Text);
@@ -72,7 +63,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			Assert.AreEqual("Stop", buttons.btnCancel.Text);
 
 			worker.Go.Set();
-			PumpUntil(() => open.Enabled);
+			ClientDriver.PumpUntil(() => open.Enabled);
 			Assert.AreEqual(bar.Maximum, bar.Value);
 			Assert.AreEqual(" File export was successful.", buttons.Message);
 			Assert.AreEqual("Cancel", buttons.btnCancel.Text);
@@ -92,7 +83,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			{
 				form.Show();
 				PropertyButtonPanel buttons = Find<PropertyButtonPanel>(form, "m_PropertyButtonPanel");
-				PumpUntil(() => buttons.btnCancel.Text == "Cancel");
+				ClientDriver.PumpUntil(() => buttons.btnCancel.Text == "Cancel");
 				Assert.AreEqual(" File export failed", buttons.Message);
 				Assert.IsFalse(Find<Button>(form, "btnOpen").Enabled);
 				form.Close();
