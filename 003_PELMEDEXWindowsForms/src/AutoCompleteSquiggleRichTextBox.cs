@@ -1243,12 +1243,26 @@ namespace PELMEDEX.Windows.Forms
 
         #region Full Screen Tab Shim
 
+        /// <summary>
+        /// Used to send down shift.
+        /// </summary>
+        /// <param name="bVk">The virtual key.</param>
+        /// <param name="bScan">The scan code.</param>
+        /// <param name="dwFlags">Flags controlling the behavior.</param>
+        /// <param name="dwExtraInfo">Extra info.</param>
+        [DllImport("user32.dll", SetLastError = true)]
+        internal static extern void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
+
         private delegate TOutput Converter<TIn, TOutput>(TIn input);
 
         /// <summary>Called when [tab key].</summary>
         /// <param name="shift">if set to <c>true</c> [shift].</param>
         private void TabKey(bool shift)
         {
+            const byte VK_TAB = 0x09;
+            const byte VK_LSHIFT = 0xA0;
+            const int KEYEVENTF_KEYUP = 0x0002;
+
             // Moves the focus on in the tab order, backwards for Shift+Tab, as the Tab key would.
             Control container = TopLevelControl ?? Parent;
             if (container != null)

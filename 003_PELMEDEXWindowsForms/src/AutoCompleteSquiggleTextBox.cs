@@ -13,6 +13,17 @@ namespace PELMEDEX.Windows.Forms
     /// </summary>
     public class AutoCompleteSquiggleTextBox : SquiggleTextBox
     {
+        #region "Constants"
+        /// <summary>
+        /// The virtual-key codes and the key-up flag are passed to keybd_event in TabKey to
+        /// synthesize a Tab or Shift+Tab press.
+        /// </summary>
+        private const byte VK_TAB = 0x09;
+        private const byte VK_LSHIFT = 0xa0;
+        private const int KEYEVENTF_KEYUP = 2;
+
+        #endregion
+
         #region "Events"
 
         /// <summary>
@@ -48,6 +59,9 @@ namespace PELMEDEX.Windows.Forms
         private bool _caseSensativeMatch = false;
 
         #endregion
+
+        [DllImport("user32.dll", EntryPoint = "keybd_event", SetLastError = true)]
+        internal static extern void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
 
         #region "Constructor & Deconstructors"
 

@@ -14,6 +14,9 @@ namespace PELMEDEX.Windows.Forms
     /// </summary>
     public class AutoCompleteTokenizedTextBox : TextBox
     {
+        private const byte VK_TAB = 0x9;
+        private const byte VK_LSHIFT = 0xA0;  // left shift key 
+        private const int KEYEVENTF_KEYUP = 0x0002;
 
 
 
@@ -1364,6 +1367,13 @@ _lvAutoComplete_Click;
                 container.SelectNextControl(this, !shift, true, true, true);
             }
         }
+
+        [DllImport("user32.dll", EntryPoint = "keybd_event", SetLastError = true)]
+        internal static extern void keybd_event(
+            byte bVk,
+            byte bScan,
+            int dwFlags,
+            int dwExtraInfo);
         #endregion
 
         /// <summary>
