@@ -36,7 +36,6 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             get
             {
-                // Stale indexes are not range-checked here; only an empty list is guarded.
                 if (_SelectedItemIndex != -1 && InnerList.Count > 0)
                     return (AccentListViewItem)InnerList[_SelectedItemIndex];
                 else
@@ -113,9 +112,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             item.SetOwner(_Owner);
             item.ItemChanged += new EventHandler(item_ItemChanged);
             item.RepaintControl += new EventHandler(item_RepaintControl);
-            // InnerList bypasses the CollectionBase On* hooks, so no ItemAdded or repaint is
-            // raised for adds.
-            InnerList.Add(item);
+            List.Add(item);
 
             // The first item added is flagged selected, but _SelectedItemIndex stays -1 until
             // SelectedItem is assigned.
@@ -132,7 +129,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             item.SetOwner(_Owner);
             item.ItemChanged += new EventHandler(item_ItemChanged);
             item.RepaintControl += new EventHandler(item_RepaintControl);
-            InnerList.Add(item);
+            List.Add(item);
 
             if (InnerList.Count == 1)
                 item.SetSelected(true);
@@ -150,7 +147,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                 item.SetOwner(_Owner);
                 item.ItemChanged += new EventHandler(item_ItemChanged);
                 item.RepaintControl += new EventHandler(item_RepaintControl);
-                InnerList.Add(item);
+                List.Add(item);
 
                 if (InnerList.Count == 1)
                     item.SetSelected(true);
@@ -165,7 +162,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                 item.SetOwner(_Owner);
                 item.ItemChanged += new EventHandler(item_ItemChanged);
                 item.RepaintControl += new EventHandler(item_RepaintControl);
-                InnerList.Add(item);
+                List.Add(item);
 
                 if (InnerList.Count == 1)
                     item.SetSelected(true);
@@ -209,6 +206,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         /// </summary>
         public void Remove(AccentListViewItem item)
         {
+            AccentListViewItem selected = SelectedItem;
             item.SetSelected(false);
             item.SetOwner(null);
             item.ItemChanged -= new EventHandler(item_ItemChanged);
@@ -216,6 +214,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             item.SetIndex(0);
 
             InnerList.Remove(item);
+            _SelectedItemIndex = InnerList.IndexOf(selected);
             // Renumbering is needed because every later item moves down one position.
             for (int i = 0; i < InnerList.Count; i++)
                 (InnerList[i] as AccentListViewItem).SetIndex(i);
@@ -225,6 +224,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
 
         public void RemoveAt(int index)
         {
+            AccentListViewItem selected = SelectedItem;
             (InnerList[index] as AccentListViewItem).SetSelected(false);
             (InnerList[index] as AccentListViewItem).SetOwner(null);
             (InnerList[index] as AccentListViewItem).ItemChanged -= new EventHandler(item_ItemChanged);
@@ -232,6 +232,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             (InnerList[index] as AccentListViewItem).SetIndex(0);
 
             InnerList.RemoveAt(index);
+            _SelectedItemIndex = InnerList.IndexOf(selected);
             for (int i = 0; i < InnerList.Count; i++)
                 (InnerList[i] as AccentListViewItem).SetIndex(i);
 

@@ -10,13 +10,13 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 	public class AccentListViewTest
 	{
 		/// <summary>
-		/// Paints the list, then clicks it through its own handler at the middle of the given row
-		/// (rows count the open item's subitems too).
+		/// Lets the list paint what it has asked to, then clicks it through its own handler at the
+		/// middle of the given row (rows count the open item's subitems too).
 		/// </summary>
 		private static void ClickRow(AccentListView view, int row)
 		{
 			Panel content = (Panel)typeof(AccentListView).GetField("pnlContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-			content.Refresh();
+			Application.DoEvents();
 			MethodInfo click = typeof(AccentListView).GetMethod("pnlContent_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
 			click.Invoke(view, new object[] { content, new MouseEventArgs(MouseButtons.Left, 1, 30, row * view.ItemHeight + view.ItemHeight / 2, 0) });
 		}
@@ -29,11 +29,17 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				AccentListView view = new AccentListView();
 				AccentListViewItem mauna = view.Items.Add(new AccentListViewItem("Mauna Kea", new string[] { "Keck I", "Keck II" }));
 				AccentListViewItem silla = view.Items.Add("La Silla");
-				view.Items.Add("Paranal");
 				form.Controls.Add(view);
 				form.Show();
 				int raised = 0;
 				view.SelectedItemChanged += (s, e) => raised++;
+
+				// An item added after the list is shown is drawn and can be clicked (row 4, below
+				// Mauna Kea's subitems, as the first item paints open).
+				Application.DoEvents();
+				AccentListViewItem paranal = view.Items.Add("Paranal");
+				ClickRow(view, 4);
+				Assert.AreSame(paranal, view.Items.SelectedItem);
 
 				// The first item opens with its first subitem selected.
 				ClickRow(view, 0);
@@ -55,6 +61,11 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				Assert.AreSame(mauna, view.Items.SelectedItem);
 				Assert.AreEqual("Keck II", mauna.SubItems.SelectedItem.Text);
 				Assert.IsTrue(view.IsSubItemSelected);
+
+				// Removing the selected La Silla does not pass the selection to Paranal, which moves into its place.
+				ClickRow(view, 3);
+				view.Items.Remove(silla);
+				Assert.AreNotSame(paranal, view.Items.SelectedItem);
 				form.Close();
 			}
 		}
