@@ -93,25 +93,27 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
 		#region Controls Events
 		private void m_DataGridViewColumnBindingSource_CurrentChanged(object sender, EventArgs e)
 		{
-			// Handlers write only through m_Column, so it is refreshed whenever the bound source
-			// changes. A null or non-column source leaves it null, and Reset then clears the panel
-			// without touching any column.
-			m_Column = m_DataGridViewColumnBindingSource.DataSource as DataGridViewColumn;
-			if (m_Column != null)
+			// Handlers write only through m_Column, so it is cleared while the panel is filled from
+			// the newly bound column and set to that column afterwards: filling writes nothing back.
+			// A null or non-column source leaves it null, and Reset then clears the panel without
+			// touching any column.
+			DataGridViewColumn column = m_DataGridViewColumnBindingSource.DataSource as DataGridViewColumn;
+			m_Column = null;
+			if (column != null)
 			{
-				m_NameTextBox.Text = m_Column.Name;
-				m_TypeTextBox.Text = m_Column.CellType.ToString();
-				m_WidthRestrictedTextBox.Text = m_Column.Width.ToString();
-				m_MinWidthRestrictedTextBox.Text = m_Column.MinimumWidth.ToString();
+				m_NameTextBox.Text = column.Name;
+				m_TypeTextBox.Text = column.CellType.ToString();
+				m_WidthRestrictedTextBox.Text = column.Width.ToString();
+				m_MinWidthRestrictedTextBox.Text = column.MinimumWidth.ToString();
 				// Both NotSet and False show as unchecked, and the checkbox handler only writes
 				// True or False.
-				m_ResizabelCheckbox.Checked = m_Column.Resizable == DataGridViewTriState.True;
-				m_TextTextBox.Text = m_Column.HeaderText;
-				m_FormatExtendedComboBox.SelectedValue = m_Column.DefaultCellStyle.Format;
+				m_ResizabelCheckbox.Checked = column.Resizable == DataGridViewTriState.True;
+				m_TextTextBox.Text = column.HeaderText;
+				m_FormatExtendedComboBox.SelectedValue = column.DefaultCellStyle.Format;
 
 				// The nine alignments collapse onto three buttons, and NotSet shows as Left. Any
 				// value not listed leaves the previous button checked.
-				switch (m_Column.DefaultCellStyle.Alignment)
+				switch (column.DefaultCellStyle.Alignment)
 				{
 					case DataGridViewContentAlignment.NotSet:
 					case DataGridViewContentAlignment.BottomLeft:
@@ -136,6 +138,7 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
 			}
 			else
 				Reset();//if
+			m_Column = column;
 
 		}//m_DataGridViewColumnBindingSource_CurrentChanged
 

@@ -147,12 +147,16 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		[Test()]
 		public void FormattingEditsTheSelectedColumn()
 		{
+			m_Grid.Columns["Magnitude"].DefaultCellStyle.Format = "N1";
 			using (ColumnsForm form = new ColumnsForm(m_Grid))
 			{
 				form.Show(m_Host);
 				Select(form, "m_FormattingColumnsListView", "Magnitude");
 				ColumnControl control = Field<ColumnControl>(form, "m_ColumnControl");
 				Assert.AreSame(m_Grid.Columns["Magnitude"], control.Column);
+				// Selecting the column leaves its format and alignment as they were.
+				Assert.AreEqual("N1", m_Grid.Columns["Magnitude"].DefaultCellStyle.Format);
+				Assert.AreEqual(DataGridViewContentAlignment.NotSet, m_Grid.Columns["Magnitude"].DefaultCellStyle.Alignment);
 				FieldInfo text = typeof(ColumnControl).GetField("m_TextTextBox", BindingFlags.Instance | BindingFlags.NonPublic);
 				((TextBox)text.GetValue(control)).Text = "Mag";
 				Assert.AreEqual("Mag", m_Grid.Columns["Magnitude"].HeaderText);
