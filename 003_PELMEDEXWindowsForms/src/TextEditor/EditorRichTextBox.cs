@@ -42,6 +42,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
         private List<IntellisenseItem> _IntellisenseItems;
 
         private bool _SuspendHidingIntellisense;
+        private bool _IntellisenseKeyTaken;
 
         private bool _PeriodForcesIntellisense;
         private bool _AutoPopIntellisenseAsTyping;
@@ -639,9 +640,13 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                     return;
                                 }
                             case Keys.Return:
+                            case Keys.Tab:
                                 {
-                                    AcceptIntellisenseItem();
-                                    return;
+                                    // Return is always taken; Tab only when it accepts an item.
+                                    _IntellisenseKeyTaken = AcceptIntellisenseItem();
+                                    if (_IntellisenseKeyTaken || keydown == Keys.Return)
+                                        return;
+                                    break;
                                 }
                             case Keys.Escape:
                                 {
@@ -665,11 +670,13 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 
                 case WINDOWS_MESSAGE.WM_CHAR:
                     Keys keychar = (Keys)(int)m.WParam;
-                    // The popup has already taken Return on keydown, so its WM_CHAR is dropped to
-                    // keep a newline out of the text. Ctrl+Space is dropped the same way so that
-                    // completing a word does not insert a space.
-                    if (keychar == Keys.Return && IsIntellisenseOpen)
+                    // The popup has already taken Return or Tab on keydown (and is hidden when that
+                    // accepted an item), so the key's WM_CHAR is dropped to keep a newline or tab
+                    // out of the text. Ctrl+Space is dropped the same way so that completing a word
+                    // does not insert a space.
+                    if (_IntellisenseKeyTaken || (keychar == Keys.Return && IsIntellisenseOpen))
                     {
+                        _IntellisenseKeyTaken = false;
                         return;
                     }
                     else if (keychar == Keys.Space && (Win32.GetKeyState((uint)Keys.ControlKey) & 128) != 0)

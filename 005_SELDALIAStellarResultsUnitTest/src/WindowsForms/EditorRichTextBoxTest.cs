@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 using PELMEDEX.Windows.Forms.TextEditor;
@@ -12,18 +14,13 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 	[TestFixture()]
 	public class EditorRichTextBoxTest
 	{
-		private class KeyedEditor : EditorRichTextBox
-		{
-			public void Type(char key) { OnKeyPress(new KeyPressEventArgs(key)); }
-		}
-
 		private Form _Form;
-		private KeyedEditor _Editor;
+		private EditorRichTextBox _Editor;
 
 		[SetUp()]
 		public void ShowEditor()
 		{
-			_Editor = new KeyedEditor { Location = new Point(10, 10), Size = new Size(300, 100) };
+			_Editor = new EditorRichTextBox { Location = new Point(10, 10), Size = new Size(300, 100) };
 			_Editor.WordSeperators.Add(' ');
 			var planets = new ElementClassification("Planets", new ElementFont(_Editor.Font, Color.Blue));
 			planets.Items.Add(new ElementItem("Saturn", "The sixth planet"));
@@ -55,6 +52,20 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		private static IntellisenseItemsControl ShownList()
 		{
 			return Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(f => f.Controls.OfType<IntellisenseItemsControl>()).Single();
+		}
+
+		/// <summary>
+		/// Presses a key on the editor as the keyboard does: its key-down and key-up go through the
+		/// message loop, which makes the character message from the key-down.
+		/// </summary>
+		private void Press(Keys key)
+		{
+			Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			MethodInfo post = xplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+			post.Invoke(null, new object[] { _Editor.Handle, Enum.ToObject(msg, 0x0100), (IntPtr)(int)key, IntPtr.Zero });
+			post.Invoke(null, new object[] { _Editor.Handle, Enum.ToObject(msg, 0x0101), (IntPtr)(int)key, IntPtr.Zero });
+			Application.DoEvents();
 		}
 
 		private Color ColorAt(int start, int length)
@@ -100,7 +111,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
-		public void SuggestionListShowsTheMatchingElementsAndTabTakesOne()
+		public void SuggestionListShowsTheMatchingElementsAndReturnOrTabTakesOne()
 		{
 			_Editor.Text = "see S";
 			_Editor.SelectionStart = _Editor.Text.Length;
@@ -113,10 +124,16 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			list.SelectedIndex = 1;
 			_Editor.Focus();
-			_Editor.Type('\t');
+			Press(Keys.Tab);
 
 			Assert.AreEqual("see Sun", _Editor.Text);
 			Assert.IsFalse(_Editor.IsIntellisenseOpen);
+
+			_Editor.Text = "see Sun M";
+			_Editor.SelectionStart = _Editor.Text.Length;
+			_Editor.ShowIntellisense();
+			Press(Keys.Return);
+			Assert.AreEqual("see Sun Mars", _Editor.Text);
 		}
 
 		[Test()]
