@@ -787,7 +787,10 @@ namespace PELMEDEX.Windows.Forms
         {
             Point caretCoords = GetPositionFromCharIndex(SelectionStart);
             // The drop-down opens just below the control, horizontally at the caret.
-            _toolstripdropdown.Show(this, caretCoords.X, Height + 1);
+            // Made visible rather than opened with Show, which under Mono hands the keyboard to
+            // the drop-down and keeps the keys from the box and its list.
+            _toolstripdropdown.Location = PointToScreen(new Point(caretCoords.X, Height + 1));
+            _toolstripdropdown.Visible = true;
             _dropdownDisplayed = true;
 
             if (autoSelect)

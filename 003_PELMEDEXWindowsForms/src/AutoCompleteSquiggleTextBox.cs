@@ -481,7 +481,10 @@ namespace PELMEDEX.Windows.Forms
         private void ShowDropDown(bool autoSelect)
         {
             //Set properties if you need and then display.
-            _toolstripdropdown.Show(this, 1, this.Height + 1);
+            // Made visible rather than opened with Show, which under Mono hands the keyboard to
+            // the drop-down and keeps the keys from the box and its list.
+            _toolstripdropdown.Location = PointToScreen(new Point(1, this.Height + 1));
+            _toolstripdropdown.Visible = true;
             _dropdownDisplayed = true;
             if (autoSelect)
             {
@@ -657,11 +660,13 @@ namespace PELMEDEX.Windows.Forms
                 }
             }
 
-            // Return or Tab accepts the current text and closes the list. The Tab press is then
-            // re-sent so focus moves on as normal, backwards for Shift+Tab.
+            // Return or Tab accepts the current text and closes the list. Focus comes back to the
+            // box, and the Tab press is then re-sent so focus moves on as normal, backwards for
+            // Shift+Tab.
             if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Tab || e.KeyCode == (Keys.Shift | Keys.Tab))
             {
                 HideDropDown();
+                this.Focus();
                 e.Handled = true;
                 if (e.KeyCode == (Keys.Shift | Keys.Tab))
                 {

@@ -813,7 +813,10 @@ namespace PELMEDEX.Windows.Forms
 
             // Create the actual dropdown menu
 
-            _toolstripdropdown.Show(this, chrpos.X, Height + 1);
+            // Made visible rather than opened with Show, which under Mono hands the keyboard to
+            // the drop-down and keeps the keys from the box and its list.
+            _toolstripdropdown.Location = PointToScreen(new Point(chrpos.X, Height + 1));
+            _toolstripdropdown.Visible = true;
             _dropdownDisplayed = true;
 
             //Move focus to the dropdown but do not change cursor position in the actual textbox

@@ -33,6 +33,55 @@ namespace SELDALIA.StellarResults.UnitTest
 			owner.GetType().GetMethod(handler, Members).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 
+		/// <summary>
+		/// Presses a key as the keyboard does: its key-down and key-up are posted to the window
+		/// that has the focus, and the message loop makes the character message from the key-down.
+		/// </summary>
+		private static void Post(Keys key)
+		{
+			Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			IntPtr focus = (IntPtr)xplatUI.GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+			MethodInfo post = xplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, 0x0100), (IntPtr)(int)key, IntPtr.Zero });
+			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, 0x0101), (IntPtr)(int)key, IntPtr.Zero });
+		}
+
+		/// <summary>
+		/// Presses a key (see <see cref="Post"/>) and lets the pending messages through.
+		/// </summary>
+		public static void Press(Keys key)
+		{
+			Post(key);
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Shows the form as a dialog, as users get it, presses the keys in its message loop one a
+		/// tick (see <see cref="Post"/>), then closes it.
+		/// </summary>
+		public static void PressInDialog(Form form, params Keys[] keys)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			int pressed = 0;
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				if (pressed < keys.Length)
+				{
+					Post(keys[pressed++]);
+				}
+				else
+				{
+					timer.Stop();
+					form.Close();
+				}
+			};
+			timer.Start();
+			form.ShowDialog();
+			timer.Dispose();
+		}
+
 		public static void PumpUntil(Func<bool> done)
 		{
 			DateTime end = DateTime.Now.AddSeconds(15);

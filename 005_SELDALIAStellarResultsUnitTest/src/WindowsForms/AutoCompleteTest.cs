@@ -44,16 +44,6 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			}
 		}
 
-		private class KeyedTextBox : AutoCompleteSquiggleTextBox
-		{
-			public void Press(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
-		}
-
-		private class KeyedRichTextBox : AutoCompleteSquiggleRichTextBox
-		{
-			public void Press(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
-		}
-
 		private class ClickedTokenizedTextBox : AutoCompleteTokenizedTextBox
 		{
 			public void ClickAt(int charIndex)
@@ -81,12 +71,18 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			_Form.Dispose();
 		}
 
-		private T Add<T>(T box) where T : Control
+		private T Place<T>(T box) where T : Control
 		{
 			box.Location = new Point(10, 10);
 			box.Size = new Size(200, 24);
 			box.TabIndex = 0;
 			_Form.Controls.Add(box);
+			return box;
+		}
+
+		private T Add<T>(T box) where T : Control
+		{
+			Place(box);
 			_Form.Show();
 			box.Focus();
 			Application.DoEvents();
@@ -137,35 +133,36 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
-		public void DownOffersMatchesAndReturnTakesTheFirstAndMovesOn()
+		public void DownOffersMatchesAndReturnTakesTheOneChosenAndMovesOn()
 		{
-			var box = Add(new KeyedTextBox());
+			var box = Place(new AutoCompleteSquiggleTextBox());
 			box.SetProvider(new PlanetProvider(), _Form);
-			box.Text = "sa";
-			box.Press(Keys.Down);
-			Assert.IsTrue(box.DropDownDisplayed);
+			box.Text = "m";
+			bool movedOn = false;
+			_Form.FormClosing += delegate { movedOn = _Next.Focused; };
 
-			box.Press(Keys.Return);
+			// Down offers the matches, goes into the list on the first and on to the second.
+			ClientDriver.PressInDialog(_Form, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
 
-			Assert.AreEqual("Saturn", box.Text);
-			Assert.AreEqual("planet:Saturn", box.Tag);
+			Assert.AreEqual("Mercury", box.Text);
+			Assert.AreEqual("planet:Mercury", box.Tag);
 			Assert.IsFalse(box.DropDownDisplayed);
-			Assert.IsTrue(_Next.Focused);
+			Assert.IsTrue(movedOn);
 		}
 
 		[Test()]
 		public void EscapeClosesTheOfferAndNoMatchOffersNothing()
 		{
-			var box = Add(new KeyedTextBox());
+			var box = Add(new AutoCompleteSquiggleTextBox());
 			box.SetProvider(new PlanetProvider(), _Form);
 			box.Text = "Me";
-			box.Press(Keys.Down);
+			ClientDriver.Press(Keys.Down);
 			Assert.IsTrue(box.DropDownDisplayed);
-			box.Press(Keys.Escape);
+			ClientDriver.Press(Keys.Escape);
 			Assert.IsFalse(box.DropDownDisplayed);
 
 			box.Text = "Pluto";
-			box.Press(Keys.Down);
+			ClientDriver.Press(Keys.Down);
 			Assert.IsFalse(box.DropDownDisplayed);
 			Assert.AreEqual("Pluto", box.Text);
 		}
@@ -173,14 +170,13 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		[Test()]
 		public void TokenOfferedIsInsertedTaggedAndUnderlined()
 		{
-			var box = Add(new KeyedRichTextBox { TokenizeTextbox = true });
+			var box = Place(new AutoCompleteSquiggleRichTextBox { TokenizeTextbox = true });
 			box.SetProvider(new PlanetProvider(), _Form);
 			box.Text = "Mars; sa";
 			box.SelectionStart = box.Text.Length;
-			box.Press(Keys.Down);
-			Assert.IsTrue(box.DropDownDisplayed);
 
-			box.Press(Keys.Return);
+			// Down offers the matches and goes into the list on the first; Return takes it.
+			ClientDriver.PressInDialog(_Form, Keys.Down, Keys.Down, Keys.Return);
 
 			Assert.AreEqual("Mars; Saturn; ", box.Text);
 			CollectionAssert.AreEqual(new[] { "Mars", "Saturn" }, box.TokenItems.Select(t => t.Text).ToArray());

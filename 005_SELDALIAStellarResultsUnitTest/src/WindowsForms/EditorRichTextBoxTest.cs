@@ -1,7 +1,5 @@
-using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 using PELMEDEX.Windows.Forms.TextEditor;
@@ -52,20 +50,6 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		private static IntellisenseItemsControl ShownList()
 		{
 			return Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(f => f.Controls.OfType<IntellisenseItemsControl>()).Single();
-		}
-
-		/// <summary>
-		/// Presses a key on the editor as the keyboard does: its key-down and key-up go through the
-		/// message loop, which makes the character message from the key-down.
-		/// </summary>
-		private void Press(Keys key)
-		{
-			Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
-			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-			MethodInfo post = xplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-			post.Invoke(null, new object[] { _Editor.Handle, Enum.ToObject(msg, 0x0100), (IntPtr)(int)key, IntPtr.Zero });
-			post.Invoke(null, new object[] { _Editor.Handle, Enum.ToObject(msg, 0x0101), (IntPtr)(int)key, IntPtr.Zero });
-			Application.DoEvents();
 		}
 
 		private Color ColorAt(int start, int length)
@@ -124,7 +108,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			list.SelectedIndex = 1;
 			_Editor.Focus();
-			Press(Keys.Tab);
+			ClientDriver.Press(Keys.Tab);
 
 			Assert.AreEqual("see Sun", _Editor.Text);
 			Assert.IsFalse(_Editor.IsIntellisenseOpen);
@@ -132,7 +116,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			_Editor.Text = "see Sun M";
 			_Editor.SelectionStart = _Editor.Text.Length;
 			_Editor.ShowIntellisense();
-			Press(Keys.Return);
+			ClientDriver.Press(Keys.Return);
 			Assert.AreEqual("see Sun Mars", _Editor.Text);
 		}
 
