@@ -413,21 +413,19 @@ namespace PELMEDEX
             switch (dateTimeUnit)
             {
                 case DateTimeUnit.Millisecond:
-                    // Every case casts the interval to int, so any fraction is dropped: 2.9
-                    // seconds gives 2 seconds.
-                    return new System.TimeSpan(0, 0, 0, 0, (int)dateTimeInterval);
+                    // Every case keeps the fraction of the interval: 2.9 seconds gives 2.9 seconds.
+                    return System.TimeSpan.FromMilliseconds(dateTimeInterval);
                 case DateTimeUnit.Second:
-                    return new System.TimeSpan(0, 0, 0, (int)dateTimeInterval);
+                    return System.TimeSpan.FromSeconds(dateTimeInterval);
                 case DateTimeUnit.Minute:
-                    return new System.TimeSpan(0, 0, (int)dateTimeInterval, 0);
+                    return System.TimeSpan.FromMinutes(dateTimeInterval);
                 case DateTimeUnit.Hour:
-                    return new System.TimeSpan((int)dateTimeInterval, 0, 0);
+                    return System.TimeSpan.FromHours(dateTimeInterval);
                 case DateTimeUnit.Day:
-                    return new System.TimeSpan((int)dateTimeInterval, 0, 0, 0);
+                    return System.TimeSpan.FromDays(dateTimeInterval);
                 case DateTimeUnit.Week:
-                    // Multiplied before the cast, so 1.5 weeks becomes 10 days.
-                    int days = (int)(dateTimeInterval * 7);
-                    return new System.TimeSpan(days, 0, 0, 0);
+                    // 1.5 weeks becomes 10.5 days.
+                    return System.TimeSpan.FromDays(dateTimeInterval * 7);
                 default:
                     // Any unit without a case here, such as a combined unit, is rejected.
                     throw new ArgumentException(Properties.Resources.InvalidTimeSpanFromDateTimeUnit);

@@ -66,10 +66,27 @@ namespace SELDALIA.StellarResults
 		public Coordinates CalculatePostion(DateTime dateTime, ObservationType observationType)
 		{
 			Coordinates coordinates = new Coordinates();
-			// The result depends on neither argument; both values come from Randomizer over 0 to
-			// 300.
-			coordinates.Latitude = Randomizer.GenerateRandomNumber(0, 300);
-			coordinates.Longitude = Randomizer.GenerateRandomNumber(0, 300);
+			// The declination (latitude) and right ascension (longitude) move linearly between the
+			// time points around dateTime, and stay at the first or the last one beyond them.
+			// Astronomic keeps the object where it was first seen.
+			if (observationType == ObservationType.Astronomic)
+				dateTime = DateTime.MinValue;
+			TimePoint before = null, after = null;
+			foreach (TimePoint timePoint in this.m_TimePoints)
+			{
+				if (timePoint.DateTime <= dateTime && (before == null || timePoint.DateTime > before.DateTime))
+					before = timePoint;
+				if (timePoint.DateTime >= dateTime && (after == null || timePoint.DateTime < after.DateTime))
+					after = timePoint;
+			}
+			before = before ?? after;
+			after = after ?? before;
+			if (before != null)
+			{
+				double fraction = after.DateTime > before.DateTime ? (double)(dateTime - before.DateTime).Ticks / (after.DateTime - before.DateTime).Ticks : 0;
+				coordinates.Latitude = before.Position.Declination + (after.Position.Declination - before.Position.Declination) * fraction;
+				coordinates.Longitude = before.Position.RightAscension + (after.Position.RightAscension - before.Position.RightAscension) * fraction;
+			}
 
 			return coordinates;
 		}

@@ -13,7 +13,8 @@ namespace SELDALIA.StellarResults.UnitTest
 		public void DateTimeUnitConversions()
 		{
 			Assert.AreEqual(TimeSpan.FromMinutes(90), DateTimeUtilities.GetTimeSpanFromDateTimeUnit(DateTimeUnit.Minute, 90));
-			Assert.AreEqual(TimeSpan.FromDays(10), DateTimeUtilities.GetTimeSpanFromDateTimeUnit(DateTimeUnit.Week, 1.5));
+			Assert.AreEqual(TimeSpan.FromDays(10.5), DateTimeUtilities.GetTimeSpanFromDateTimeUnit(DateTimeUnit.Week, 1.5));
+			Assert.AreEqual(new TimeSpan(1, 30, 0), DateTimeUtilities.GetTimeSpanFromDateTimeUnit(DateTimeUnit.Hour, 1.5));
 			Assert.AreEqual(1500, DateTimeUtilities.GetTimerIntervalFromDateTimeUnit(DateTimeUnit.Second, 1.5));
 			Assert.AreEqual(604800000, DateTimeUtilities.GetTimerIntervalFromDateTimeUnit(DateTimeUnit.Week, 1));
 		}
