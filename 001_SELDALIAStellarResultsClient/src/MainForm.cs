@@ -782,7 +782,7 @@ namespace SELDALIA.StellarResults.Client
 				LoadSimulation(XmlSerializationBase.Load<Simulation>(fileName));
 				success = true;
 			}
-			catch (FileNotFoundException fnex)
+			catch (IOException fnex) when (fnex is FileNotFoundException || fnex is DirectoryNotFoundException)
 			{
 				Trace.TraceError(fnex.ToString());
 				MessageBox.Show(

@@ -71,7 +71,7 @@ namespace PELMEDEX.ThirdParty.HtmlWriter
             string text = Regex.Replace(html, @"<(script|style)\b.*?</\1\s*>", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Singleline);
             text = Regex.Replace(text, @"\s+", " ");
             text = Regex.Replace(text, @"<(br|/p|/div|/h\d|/tr|/li|/table|/title)\b[^>]*>", "\r\n", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, @"</t[dh]\s*>", "\t", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"</t[dh]\s*>|<t[dh]\b[^>]*/>", "\t", RegexOptions.IgnoreCase);
             text = WebUtility.HtmlDecode(Regex.Replace(text, @"<[^>]*>", string.Empty));
             Text = Regex.Replace(text, @"\s*\r\n\s*(\r\n\s*)+", "\r\n\r\n").Replace("\r\n ", "\r\n").Trim();
             m_IsReady = true;
@@ -86,6 +86,9 @@ namespace PELMEDEX.ThirdParty.HtmlWriter
         /// </summary>
         public void Print()
         {
+            // Mono's print dialog leaves its own print controller on the document; without the
+            // document's controller back, a later Print Preview would print again.
+            PrintController printController = m_PrintDocument.PrintController;
             using (PrintDialog dialog = new PrintDialog())
             {
                 dialog.Document = m_PrintDocument;
@@ -94,6 +97,7 @@ namespace PELMEDEX.ThirdParty.HtmlWriter
                     m_PrintDocument.Print();
                 }
             }
+            m_PrintDocument.PrintController = printController;
         }
 
         /// <summary>

@@ -198,6 +198,13 @@ namespace SELDALIA.StellarResults.UnitTest
 			Assert.AreEqual(string.Format(Texts.FileNotFound, missing), text);
 			Assert.AreEqual(string.Empty, Settings.Default.SimulationFileName);
 			Assert.IsNull(m_Form.SimulationView.Simulation);
+
+			string inRemovedFolder = Path.Combine(ClientDriver.TempFile(), "Removed.sim");
+			using (ClientDriver.WhenMessageBox(t => text = t))
+			{
+				ClientDriver.Call(m_Form, "LoadSimulation", inRemovedFolder);
+			}
+			Assert.AreEqual(string.Format(Texts.FileNotFound, inRemovedFolder), text);
 		}
 
 		[Test()]

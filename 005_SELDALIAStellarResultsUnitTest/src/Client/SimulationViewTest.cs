@@ -174,6 +174,8 @@ namespace SELDALIA.StellarResults.UnitTest
 				StringAssert.Contains("Astronomical Objects (2)", report.Text);
 				StringAssert.Contains("Sigma Octantis", report.Text);
 				StringAssert.Contains("Arecibo Observatory", report.Text);
+				// The constellation's cell is empty and keeps its column.
+				StringAssert.Contains("M1\tCrab Nebula\tUnknown\t\tRightAscensionDeclination\t", report.Text);
 
 				simulation.Name = "Renamed Sky";
 				ClientDriver.Get<ToolStripButton>(view, "m_RefreshToolStripButton").PerformClick();
