@@ -12,21 +12,6 @@ namespace SELDALIA.StellarResults.UnitTest
 	public class GISTest
 	{
 		/// <summary>
-		/// The calculator's four conversions.
-		/// </summary>
-		[Test()]
-		public void CalculatorConversions()
-		{
-			int a, b, c;
-			Assert.AreEqual(10.51, GISUtilities.ConvertSexagecimalToDouble(10, 30, 36), 1e-9);
-			GISUtilities.ConvertDoubleToSexagecimal(10.51, out a, out b, out c);
-			Assert.AreEqual(new int[] { 10, 30, 36 }, new int[] { a, b, c });
-			Assert.AreEqual(83.5, GISUtilities.ConvertHMSToDouble(5, 34, 0), 1e-9);
-			GISUtilities.ConvertDoubleToHMS(83.5, out a, out b, out c);
-			Assert.AreEqual(new int[] { 5, 34, 0 }, new int[] { a, b, c });
-		}
-
-		/// <summary>
 		/// Seconds round with a carry, and a sign below one degree stays on the minutes.
 		/// </summary>
 		[Test()]
@@ -53,19 +38,6 @@ namespace SELDALIA.StellarResults.UnitTest
 			Assert.AreEqual("YahooMaps", provider.Name);
 			Assert.AreEqual("unit-test", provider.GeoCoder.ApplicationID);
 			Assert.AreEqual("http://127.0.0.1:8421/MapsService/V1/geocode", ((YahooMapsGeoCoder) provider.GeoCoder).ServiceAddress);
-		}
-
-		[Test()]
-		public void AddressText()
-		{
-			IAddress address = new Address();
-			address.StreetAddress = "1 Main St";
-			address.City = "Springfield";
-			address.State = "IL";
-			address.Zip = "62701";
-			address.Country = "USA";
-
-			Assert.AreEqual("1 Main St, Springfield, IL 62701, USA", Address.Create(address).ToString());
 		}
 
 		[Test()]

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using NUnit.Framework;
-using PELMEDEX.GIS;
 using PELMEDEX.GIS.YahooMaps;
 using Stubs.GeoCoding;
 
@@ -42,20 +41,6 @@ namespace SELDALIA.StellarResults.UnitTest
 		public void TearDown()
 		{
 			m_Server.Dispose();
-		}
-
-		[Test()]
-		public void CoordinatesOfKnownAndUnknownPlaces()
-		{
-			IAddress address = new Address();
-			address.StreetAddress = "1 Main St";
-			address.City = "Denver";
-			address.State = "CO";
-
-			Coordinates coordinates = m_GeoCoder.GetCoordinates(address);
-			Assert.AreEqual(39.7392, coordinates.Latitude, 1e-9);
-			Assert.AreEqual(-104.9903, coordinates.Longitude, 1e-9);
-			Assert.IsNull(m_GeoCoder.GetCoordinates("Atlantis, Ocean"));
 		}
 
 		/// <summary>

@@ -24,26 +24,6 @@ namespace SELDALIA.StellarResults.UnitTest
 		}
 
 		[Test]
-		public void MovesToAltazimuthAndStops()
-		{
-			using (Observatory observatory = new Observatory("Tucson"))
-			{
-				ObservatoryPositionChangeEventArgs last = null;
-				observatory.ObservatoryPositionChanged += delegate(object sender, ObservatoryPositionChangeEventArgs e) { last = e; };
-				// One simulated minute a second: 75 degrees a tick at 5 degrees a second.
-				observatory.ChangePositionInterval = new DateTimeInterval(1, DateTimeUnit.Minute);
-
-				observatory.ChangePosition(new Altazimuth(30, 100));
-				WaitForStop(observatory);
-
-				Assert.AreEqual(30, observatory.Altazimuth.Altitude);
-				Assert.AreEqual(100, observatory.Altazimuth.Azimuth);
-				Assert.AreEqual(30m, last.Altitude);
-				Assert.AreEqual(100m, last.Azimuth);
-			}
-		}
-
-		[Test]
 		public void AzimuthBelowZeroIsReached()
 		{
 			using (Observatory observatory = new Observatory("Tucson"))

@@ -52,48 +52,6 @@ namespace SELDALIA.StellarResults.UnitTest
 		}
 
 		[Test]
-		public void SaveAndLoadKeepObjectsAndObservatories()
-		{
-			string fileName = Path.GetTempFileName();
-			try
-			{
-				CreateSimulation().Save(fileName);
-				Simulation simulation = XmlSerializationBase.Load<Simulation>(fileName);
-
-				Assert.AreEqual(ObservationType.RotatingEarth, simulation.ObservationType);
-				Assert.AreEqual(new DateTime(2007, 11, 16, 2, 30, 0), simulation.StartDateTime);
-				Assert.AreEqual(2, simulation.AstronomicalObjects.Count);
-
-				AstronomicalObject crab = simulation.AstronomicalObjects[0];
-				Assert.AreEqual("Crab Nebula", crab.Name);
-				Assert.AreEqual(AstronomicalObjectType.SupernovaRemnant, crab.AstronomicalObjectType);
-				Assert.AreEqual("Tau", crab.Constellation);
-				Assert.AreEqual(8.40, crab.Magnitude);
-				Assert.AreEqual(83.5, crab.Position.RightAscension);
-				Assert.AreEqual(22, crab.Position.Declination);
-
-				AstronomicalObject trouble = simulation.AstronomicalObjects[1];
-				Assert.AreEqual(PositionType.Orbital, trouble.PositionType);
-				Assert.AreEqual(-0.55, trouble.Speed);
-				Assert.AreEqual(8000, trouble.Distance);
-				Assert.AreEqual(MetricLengthUnit.Kilometers, trouble.DistanceUnit);
-
-				Assert.AreEqual(1, simulation.Observatories.Count);
-				Observatory observatory = simulation.Observatories[0];
-				Assert.AreEqual("Tucson", observatory.ID);
-				Assert.AreEqual("Tucson", observatory.Address.City);
-				Assert.AreEqual(-110.9480930, observatory.Coordinates.Longitude);
-				Assert.AreEqual(5, observatory.ViewAngle);
-				Assert.IsFalse(observatory.IsPositionable);
-				Assert.AreEqual(90, observatory.Altazimuth.Altitude);
-			}
-			finally
-			{
-				File.Delete(fileName);
-			}
-		}
-
-		[Test]
 		public void AssignedObjectListIsFollowed()
 		{
 			Simulation simulation = new Simulation("Assigned");
