@@ -62,11 +62,6 @@ public static class I3Trace
         lock (s_Names) { return s_Levels[handle]; }
     }
 
-    internal static void set_trace_level(int handle, int level)
-    {
-        lock (s_Names) { s_Levels[handle] = level; }
-    }
-
     /// <summary>
     /// Joins the items of a collection with ", ".
     /// </summary>
@@ -182,13 +177,9 @@ public sealed class ScopeTrace : IDisposable
 namespace TracerHelper
 {
     /// <summary>
-    /// Sets a topic's trace level by name.
+    /// Holds the namespace that the control library's "using TracerHelper;" names; nothing in it is used.
     /// </summary>
     public static class TopicLevels
     {
-        public static void Set(string topicName, int level)
-        {
-            I3Trace.set_trace_level(I3Trace.initialize_topic(topicName), level);
-        }
     }
 }

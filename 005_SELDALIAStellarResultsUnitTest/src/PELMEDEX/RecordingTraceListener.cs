@@ -6,18 +6,15 @@ using Microsoft.Practices.EnterpriseLibrary.Logging.TraceListeners;
 namespace SELDALIA.StellarResults.UnitTest
 {
 	/// <summary>
-	/// The trace listener the tests' App.config names: keeps each entry it receives, with the
-	/// "label" attribute it was configured with.
+	/// The trace listener the tests' App.config names: keeps each entry it receives.
 	/// </summary>
 	public class RecordingTraceListener : CustomTraceListener
 	{
 		public static readonly List<LogEntry> Entries = new List<LogEntry>();
-		public static string Label;
 
 		public override void TraceData(TraceEventCache eventCache, string source, TraceEventType eventType, int id, object data)
 		{
 			Entries.Add((LogEntry) data);
-			Label = Attributes["label"];
 		}
 
 		public override void Write(string message) { }

@@ -18,7 +18,6 @@ namespace SELDALIA.StellarResults.UnitTest
 			Assert.AreEqual("Failed 7", entry.Message);
 			Assert.AreEqual(new string[] { "Db" }, entry.Categories);
 			Assert.AreEqual(TraceEventType.Error, entry.Severity);
-			Assert.AreEqual("unit", RecordingTraceListener.Label);
 		}
 
 		/// <summary>
