@@ -99,7 +99,7 @@ namespace SELDALIA.StellarResults.UnitTest
 			Assert.AreEqual(string.Empty, simulation.Observatories[1].AstronomicalObjectBeingTracked);
 		}
 
-		private static Form ShowObservatories(Simulation simulation, DateTime utc, out List<TelescopeControl> telescopes)
+		internal static Form ShowObservatories(Simulation simulation, DateTime utc, out List<TelescopeControl> telescopes)
 		{
 			Form form = new Form();
 			ObservatoriesViewerControl viewer = new ObservatoriesViewerControl();

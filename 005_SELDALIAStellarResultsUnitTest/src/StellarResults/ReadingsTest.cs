@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
 using NUnit.Framework;
 using PELMEDEX;
+using SELDALIA.StellarResults.Client.UIElements;
 
 namespace SELDALIA.StellarResults.UnitTest
 {
@@ -13,7 +16,7 @@ namespace SELDALIA.StellarResults.UnitTest
 		[Test]
 		public void ReadingsTakenForASimulation()
 		{
-			Simulation simulation = SimulationTest.CreateSimulation();
+			Simulation simulation = ClientDriver.CreateSimulation("Test Sky");
 			Observatory observatory = simulation.Observatories[0];
 			AstronomicalObject crab = simulation.AstronomicalObjects[0];
 			DateTime now = simulation.StartDateTime.AddHours(3);
@@ -37,24 +40,20 @@ namespace SELDALIA.StellarResults.UnitTest
 		[Test]
 		public void TrackedObjectIsFollowed()
 		{
-			Simulation simulation = SimulationTest.CreateSimulation();
-			using (Observatory observatory = simulation.Observatories[0])
+			Simulation simulation = ClientDriver.CreateSimulation("Test Sky");
+			Observatory observatory = simulation.Observatories[0];
+			observatory.ChangePositionInterval = new DateTimeInterval(1, DateTimeUnit.Hour);
+			DateTime now = simulation.StartDateTime.AddHours(3);
+			List<TelescopeControl> telescopes;
+			using (Form form = SimulationViewTest.ShowObservatories(simulation, now, out telescopes))
 			{
-				string tracked = null;
-				observatory.AstronomicalObjectBeingTrackedChanged += delegate(object sender, EventArgs<string> e) { tracked = e.Data; };
-				observatory.AstronomicalObjectBeingTracked = "M1 (NGC1952)";
-				Assert.AreEqual("M1 (NGC1952)", tracked);
-
-				// As the telescope view does on each paint: point at the tracked object.
-				DateTime now = simulation.StartDateTime.AddHours(3);
-				AstronomicalObject crab = simulation.AstronomicalObjects.Find(x => x.ID == observatory.AstronomicalObjectBeingTracked);
-				observatory.ChangePositionInterval = new DateTimeInterval(1, DateTimeUnit.Hour);
-				observatory.ChangePosition(AstronomicalCalculations.ComputeAzimuthAngle(crab, observatory, simulation.ObservationType, now, simulation.StartDateTime));
-				ObservatoryTest.WaitForStop(observatory);
+				// The telescope view points the observatory at the tracked object as it paints.
+				observatory.AstronomicalObjectBeingTracked = "M1";
+				ClientDriver.PumpUntil(() => observatory.Altazimuth.Altitude != 90 && !observatory.IsChangingPosition);
 
 				Reading[] readings = null;
 				observatory.ReadingsTaken += delegate(object sender, EventArgs<Reading[]> e) { readings = e.Data; };
-				observatory.TakeReadings(new AstronomicalObject[] { crab }, simulation.ObservationType, now, simulation.StartDateTime);
+				observatory.TakeReadings(new AstronomicalObject[] { simulation.AstronomicalObjects[0] }, simulation.ObservationType, now, simulation.StartDateTime);
 				Assert.IsTrue(readings[0].Visible);
 				Assert.AreEqual(0, readings[0].CurrentAltazimuth.CompareTo(readings[0].NeededAltazimuth));
 			}
