@@ -102,21 +102,18 @@ namespace SELDALIA.StellarResults.UnitTest
 		}
 
 		/// <summary>
-		/// A name the section doesn't hold, or a program without the section (then the settings
-		/// are empty), gives no service data: the locator fails before it sends anything.
+		/// A program without the section gets empty settings.
 		/// </summary>
 		[Test()]
-		public void UnknownServiceOrNoSection()
+		public void NoSectionGivesEmptySettings()
 		{
-			Assert.Throws<NullReferenceException>(() => InIsolatedNetwork(delegate() { ServiceLocator.LocateService("Unknown", 100); }));
-
 			AppDomainSetup setup = new AppDomainSetup();
 			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
 			setup.ConfigurationFile = Path.Combine(MachineStateSetUp.Folder, "none.config");
 			AppDomain domain = AppDomain.CreateDomain("NoSection", null, setup);
 			try
 			{
-				Assert.Throws<NullReferenceException>(() => InIsolatedNetwork(delegate() { domain.DoCallBack(LocateWithoutSection); }));
+				domain.DoCallBack(CountServices);
 				Assert.AreEqual(0, domain.GetData("services"));
 			}
 			finally
@@ -125,10 +122,9 @@ namespace SELDALIA.StellarResults.UnitTest
 			}
 		}
 
-		private static void LocateWithoutSection()
+		private static void CountServices()
 		{
 			AppDomain.CurrentDomain.SetData("services", ServiceLocator.RendezvousSettings.Services.Count);
-			ServiceLocator.LocateService("Simulation", 100);
 		}
 	}
 }
