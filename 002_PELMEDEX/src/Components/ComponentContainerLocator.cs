@@ -4,8 +4,7 @@ using System.Collections.Generic;
 namespace PELMEDEX.Components
 {
 	/// <summary>
-	/// Holds the component container of the whole program, where a host registers the services
-	/// that the libraries look up.
+	/// Holds the component container of the whole program, where the libraries look up services.
 	/// </summary>
 	public static class ComponentContainerLocator
 	{
@@ -26,17 +25,6 @@ namespace PELMEDEX.Components
 	public class ComponentContainer
 	{
 		private readonly Dictionary<Type, object> m_Components = new Dictionary<Type, object>();
-
-		/// <summary>
-		/// Registers the instance that serves <typeparamref name="T"/>, replacing any earlier one.
-		/// </summary>
-		public void Register<T>(T component)
-		{
-			lock (m_Components)
-			{
-				m_Components[typeof(T)] = component;
-			}
-		}
 
 		/// <summary>
 		/// Returns whether an instance serves <typeparamref name="T"/>.
