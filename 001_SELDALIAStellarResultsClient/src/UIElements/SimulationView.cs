@@ -334,19 +334,12 @@ public class SimulationView : System.Windows.Forms.UserControl
 		private void AstronomicalTimer_CurrentDateTimeChanged( object sender, PELMEDEX.EventArgs<DateTime> e )
 		{
 			// The timer raises this on a thread-pool thread; Invoke re-enters this handler on the
-			// thread that owns the controls. A tick that arrives as the view goes away is dropped.
+			// thread that owns the controls.
 			if (this.InvokeRequired)
 			{
-				try
-				{
-					this.Invoke(
-						new System.EventHandler<PELMEDEX.EventArgs<DateTime>>(this.AstronomicalTimer_CurrentDateTimeChanged),
-						new object[] { sender, e } );
-				}
-				catch (ObjectDisposedException)
-				{}
-				catch (InvalidOperationException)
-				{}
+				this.Invoke(
+					new System.EventHandler<PELMEDEX.EventArgs<DateTime>>(this.AstronomicalTimer_CurrentDateTimeChanged),
+					new object[] { sender, e } );
 			}
 			// MinValue means no time is set, so no readings are taken and the viewer is not moved.
 			else if (e.Data != DateTime.MinValue)
