@@ -69,7 +69,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Position: {0}{1}Type: {2}{1}{3}{1}A line in this color on the model sky indicates the position of the corresponding star or deep-sky object&apos;s apparent path (as up to three days of observations) from the observer&apos;s location..
+        ///   Looks up a localized string similar to A line in this color on the model sky indicates the position of the corresponding star or deep-sky object&apos;s apparent path (as up to three days of observations) from the observer&apos;s location..
         /// </summary>
         internal static string AstronomicalObjectLegendItemToolTip {
             get {
@@ -78,7 +78,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Objects: {0}.
+        ///   Looks up a localized string similar to Object: {0}.
         /// </summary>
         internal static string AstronomicalObjectLegendLabel {
             get {
@@ -159,7 +159,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The file you selected ({0}) appears not to be a Stellar Results simulation XML file. The file must have a root of type Simulation..
+        ///   Looks up a localized string similar to The file you selected appears not to be an SELDALIAViewer Simulation Results XML file. The file must have root of type seldaliaSimulation..
         /// </summary>
         internal static string FileIsNotSimulationFile {
             get {
@@ -195,7 +195,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to {0} : {1}.
+        ///   Looks up a localized string similar to Stellar Results : {0} : {1}.
         /// </summary>
         internal static string FormTitleFormat {
             get {
@@ -204,7 +204,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error has occurred:{0}{1}.
+        ///   Looks up a localized string similar to An error has occured.
         /// </summary>
         internal static string GeneralError {
             get {
@@ -330,7 +330,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Start time: {0}.
+        ///   Looks up a localized string similar to Time: {0}.
         /// </summary>
         internal static string StartDateTimeLabel {
             get {
@@ -349,7 +349,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Track {0} at all observatories.
+        ///   Looks up a localized string similar to This observatory tracked the following object throughout the simulation: {0}.
         /// </summary>
         internal static string TrackObjectAtAllObservatories {
             get {
@@ -358,7 +358,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to {1} {0} must be in range {2} to {3}.
+        ///   Looks up a localized string similar to {0} must be in range {2} to {3}.
         /// </summary>
         internal static string Validate_BadRange {
             get {
@@ -367,7 +367,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to {1} {0} cannot be empty.
+        ///   Looks up a localized string similar to {0} cannot be empty.
         /// </summary>
         internal static string Validate_CannotBeNullOrEmpty {
             get {
@@ -377,7 +377,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
 
 
         /// <summary>
-        ///   Looks up a localized string similar to {1} {0} must be unique.
+        ///   Looks up a localized string similar to {0} must be unique.
         /// </summary>
         internal static string Validate_MustBeUnique {
             get {
@@ -387,7 +387,7 @@ namespace SELDALIA.StellarResults.Client.Properties {
 
 
         /// <summary>
-        ///   Looks up a localized string similar to The following validation issues were detected:.
+        ///   Looks up a localized string similar to The following validation issues were detected...
         /// </summary>
         internal static string ValidationErrors {
             get {

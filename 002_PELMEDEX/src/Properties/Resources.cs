@@ -76,7 +76,7 @@ namespace PELMEDEX.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to GIS Address Format.
+        ///   Looks up a localized string similar to {0}, {1}, {2} {3}, {4}.
         /// </summary>
         internal static string GISAddressFormat {
             get {

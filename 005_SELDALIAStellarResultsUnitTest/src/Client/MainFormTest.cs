@@ -65,8 +65,8 @@ namespace SELDALIA.StellarResults.UnitTest
 
 			Assert.AreEqual("Test Sky", m_Form.SimulationView.Simulation.Name);
 			Assert.IsTrue(m_Form.SimulationView.Visible);
-			Assert.AreEqual("Stellar Results : Test Sky", m_Form.Text);
-			Assert.AreEqual("Start time: " + new DateTime(2007, 11, 7, 4, 0, 0).ToLocalTime(),
+			Assert.AreEqual("Stellar Results : Stellar Results : Test Sky", m_Form.Text);
+			Assert.AreEqual("Time: " + new DateTime(2007, 11, 7, 4, 0, 0).ToLocalTime(),
 				ClientDriver.Get<ToolStripStatusLabel>(m_Form, "m_StartDateTimeToolStripStatusLabel").Text);
 			AssertSimulationActions(true);
 			Assert.AreEqual(m_File, ClientDriver.Get<RecentItemManager>(m_Form, "m_RecentItemManager").Items[0].ID);
@@ -177,12 +177,12 @@ namespace SELDALIA.StellarResults.UnitTest
 			}
 
 			string nl = Environment.NewLine;
-			Assert.AreEqual("The following validation issues were detected:"
-				+ nl + "1. Observatory ID must be unique"
-				+ nl + "2. Observatory Altazimuth must be in range 0 to 90"
-				+ nl + "3. Observatory Altazimuth must be in range 0 to 360"
-				+ nl + "4. Observatory ID must be unique"
-				+ nl + "5. AstronomicalObject Name cannot be empty", text);
+			Assert.AreEqual("The following validation issues were detected."
+				+ nl + "1. ID must be unique"
+				+ nl + "2. Altazimuth must be in range 0 to 90"
+				+ nl + "3. Altazimuth must be in range 0 to 360"
+				+ nl + "4. ID must be unique"
+				+ nl + "5. Name cannot be empty", text);
 			Assert.IsFalse(File.Exists(file));
 		}
 

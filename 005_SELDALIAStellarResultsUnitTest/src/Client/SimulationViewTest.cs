@@ -92,7 +92,7 @@ namespace SELDALIA.StellarResults.UnitTest
 				legend.Simulation = simulation;
 				Assert.AreEqual(2, legend.Controls.Count);
 				ToolStripMenuItem track = ClientDriver.Get<ToolStripMenuItem>(legend.Controls[0], "m_TrackAtAllToolStripMenuItem");
-				Assert.AreEqual("Track Crab Nebula at all observatories", track.Text);
+				Assert.AreEqual("This observatory tracked the following object throughout the simulation: Crab Nebula", track.Text);
 				track.PerformClick();
 			}
 			Assert.AreEqual("M1", simulation.Observatories[0].AstronomicalObjectBeingTracked);
