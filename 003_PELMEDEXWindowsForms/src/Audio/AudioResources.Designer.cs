@@ -87,7 +87,7 @@ namespace PELMEDEX.Windows.Forms.Audio {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 130.
+        ///   Looks up a localized string similar to 160.
         /// </summary>
         internal static string END_REMOTE_CONNECTION_LINKLABEL_SIZE_WIDTH {
             get {
