@@ -250,6 +250,9 @@ namespace PELMEDEX.Windows.Forms
                 }
                 else
                 {
+                    // A lone 0 is the part's placeholder: the first digit typed replaces it.
+                    if (e.KeyChar != 8 && txtFirstByte.Text == "0")
+                        txtFirstByte.SelectAll();
                     // are there already two digits and we didn't press the back space
                     if (txtFirstByte.SelectionLength != txtFirstByte.Text.Length && txtFirstByte.Text.Length == 2)
                     {
@@ -273,8 +276,9 @@ namespace PELMEDEX.Windows.Forms
                             }
                             else
                             {
-                                // Focus moves before the key press is finished, so the accepted
-                                // third digit lands in the next box.
+                                // The accepted third digit is placed here before focus moves on.
+                                txtFirstByte.SelectedText = e.KeyChar.ToString();
+                                e.Handled = true;
                                 txtSecondByte.Focus();
                             }
                         }
@@ -314,6 +318,8 @@ namespace PELMEDEX.Windows.Forms
                 }
                 else
                 {
+                    if (e.KeyChar != 8 && txtSecondByte.Text == "0")
+                        txtSecondByte.SelectAll();
                     // are there already two digits and we didn't press the back space
                     if (txtSecondByte.SelectionLength != txtSecondByte.Text.Length)
                     {
@@ -334,8 +340,9 @@ namespace PELMEDEX.Windows.Forms
                                 }
                                 else
                                 {
-                                    // The third digit is typed into the next box, because focus
-                                    // changes before the key is applied.
+                                    // The third digit is placed here before focus moves on.
+                                    txtSecondByte.SelectedText = e.KeyChar.ToString();
+                                    e.Handled = true;
                                     txtThirdByte.Focus();
                                 }
                             }
@@ -383,6 +390,8 @@ namespace PELMEDEX.Windows.Forms
                 }
                 else
                 {
+                    if (e.KeyChar != 8 && txtThirdByte.Text == "0")
+                        txtThirdByte.SelectAll();
                     // are there already two digits and we didn't press the back space
                     if (txtThirdByte.SelectionLength != txtThirdByte.Text.Length)
                     {
@@ -401,6 +410,8 @@ namespace PELMEDEX.Windows.Forms
                                 }
                                 else
                                 {
+                                    txtThirdByte.SelectedText = e.KeyChar.ToString();
+                                    e.Handled = true;
                                     txtFourthByte.Focus();
                                 }
                             }
@@ -431,6 +442,8 @@ namespace PELMEDEX.Windows.Forms
         {
             if (char.IsDigit(e.KeyChar) || e.KeyChar == 8)
             {
+                if (e.KeyChar != 8 && txtFourthByte.Text == "0")
+                    txtFourthByte.SelectAll();
                 // are there already two digits and we didn't press the back space
                 if (txtFourthByte.SelectionLength != txtFourthByte.Text.Length)
                 {
@@ -483,12 +496,13 @@ namespace PELMEDEX.Windows.Forms
                 try
                 {
                     // Text is trimmed because the boxes are multiline and could hold surrounding
-                    // whitespace.
+                    // whitespace. Each part is read as a decimal number, so a leading zero does not
+                    // make it octal.
                     return IPAddress.Parse(string.Format("{0}.{1}.{2}.{3}",
-                                                      txtFirstByte.Text.Trim(),
-                                                      txtSecondByte.Text.Trim(),
-                                                      txtThirdByte.Text.Trim(),
-                                                      txtFourthByte.Text.Trim()));
+                                                      int.Parse(txtFirstByte.Text.Trim()),
+                                                      int.Parse(txtSecondByte.Text.Trim()),
+                                                      int.Parse(txtThirdByte.Text.Trim()),
+                                                      int.Parse(txtFourthByte.Text.Trim())));
                 }
                 catch
                 {

@@ -15,62 +15,61 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			return (TextBox)typeof(IPTextBox).GetField("txt" + names[octet - 1] + "Byte", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 		}
 
-		private static void Clear(IPTextBox box, int octet)
-		{
-			Octet(box, octet).Text = string.Empty;
-		}
-
 		/// <summary>
-		/// Presses a key in one of the four byte boxes (1 to 4) through the control's own handler,
-		/// types it when the handler lets it through, and returns whether it was let through.
+		/// Puts the caret where a click leaves it in one of the four byte boxes (1 to 4) of a
+		/// shown box, and types the keys as the message loop hands them on: each one a WM_CHAR
+		/// to the byte box that has the focus when it comes.
 		/// </summary>
-		private static bool Press(IPTextBox box, int octet, char key)
+		private static void Type(IPTextBox box, int octet, int caret, string keys)
 		{
-			string[] names = { "First", "Second", "Third", "Fourth" };
-			TextBox text = Octet(box, octet);
-			KeyPressEventArgs e = new KeyPressEventArgs(key);
-			typeof(IPTextBox).GetMethod("txt" + names[octet - 1] + "Byte_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { text, e });
-			if (!e.Handled && char.IsDigit(key))
+			Octet(box, octet).Focus();
+			Octet(box, octet).Select(caret, 0);
+			foreach (char key in keys)
 			{
-				text.Text += key;
+				Control focused = box.ActiveControl;
+				object[] message = { Message.Create(focused.Handle, 0x0102, (System.IntPtr)key, System.IntPtr.Zero) };
+				typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(focused, message);
 			}
-			return !e.Handled;
 		}
 
 		[Test()]
 		public void TypedAddressIsTheValue()
 		{
-			using (IPTextBox box = new IPTextBox())
+			using (Form form = new Form())
 			{
+				IPTextBox box = new IPTextBox();
+				form.Controls.Add(box);
+				form.Show();
 				IPAddress changed = null;
 				box.ValueChanged += address => changed = address;
-				string[] octets = { "192", "168", "1", "20" };
-				for (int i = 0; i < 4; i++)
-				{
-					Clear(box, i + 1);
-					foreach (char c in octets[i])
-					{
-						Assert.IsTrue(Press(box, i + 1, c));
-					}
-				}
+
+				// Typed after a click in front of the first byte's 0.
+				Type(box, 1, 0, "192.168.1.20");
 				Assert.AreEqual(IPAddress.Parse("192.168.1.20"), box.Value);
 				Assert.AreEqual(IPAddress.Parse("192.168.1.20"), changed);
+				// A 0 in front of a byte is no octal sign.
+				Type(box, 4, 0, "0");
+				Assert.AreEqual(IPAddress.Parse("192.168.1.20"), box.Value);
 			}
 		}
 
 		[Test()]
 		public void KeysThatMakeNoByteAreRefused()
 		{
-			using (IPTextBox box = new IPTextBox())
+			using (Form form = new Form())
 			{
+				IPTextBox box = new IPTextBox();
+				form.Controls.Add(box);
+				form.Show();
 				box.Value = IPAddress.Parse("25.0.0.0");
 				// 256 is past a byte; 255 is not.
-				Assert.IsFalse(Press(box, 1, '6'));
-				Assert.IsTrue(Press(box, 1, '5'));
-				Assert.IsFalse(Press(box, 2, 'a'));
-				// '.' moves to the next byte and is never typed; the last byte has no next one.
-				Assert.IsFalse(Press(box, 3, '.'));
-				Assert.IsFalse(Press(box, 4, '.'));
+				Type(box, 1, 2, "6");
+				Assert.AreEqual("25", Octet(box, 1).Text);
+				Type(box, 1, 2, "5");
+				// Letters are refused; '.' moves to the next byte and is never typed, and the last
+				// byte has no next one.
+				Type(box, 2, 1, "a.");
+				Type(box, 4, 1, ".");
 				Assert.AreEqual(IPAddress.Parse("255.0.0.0"), box.Value);
 			}
 		}
