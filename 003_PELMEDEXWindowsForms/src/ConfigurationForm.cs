@@ -42,13 +42,13 @@ namespace PELMEDEX.Windows.Forms
         {
             // Verify all fields are valid
 
-            foreach( TreeNode node in m_TreeView.Nodes )
+            foreach( TreeNode node in AllNodes( m_TreeView.Nodes ) )
             {
-                // Only root nodes are visited here; child nodes added by AddNode are neither
-                // validated nor committed by this loop.
+                // Every node is visited, child nodes added by AddNode included, each one after its
+                // parent.
                 if ( node.Tag is IPropertyPageValidator )
                 {
-                    // Stops at the first invalid page. Earlier roots have already committed, later
+                    // Stops at the first invalid page. Earlier pages have already committed, later
                     // ones have not, and the dialog stays open on the invalid page.
                     if ( ((IPropertyPageValidator)node.Tag).PropertySettingsValid() == false )
                     {
@@ -57,8 +57,9 @@ namespace PELMEDEX.Windows.Forms
                     }
                 }
 
-                // A null Tag is skipped, but a Tag that is not an IPropertyProvider throws here.
-                IPropertyProvider provider = (IPropertyProvider)node.Tag;
+                // A Tag that is not an IPropertyProvider (a page given to AddPage that keeps no
+                // settings) has nothing to commit.
+                IPropertyProvider provider = node.Tag as IPropertyProvider;
 
                 if (provider != null)
                 {
@@ -68,6 +69,16 @@ namespace PELMEDEX.Windows.Forms
 
             // Setting DialogResult on a modal form closes it.
             DialogResult = DialogResult.OK;
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> AllNodes( TreeNodeCollection nodes )
+        {
+            foreach ( TreeNode node in nodes )
+            {
+                yield return node;
+                foreach ( TreeNode child in AllNodes( node.Nodes ) )
+                    yield return child;
+            }
         }
 
          /// <summary>
@@ -81,9 +92,16 @@ namespace PELMEDEX.Windows.Forms
 
         private Collection<PropertyPage> _Pages;
 
+        /// <summary>
+        /// Adds a root node, named by the page's Text, that shows the page. A page that is also an
+        /// IPropertyProvider is validated and committed like the registered ones.
+        /// </summary>
         public void AddPage( PropertyPage page )
         {
             _Pages.Add( page );
+            TreeNode node = new TreeNode( page.Text );
+            node.Tag = page;
+            m_TreeView.Nodes.Add( node );
         }
 
         private PropertyPage _SelectedPage;
@@ -143,9 +161,10 @@ namespace PELMEDEX.Windows.Forms
         /// </summary>
         private void m_TreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            IPropertyProvider provider = (IPropertyProvider)(e.Node.Tag);
+            // A page given to AddPage is its node's Tag itself.
+            PropertyPage page = e.Node.Tag is IPropertyProvider ? ((IPropertyProvider)(e.Node.Tag)).Page : (PropertyPage)e.Node.Tag;
 
-            if ( provider == null )
+            if ( page == null )
             {
                 return;
             }
@@ -154,11 +173,11 @@ namespace PELMEDEX.Windows.Forms
             // that is already shown leaves the current page alone.
             if ( m_Panel.Controls.Count == 0 )
             {
-                ChangePage( provider.Page );
+                ChangePage( page );
             }
-            else if ( (PropertyPage)m_Panel.Controls[0] != provider.Page )
+            else if ( (PropertyPage)m_Panel.Controls[0] != page )
             {
-                ChangePage( provider.Page );
+                ChangePage( page );
             }
         }
 

@@ -10,26 +10,24 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 	public class ConfigurationFormTest
 	{
 		/// <summary>
-		/// A settings node that counts its commits and can refuse its settings.
+		/// A settings page, its own node, that counts its commits and can refuse its settings.
 		/// </summary>
-		private class Provider : IPropertyProvider, IPropertyPageValidator
+		private class Provider : PropertyPage, IPropertyProvider, IPropertyPageValidator
 		{
 			public int Commits;
 			public bool Valid = true;
-			private readonly string m_Name;
-			private readonly PropertyPage m_Page = new PropertyPage();
 			private readonly List<IPropertyProvider> m_Children = new List<IPropertyProvider>();
 
 			public Provider(string name, params Provider[] children)
 			{
-				m_Name = name;
+				Text = name;
 				m_Children.AddRange(children);
 			}
 
-			public string Name { get { return m_Name; } }
+			string IPropertyProvider.Name { get { return Text; } }
 			public Image Image { get { return null; } }
 			public IEnumerable<IPropertyProvider> Children { get { return m_Children; } }
-			public PropertyPage Page { get { return m_Page; } }
+			public PropertyPage Page { get { return this; } }
 			public void CommitChanges() { Commits++; }
 			public bool PropertySettingsValid() { return Valid; }
 		}
@@ -45,8 +43,10 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			Provider child = new Provider("Colours");
 			Provider display = new Provider("Display", child);
 			Provider network = new Provider("Network");
+			Provider added = new Provider("Extra");
 			using (ConfigurationForm form = new ConfigurationForm())
 			{
+				form.AddPage(added);
 				form.Register(network);
 				form.Register(display);
 				form.Show();
@@ -56,9 +56,14 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				Assert.AreEqual("Colours", tree.Nodes[0].Nodes[0].Text);
 				tree.SelectedNode = tree.Nodes[0].Nodes[0];
 				Assert.AreSame(child.Page, form.Controls["m_Panel"].Controls[0]);
+				Assert.AreEqual("Extra", tree.Nodes[1].Text);
+				tree.SelectedNode = tree.Nodes[1];
+				Assert.AreSame(added, form.Controls["m_Panel"].Controls[0]);
 
 				((Button)form.Controls["_ButtonOk"]).PerformClick();
 				Assert.AreEqual(1, display.Commits);
+				Assert.AreEqual(1, child.Commits);
+				Assert.AreEqual(1, added.Commits);
 				Assert.AreEqual(1, network.Commits);
 				Assert.AreEqual(DialogResult.OK, form.DialogResult);
 			}
@@ -68,8 +73,9 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		public void AnInvalidPageStopsTheCommitAndIsSelected()
 		{
 			Provider display = new Provider("Display");
-			Provider network = new Provider("Network");
-			network.Valid = false;
+			Provider proxy = new Provider("Proxy");
+			Provider network = new Provider("Network", proxy);
+			proxy.Valid = false;
 			using (ConfigurationForm form = new ConfigurationForm())
 			{
 				form.Register(display);
@@ -78,8 +84,8 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 				((Button)form.Controls["_ButtonOk"]).PerformClick();
 				Assert.AreEqual(1, display.Commits);
-				Assert.AreEqual(0, network.Commits);
-				Assert.AreSame(network, Tree(form).SelectedNode.Tag);
+				Assert.AreEqual(0, proxy.Commits);
+				Assert.AreSame(proxy, Tree(form).SelectedNode.Tag);
 				Assert.AreEqual(DialogResult.None, form.DialogResult);
 			}
 		}
