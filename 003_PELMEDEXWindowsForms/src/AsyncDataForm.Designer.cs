@@ -41,7 +41,6 @@ namespace PELMEDEX.Windows.Forms
             // _OkButton
             // 
             resources.ApplyResources(this._OkButton, "_OkButton");
-            this._OkButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this._OkButton.Name = "_OkButton";
             this._OkButton.UseVisualStyleBackColor = true;
             this._OkButton.Click += new System.EventHandler(this.OkButton_Click);

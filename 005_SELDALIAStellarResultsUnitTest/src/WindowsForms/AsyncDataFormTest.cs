@@ -95,25 +95,44 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			Assert.AreEqual(DialogResult.OK, form.DialogResult);
 		}
 
+		/// <summary>
+		/// OK on invalid data, from a timer inside the dialog's modal loop: the error is shown and
+		/// the dialog stays open until the user closes it, and then gives no OK.
+		/// </summary>
 		[Test()]
 		public void InvalidDataShowsTheErrorAndStoresNothing()
 		{
-			RecordingForm form = new RecordingForm();
-			form.Valid = false;
-			form.Show();
-			ClientDriver.PumpUntil(() => form.ControlsShown);
-			form.MarkDirty();
-
-			string caption = null;
-			using (CloseMessageBox(text => caption = text))
+			using (RecordingForm form = new RecordingForm())
+			using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
 			{
-				form.ClickOk();
-			}
+				form.Valid = false;
+				string caption = null;
+				bool clicked = false;
+				user.Interval = 100;
+				user.Tick += delegate
+				{
+					if (!form.ControlsShown)
+						return;
+					user.Stop();
+					if (clicked)
+					{
+						form.Close();
+						return;
+					}
+					clicked = true;
+					form.MarkDirty();
+					using (CloseMessageBox(text => caption = text))
+					{
+						form.ClickOk();
+					}
+					user.Start();
+				};
+				user.Start();
 
-			Assert.AreEqual("Error", caption);
-			Assert.IsFalse(form.Stored);
-			Assert.IsFalse(form.IsDisposed);
-			form.Close();
+				Assert.AreEqual(DialogResult.Cancel, form.ShowDialog());
+				Assert.AreEqual("Error", caption);
+				Assert.IsFalse(form.Stored);
+			}
 		}
 
 		[Test()]
