@@ -908,9 +908,10 @@ namespace PELMEDEX.Windows.Forms.Audio
                 // The value gap to the nearest start is turned into pixels and compared against
                 // half the grabber width, so the snap happens only when the click lands about 3
                 // pixels or less from a mark. The long.MaxValue check skips snapping when no
-                // non-null annotation exists.
+                // non-null annotation exists. CalcXPosFromValue measures from Minimum, so the gap
+                // is added to it.
                 if (minSnapDistance != long.MaxValue &&
-                    CalcXPosFromValue(minSnapDistance) <= SnapToAnnotPixelThreshold)
+                    CalcXPosFromValue(this._min + minSnapDistance) <= SnapToAnnotPixelThreshold)
                 {
                     val = snapToValue;
                 }
@@ -933,7 +934,7 @@ namespace PELMEDEX.Windows.Forms.Audio
         /// <returns>Returns the value.</returns>
         public long GetValueAt(int xpos)
         {
-            return System.Convert.ToInt64(xpos * (this._max / (double)this.Width));
+            return this._min + System.Convert.ToInt64(xpos * ((this._max - this._min) / (double)this.Width));
         }
 
         /// <summary>

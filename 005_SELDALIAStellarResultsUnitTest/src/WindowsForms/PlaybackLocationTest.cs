@@ -52,13 +52,15 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		{
 			using (ClickableLocation location = NewLocation())
 			{
+				// 200 to 1000 over 200 pixels: 4 a pixel, counted from Minimum.
+				location.Minimum = 200;
 				int changes = 0;
 				location.ValueChanged += delegate { changes++; };
 
-				location.ClickAt(52);
+				location.ClickAt(14);
 				Assert.AreEqual(250, location.Value);
-				location.ClickAt(120);
-				Assert.AreEqual(600, location.Value);
+				location.ClickAt(40);
+				Assert.AreEqual(360, location.Value);
 				Assert.AreEqual(2, changes);
 			}
 		}
