@@ -92,14 +92,14 @@ namespace SELDALIA.StellarResults.UnitTest
 				legend.Simulation = simulation;
 				Assert.AreEqual(2, legend.Controls.Count);
 				ToolStripMenuItem track = ClientDriver.Get<ToolStripMenuItem>(legend.Controls[0], "m_TrackAtAllToolStripMenuItem");
-				Assert.AreEqual("Track Crab Nebula at all observatories", track.Text);
+				Assert.AreEqual("This observatory tracked the following object throughout the simulation: Crab Nebula", track.Text);
 				track.PerformClick();
 			}
 			Assert.AreEqual("M1", simulation.Observatories[0].AstronomicalObjectBeingTracked);
 			Assert.AreEqual(string.Empty, simulation.Observatories[1].AstronomicalObjectBeingTracked);
 		}
 
-		private static Form ShowObservatories(Simulation simulation, DateTime utc, out List<TelescopeControl> telescopes)
+		internal static Form ShowObservatories(Simulation simulation, DateTime utc, out List<TelescopeControl> telescopes)
 		{
 			Form form = new Form();
 			ObservatoriesViewerControl viewer = new ObservatoriesViewerControl();
@@ -174,6 +174,8 @@ namespace SELDALIA.StellarResults.UnitTest
 				StringAssert.Contains("Astronomical Objects (2)", report.Text);
 				StringAssert.Contains("Sigma Octantis", report.Text);
 				StringAssert.Contains("Arecibo Observatory", report.Text);
+				// The constellation's cell is empty and keeps its column.
+				StringAssert.Contains("M1\tCrab Nebula\tUnknown\t\tRightAscensionDeclination\t", report.Text);
 
 				simulation.Name = "Renamed Sky";
 				ClientDriver.Get<ToolStripButton>(view, "m_RefreshToolStripButton").PerformClick();
