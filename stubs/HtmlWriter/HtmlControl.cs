@@ -73,6 +73,8 @@ namespace PELMEDEX.ThirdParty.HtmlWriter
             text = Regex.Replace(text, @"<(br|/p|/div|/h\d|/tr|/li|/table|/title)\b[^>]*>", "\r\n", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, @"</t[dh]\s*>|<t[dh]\b[^>]*/>", "\t", RegexOptions.IgnoreCase);
             text = WebUtility.HtmlDecode(Regex.Replace(text, @"<[^>]*>", string.Empty));
+            // The selection is dropped first: Mono's TextBox fails when the text under one is replaced.
+            Select(0, 0);
             Text = Regex.Replace(text, @"\s*\r\n\s*(\r\n\s*)+", "\r\n\r\n").Replace("\r\n ", "\r\n").Trim();
             m_IsReady = true;
             if (ReadyStateComplete != null)

@@ -177,6 +177,12 @@ namespace SELDALIA.StellarResults.UnitTest
 				// The constellation's cell is empty and keeps its column.
 				StringAssert.Contains("M1\tCrab Nebula\tUnknown\t\tRightAscensionDeclination\t", report.Text);
 
+				// Refresh loads the new report over a selection of the old one.
+				Form host = new Form();
+				components.Add(host);
+				host.Controls.Add(view);
+				host.Show();
+				report.SelectAll();
 				simulation.Name = "Renamed Sky";
 				ClientDriver.Get<ToolStripButton>(view, "m_RefreshToolStripButton").PerformClick();
 				StringAssert.StartsWith("Renamed Sky", report.Text);
