@@ -74,6 +74,9 @@ namespace SELDALIA.StellarResults.Client.UIElements.AstronomicalObjectsLegend {
         /// </summary>
         private void OnAstronomicalObjectsChanged() {
             this.Controls.Clear();
+            if ( m_AstronomicalObjects == null ) {
+                return;
+            }
             foreach ( AstronomicalObject item in m_AstronomicalObjects ) {
                 this.Controls.Add( new AstronomicalObjectLegendItem( item ) );
             }
