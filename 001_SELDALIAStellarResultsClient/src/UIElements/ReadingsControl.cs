@@ -38,6 +38,10 @@ namespace SELDALIA.StellarResults.Client.UIElements
                     // Re-assigning the same observatory keeps the existing log.
                     if (m_Observatory != value)
                     {
+                        if (m_Observatory != null)
+                        {
+                            m_Observatory.ReadingsTaken -= new EventHandler<PELMEDEX.EventArgs<Reading[]>>(m_Observatory_ReadingTaken);
+                        }
                         m_Observatory = value;
                         OnObservatoryChanged();        
                     }
@@ -63,6 +67,13 @@ namespace SELDALIA.StellarResults.Client.UIElements
             public ReadingsControl()
             {
                 this.InitializeComponent();
+                this.Disposed += delegate
+                {
+                    if (m_Observatory != null)
+                    {
+                        m_Observatory.ReadingsTaken -= new EventHandler<PELMEDEX.EventArgs<Reading[]>>(m_Observatory_ReadingTaken);
+                    }
+                };
                 // Starts the control with an empty log.
                 OnObservatoryChanged();
                 // Nothing more to do.
