@@ -318,7 +318,8 @@ namespace SELDALIA.StellarResults.Client.UIElements
 
 		protected virtual void OnObservatoryChanged()
 		{
-			// Assigning null to Observatory throws here.
+			// Nothing is subscribed when Observatory is assigned null.
+			if (m_Observatory == null) return;
 			m_Observatory.ObservatoryViewAngleChanged += new EventHandler<EventArgs<double>>(m_Observatory_ObservatoryViewAngleChanged);
 			m_Observatory.AstronomicalObjectBeingTrackedChanged += new EventHandler<EventArgs<string>>(m_Observatory_AstronomicalObjectBeingTrackedChanged);
 		}
