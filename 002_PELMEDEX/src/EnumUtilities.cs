@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using PELMEDEX.Collections;
 
 namespace PELMEDEX {
@@ -36,10 +37,12 @@ namespace PELMEDEX {
       if (useCache) {
         if (m_EnumDictionaries == null) {
           // create the dictionary
-          m_EnumDictionaries = new SerializableDictionary<Type, SerializableDictionary<int, string>>();
+          Interlocked.CompareExchange(ref m_EnumDictionaries, new SerializableDictionary<Type, SerializableDictionary<int, string>>(), null);
         }
-        else if (m_EnumDictionaries.ContainsKey(enumType)) { // the enum type is already in the mapping
-          return m_EnumDictionaries[enumType]; // return the mapping				
+        lock (m_EnumDictionaries) {
+          if (m_EnumDictionaries.ContainsKey(enumType)) { // the enum type is already in the mapping
+            return m_EnumDictionaries[enumType]; // return the mapping
+          }
         }
       }
       SerializableDictionary<int, string> newDataMap = new SerializableDictionary<int, string>();
