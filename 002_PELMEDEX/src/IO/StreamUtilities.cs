@@ -20,7 +20,8 @@ namespace PELMEDEX.IO
             {
                 // The buffer size comes from Length, so the stream must support seeking.
                 Byte[] buffer = new Byte[stream.Length];
-                // Reading starts at the stream's current position, not at its start.
+                // Reading starts at the beginning of the stream, whatever its current position.
+                stream.Position = 0;
                 stream.Read(buffer, 0, (int)stream.Length);
                 // Encoding.Default is the system's ANSI code page, so the result depends on the
                 // machine's settings.
