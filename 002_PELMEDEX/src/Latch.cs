@@ -29,11 +29,14 @@ namespace PELMEDEX {
     /// </summary>
     public void RunInsideLatch(VoidEventHandler handler) {
       Increment();
-      if (handler != null) {
-        handler();
+      try {
+        if (handler != null) {
+          handler();
+        }
+      } finally {
+        // In a finally block, so the latch is released even if the handler throws.
+        Decrement();
       }
-      // Not in a finally block, so if the handler throws the latch stays held.
-      Decrement();
     }
 
     public void RunLatchedOperation(VoidEventHandler handler) {
