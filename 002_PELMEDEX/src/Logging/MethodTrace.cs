@@ -432,7 +432,7 @@ namespace PELMEDEX.Logging
             // so 42 gives "OrderService.Submit : [Return] 42".
             LogEntry logEntry = new LogEntry
             (
-                string.Format(m_MethodPrefixReturnFormat, m_MethodName, result.ToString()),
+                string.Format(m_MethodPrefixReturnFormat, m_MethodName, result),
                 m_Category,
                 0,
                 0,
