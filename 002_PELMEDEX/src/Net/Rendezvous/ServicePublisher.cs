@@ -18,6 +18,7 @@ namespace PELMEDEX.Net.Rendezvous
 		private byte[] response;
 		private static RendezvousSettings m_RendezvousSettings;
 		private static ServiceData m_CurrentService;
+		private ServiceData m_Service;
 
 		public static RendezvousSettings RendezvousSettings
 		{
@@ -58,11 +59,13 @@ namespace PELMEDEX.Net.Rendezvous
 		public ServicePublisher(string serviceName)
 		{
 			m_CurrentService = null;
-			m_CurrentService = RendezvousSettings.Services.Get(serviceName);
+			m_Service = RendezvousSettings.Services.Get(serviceName);
+			m_CurrentService = m_Service;
 		}
 
 		public ServicePublisher(ServiceData serviceData)
 		{
+			m_Service = serviceData;
 			m_CurrentService = serviceData;
 		}
 
@@ -75,12 +78,12 @@ namespace PELMEDEX.Net.Rendezvous
 			BinaryFormatter binFormatter = new BinaryFormatter();
 			MemoryStream memStream = new MemoryStream();
 
-			memStream.Write(m_CurrentService.ServiceGuid.ToByteArray(), 0, 16);
+			memStream.Write(m_Service.ServiceGuid.ToByteArray(), 0, 16);
 			binFormatter.Serialize(memStream, endpointProps);
 			response = memStream.ToArray();
 
-			if (listener == null) listener = new UdpClient(m_CurrentService.Port);
-			listener.JoinMulticastGroup(IPAddress.Parse(m_CurrentService.Address), m_CurrentService.RouterHops);
+			if (listener == null) listener = new UdpClient(m_Service.Port);
+			listener.JoinMulticastGroup(IPAddress.Parse(m_Service.Address), m_Service.RouterHops);
 			Thread thread = new Thread(new ThreadStart(ThreadProc));
 			thread.Start();
 		}
@@ -89,7 +92,7 @@ namespace PELMEDEX.Net.Rendezvous
 		{
 			if (listener != null)
 			{
-				listener.DropMulticastGroup(IPAddress.Parse(m_CurrentService.Address));
+				listener.DropMulticastGroup(IPAddress.Parse(m_Service.Address));
 				listener.Close();
 				listener = null;
 			}
@@ -112,7 +115,7 @@ namespace PELMEDEX.Net.Rendezvous
 							receivedData.CopyTo(guidBytes, 0);
 							Guid receivedGuid = new Guid(guidBytes);
 
-							if (receivedGuid == m_CurrentService.ServiceGuid)
+							if (receivedGuid == m_Service.ServiceGuid)
 							{
 								listener.Send(response, response.Length, ep);
 							}
