@@ -191,7 +191,7 @@ namespace PELMEDEX.Reflection
         /// </summary>
         /// <param name="assemblyFile">The path of the assembly file to load into the wrapper.</param>
         public AssemblyInfoWrapper(string assemblyFile) :
-            this(Assembly.ReflectionOnlyLoadFrom(assemblyFile)) { }
+            this(Assembly.LoadFrom(assemblyFile)) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AssemblyInfoWrapper"/> class.
@@ -255,6 +255,27 @@ namespace PELMEDEX.Reflection
             if (Attributes.Length > 0)
             {
                 m_Culture = ((AssemblyCultureAttribute)Attributes[0]).Culture;
+            }
+
+            // Find the right string for the Trademark
+            Attributes = m_Assembly.GetCustomAttributes(typeof(AssemblyTrademarkAttribute), true);
+            if (Attributes.Length > 0)
+            {
+                m_Trademark = ((AssemblyTrademarkAttribute)Attributes[0]).Trademark;
+            }
+
+            // Find the right string for the FileVersion
+            Attributes = m_Assembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), true);
+            if (Attributes.Length > 0)
+            {
+                m_FileVersion = ((AssemblyFileVersionAttribute)Attributes[0]).Version;
+            }
+
+            // Find the right string for the Configuration
+            Attributes = m_Assembly.GetCustomAttributes(typeof(AssemblyConfigurationAttribute), true);
+            if (Attributes.Length > 0)
+            {
+                m_Configuration = ((AssemblyConfigurationAttribute)Attributes[0]).Configuration;
             }
 
             // Get the references
