@@ -368,9 +368,13 @@ namespace PELMEDEX.Reflection.InterfacePluginModel
                 }
                 catch (System.IO.FileNotFoundException)
                 {
-                    // Only FileNotFoundException depends on the flag. Other load errors, such as a
-                    // bad image, always propagate and stop the loop.
+                    // Only FileNotFoundException depends on the flag. A bad image is skipped, and
+                    // other load errors always propagate and stop the loop.
                     if (throwExceptionIfFileNotFound) { throw; }
+                }
+                catch (BadImageFormatException)
+                {
+                    // Native or non-assembly files are not plugins; continue with the next file.
                 }
             }
         }
