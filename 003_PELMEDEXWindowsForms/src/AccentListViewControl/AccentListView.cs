@@ -83,7 +83,21 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             }
             set
             {
+                if (_Items != null)
+                {
+                    _Items.RepaintControl -= new EventHandler(_Items_RepaintControl);
+                    _Items.ItemChanged -= new EventHandler(_Items_ItemChanged);
+                    _Items.ItemAdded -= new EventHandler(_Items_ItemAdded);
+                    _Items.ItemRemoved -= new EventHandler(_Items_ItemRemoved);
+                }
                 _Items = value;
+                if (_Items != null)
+                {
+                    _Items.RepaintControl += new EventHandler(_Items_RepaintControl);
+                    _Items.ItemChanged += new EventHandler(_Items_ItemChanged);
+                    _Items.ItemAdded += new EventHandler(_Items_ItemAdded);
+                    _Items.ItemRemoved += new EventHandler(_Items_ItemRemoved);
+                }
                 // Repaints the list and the control at once, so the new collection is drawn
                 // without waiting for the next paint.
                 pnlContent.Invalidate();
