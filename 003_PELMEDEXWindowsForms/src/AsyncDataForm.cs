@@ -235,8 +235,8 @@ namespace PELMEDEX.Windows.Forms
         /// <param name="formDirty">If the form is dirty, save the data off.</param>
         private void StoreData(bool formDirty)
         {
-            // Exceptions from the storage sequence are caught here, so EndInvoke in
-            // StoreDataCompleted has nothing to rethrow from it.
+            // Exceptions from the storage sequence are traced here and rethrown, so EndInvoke in
+            // StoreDataCompleted reports them on the form's thread.
             using (ScopeTrace scope = _Tracer.scope())
             {
                 if (formDirty)
@@ -248,7 +248,7 @@ namespace PELMEDEX.Windows.Forms
                     catch (Exception ex)
                     {
                         _Tracer.exception(ex, "Caught an exception while trying to save the data.");
-                        LocalizedMessageBox.Show(this, ErrorMessageSavingData, ErrorCaptionError, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        throw;
                     }
                 }
                 else
@@ -296,7 +296,19 @@ namespace PELMEDEX.Windows.Forms
                         _Tracer.status("Calling EndInvoke on StoreDataDelegate.");
                         // EndInvoke completes the asynchronous call and releases its resources. It
                         // must be called once for each BeginInvoke.
-                        helper.Del.EndInvoke(result);
+                        try { helper.Del.EndInvoke(result); }
+                        catch (Exception)
+                        {
+                            if (this.IsHandleCreated)
+                            {
+                                this.BeginInvoke(new MethodInvoker(delegate
+                                {
+                                    this.Cursor = Cursors.Default;
+                                    LocalizedMessageBox.Show(this, ErrorMessageSavingData, ErrorCaptionError, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                }));
+                            }
+                            return;
+                        }
 
                         _Tracer.status("Asynchronous storage of data completed successfully.  Closing this form.");
                         // Switch back to the main thread to make UI calls.
@@ -347,7 +359,13 @@ namespace PELMEDEX.Windows.Forms
                 catch (Exception ex)
                 {
                     _Tracer.exception(ex, "Caught an exception while trying to load the data.");
-                    LocalizedMessageBox.Show(this, ErrorMessageLoadingData, ErrorCaptionError, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    if (this.IsHandleCreated)
+                    {
+                        this.BeginInvoke(new MethodInvoker(delegate
+                        {
+                            LocalizedMessageBox.Show(this, ErrorMessageLoadingData, ErrorCaptionError, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        }));
+                    }
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		/// </summary>
 		private class RecordingForm : AsyncDataForm
 		{
-			public bool Loaded, Stored, Valid = true, FailLoad;
+			public bool Loaded, Stored, Valid = true, FailLoad, FailStore;
 			public bool ControlsShown { get { return _FormControlsPanel.Visible; } }
 			public void MarkDirty() { IsDirty = true; }
 			public void ClickOk() { _OkButton.PerformClick(); }
@@ -36,6 +36,10 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			protected override bool PerformDataStorageSequence()
 			{
+				if (FailStore)
+				{
+					throw new InvalidOperationException("disk full");
+				}
 				Stored = true;
 				return true;
 			}
@@ -132,6 +136,44 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				Assert.AreEqual(DialogResult.Cancel, form.ShowDialog());
 				Assert.AreEqual("Error", caption);
 				Assert.IsFalse(form.Stored);
+			}
+		}
+
+		/// <summary>
+		/// OK on changes whose storage fails: the error is shown once the storage has ended, and the
+		/// dialog stays open with the changes until the user closes it, and then gives no OK.
+		/// </summary>
+		[Test()]
+		public void AFailedStoreShowsTheErrorAndKeepsTheDialogOpen()
+		{
+			using (RecordingForm form = new RecordingForm())
+			using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
+			{
+				form.FailStore = true;
+				string caption = null;
+				System.Windows.Forms.Timer closer = null;
+				user.Interval = 100;
+				user.Tick += delegate
+				{
+					if (!form.ControlsShown)
+						return;
+					if (caption != null)
+					{
+						user.Stop();
+						form.Close();
+					}
+					else if (closer == null)
+					{
+						closer = CloseMessageBox(text => caption = text);
+						form.MarkDirty();
+						form.ClickOk();
+					}
+				};
+				user.Start();
+
+				Assert.AreEqual(DialogResult.Cancel, form.ShowDialog());
+				closer.Dispose();
+				Assert.AreEqual("Error", caption);
 			}
 		}
 
