@@ -792,14 +792,14 @@ namespace PELMEDEX.Windows.Forms.Audio
     /// </summary>
     private void volumeSlider_ValueChanged(object sender, EventArgs e)
     {
-      OnVolumeChanged();
-
       // The control has its own internal value; only change when not at the minimum value.
       if (volumeSlider.Value != volumeSlider.Minimum)
       {
         // Take off mute.
         OnMute(false, false);
       }
+
+      OnVolumeChanged();
     }
 
     private void speed_ValueChanged(object sender, EventArgs e)

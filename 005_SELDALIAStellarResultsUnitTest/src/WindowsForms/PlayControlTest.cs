@@ -50,8 +50,8 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		{
 			using (PlayControl player = new PlayControl())
 			{
-				int changes = 0;
-				player.VolumeChanged += delegate { changes++; };
+				int changes = 0, heard = -1;
+				player.VolumeChanged += delegate { changes++; heard = player.Volume; };
 
 				player.Volume = 40;
 				Click(player, "mute");
@@ -65,6 +65,8 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				player.Volume = 70;
 				Assert.IsFalse(player.Mute);
 				Assert.AreEqual(70, player.Volume);
+				// Listeners hear the new volume, not the muted one.
+				Assert.AreEqual(70, heard);
 			}
 		}
 
