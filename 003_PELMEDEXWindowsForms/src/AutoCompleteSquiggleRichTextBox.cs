@@ -254,7 +254,7 @@ namespace PELMEDEX.Windows.Forms
                 else if (startIndex != 0)
                     ++startIndex;
 
-                if (endIndex != -1)
+                if (endIndex >= startIndex)
                     return Text.Substring(startIndex, endIndex - startIndex).Trim();
 
                 return string.Empty;
@@ -925,7 +925,7 @@ namespace PELMEDEX.Windows.Forms
             string finalText = string.Empty;
 
             int tokenPosition = TokenPosition;
-            int newSelectionStart = Text.Length;
+            int newSelectionStart = -1;
 
             // No separator yet: the text becomes "<choice>; ", replacing whatever was typed.
             if (tokenPosition == -1)
@@ -957,8 +957,8 @@ namespace PELMEDEX.Windows.Forms
 
             Text = finalText;
             SelectionLength = 0;
-            // The caret goes to newSelectionStart plus the choice length.
-            SelectionStart = newSelectionStart + selectedText.Length;
+            // The caret goes just after the inserted choice and its separator.
+            SelectionStart = newSelectionStart == -1 ? finalText.Length : newSelectionStart;
         }
 
         private void _toolstripdropdown_Closing(object sender, ToolStripDropDownClosingEventArgs e)
