@@ -628,9 +628,9 @@ namespace PELMEDEX.Windows.Forms
                 return;
             }
 
-            if (e.KeyCode == Keys.Up)
+            if (e.KeyCode == Keys.Up && _lvAutoComplete.SelectedIndices.Count > 0)
             {
-                // SelectedIndices[0] assumes one item is selected. With no selection it throws.
+                // SelectedIndices[0] is only read when an item is selected.
                 // The text shows the item the Up key is moving to, stopping at the first item.
                 if (_lvAutoComplete.SelectedIndices[0] == 0)
                 {
@@ -644,7 +644,7 @@ namespace PELMEDEX.Windows.Forms
                 }
             }
 
-            if (e.KeyCode == Keys.Down)
+            if (e.KeyCode == Keys.Down && _lvAutoComplete.SelectedIndices.Count > 0)
             {
                 // Same for Down: the text and Tag follow the item below the selection, stopping at
                 // the last item.
