@@ -110,7 +110,14 @@ namespace PELMEDEX.Windows.Forms
         public IAutoCompleteProvider AutoCompleteProvider
         {
             get { return _autoCompleteProvider; }
-            set { _autoCompleteProvider = value; }
+            set
+            {
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted -= LookupCompleted;
+                _autoCompleteProvider = value;
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted += LookupCompleted;
+            }
         }
 
         /// <summary>
@@ -589,6 +596,7 @@ namespace PELMEDEX.Windows.Forms
             if (prov == null)
                 return;
             _autoCompleteProvider = prov;
+            _autoCompleteProvider.LookupEntryCompleted -= LookupCompleted;
             _autoCompleteProvider.LookupEntryCompleted += LookupCompleted;
             if (parentForm != null)
             {
@@ -950,7 +958,7 @@ namespace PELMEDEX.Windows.Forms
             _CachedTokenEntries.Add(new TokenItem(selectedText, tag));
             string replacementText = string.Empty;
             int tokenpos = TokenPosition;
-            int selectpos = Text.Length;
+            int selectpos = -1;
             // With no separator in the text, the whole text is replaced by the chosen token
             // followed by the separator and a space. For "jo" and "John" this gives "John; ".
             if (tokenpos == -1)
@@ -994,10 +1002,10 @@ namespace PELMEDEX.Windows.Forms
             }
             Text = replacementText;
             SelectionLength = 0;
-            // selectpos already counts the text before the insertion point, so adding the token
-            // length moves the caret toward the end of the new token. For "ab; c" with the token
-            // "xyz", selectpos is 5 and the caret goes to 8.
-            SelectionStart = selectpos + selectedText.Length;
+            // selectpos is set only when the token is inserted before the caret, and then already
+            // counts the new token, so the caret lands right after it. Otherwise the caret goes to
+            // the end of the new text. For "ab; c" with the token "xyz", the caret goes to 9.
+            SelectionStart = selectpos >= 0 ? selectpos : replacementText.Length;
         }
 
 
@@ -1114,8 +1122,7 @@ namespace PELMEDEX.Windows.Forms
             {
                 if (TokenizeTextbox)
                 {
-                    // Tab in tokenized mode inserts the item after the selected one, except at the
-                    // last item.
+                    // Tab in tokenized mode inserts the selected item as a token.
                     if (_lvAutoComplete.SelectedIndices[0] ==
                         _lvAutoComplete.Items.Count - 1)
                     {
@@ -1129,9 +1136,9 @@ namespace PELMEDEX.Windows.Forms
                     {
                         TokenizeText(
                             _lvAutoComplete.Items[
-                                _lvAutoComplete.SelectedIndices[0] + 1].Text,
+                                _lvAutoComplete.SelectedIndices[0]].Text,
                             _lvAutoComplete.Items[
-                                _lvAutoComplete.SelectedIndices[0] + 1].Tag);
+                                _lvAutoComplete.SelectedIndices[0]].Tag);
                     }
                 }
                 else if (e.KeyData == (Keys.Shift | Keys.Tab))

@@ -186,6 +186,21 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
+		public void TabInTheOfferTakesTheChosenTokenAndPutsTheCaretAfterIt()
+		{
+			var box = Place(new AutoCompleteTokenizedTextBox { TokenizeTextbox = true });
+			box.SetProvider(new PlanetProvider(), _Form);
+			box.Text = "m";
+			box.SelectionStart = box.Text.Length;
+
+			// Down offers Mars and Mercury and goes into the list on Mars; Tab takes it.
+			ClientDriver.PressInDialog(_Form, Keys.Down, Keys.Down, Keys.Tab);
+
+			Assert.AreEqual("Mars; ", box.Text);
+			Assert.AreEqual(box.Text.Length, box.SelectionStart);
+		}
+
+		[Test()]
 		public void ClickOnATaggedTokenSelectsAndReportsIt()
 		{
 			var box = Add(new ClickedTokenizedTextBox { TokenizeTextbox = true });
