@@ -15,10 +15,11 @@ namespace PELMEDEX.Windows.Forms
         protected override void OnDropDown(EventArgs e)
         {
             // Widths are measured as plain text in the control's Font, which only matches items
-            // drawn by the system. This throws every time the list opens in an owner-draw mode.
+            // drawn by the system. Resizing is skipped in an owner-draw mode.
             if (DrawMode != DrawMode.Normal)
             {
-                throw new NotSupportedException();
+                base.OnDropDown(e);
+                return;
             }
 
             if (Items.Count > 0)
