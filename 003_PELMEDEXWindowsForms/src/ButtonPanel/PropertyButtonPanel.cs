@@ -44,7 +44,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
             get { return btnHelp.Visible; }
             set
             {
-                if (btnHelp.Visible != value)
+                if (btnHelp.Visible != value || !value)
                 {
                     btnHelp.Visible = value;
                 }
