@@ -51,7 +51,7 @@ namespace PELMEDEX.Windows.Forms.Design
         {
           // The component's site container is cast to IDesignerHost to ask the host for the
           // designer it created for this component.
-          _TargetDesigner = (TDesigner)((IDesignerHost)_TargetComponent.Site.Container).GetDesigner(_TargetComponent);
+          _TargetDesigner = (TDesigner)((IDesignerHost)TargetComponent.Site.Container).GetDesigner(TargetComponent);
         }
 
         return _TargetDesigner;
@@ -75,8 +75,8 @@ namespace PELMEDEX.Windows.Forms.Design
     {
       // Setting through the PropertyDescriptor rather than directly lets the designer see the
       // change, so undo and serialization pick it up.
-      PropertyDescriptor property = TypeDescriptor.GetProperties(_TargetComponent)[propertyName];
-      property.SetValue(_TargetComponent, value);
+      PropertyDescriptor property = TypeDescriptor.GetProperties(TargetComponent)[propertyName];
+      property.SetValue(TargetComponent, value);
     }
 
     /// <summary>
