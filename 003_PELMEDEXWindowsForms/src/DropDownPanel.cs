@@ -719,6 +719,8 @@ namespace PELMEDEX.Windows.Forms
                 }
                 
                 _PanelHeader.Height = value;
+                _PanelContent.Location = new Point(PanelContentMargin, value);
+                _PanelContent.Height = Height - value - PanelContentMargin;
                 // The paths depend on the header height, so they are rebuilt here.
                 CreatePaths();
             }
@@ -1283,6 +1285,7 @@ namespace PELMEDEX.Windows.Forms
 
         private void PanelHeader_MouseUp(object sender, MouseEventArgs e)
         {
+            bool moved = _MouseMoved;
             if (e.Button == MouseButtons.Left)
             {
                 _MouseLeftButtonDown = false;
@@ -1294,7 +1297,7 @@ namespace PELMEDEX.Windows.Forms
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    if (!_MouseMoved)
+                    if (!moved)
                     {
                         SwitchStatus();
                     }
@@ -1357,7 +1360,7 @@ namespace PELMEDEX.Windows.Forms
         {
             // Leaving a child control into another point of the content area does not start the
             // countdown, because the cursor is still inside.
-            if (!ClientRectangle.Contains(PointToClient(Cursor.Position)))
+            if (!ClientRectangle.Contains(_PanelContent.PointToClient(Cursor.Position)))
             {
                 StartAutoCollapseTimer();
             }
@@ -1365,7 +1368,7 @@ namespace PELMEDEX.Windows.Forms
 
         private void DropDownPanel_MouseEnter(object sender, EventArgs e)
         {
-            if (ClientRectangle.Contains(PointToClient(Cursor.Position)))
+            if (ClientRectangle.Contains(_PanelContent.PointToClient(Cursor.Position)))
             {
                 StopAutoCollapseTimer();
             }
