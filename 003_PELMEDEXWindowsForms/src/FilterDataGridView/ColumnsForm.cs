@@ -168,7 +168,7 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
 						// Pieces of the Sort string are split on commas, then each piece on
 						// spaces: the first token is the column name and the second is the
 						// direction.
-						string sort = m_BindingSource.Sort.Replace(", ", " ");
+						string sort = m_BindingSource.Sort.Replace(", ", ",");
 						string[] sorts = sort.Split(new char[] { ',' });
 						foreach (string s in sorts)
 						{
@@ -307,7 +307,7 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
 					m_SortingSelectedColumnsListView.Items.Add(new ColumnsListViewItem(item.Tag as DataGridViewColumn));
 
 					DataGridViewColumn column = item.Tag as DataGridViewColumn;
-					column.DisplayIndex = m_ColumnsSelectedColumnsListView.Items.Count;
+					column.DisplayIndex = m_ColumnsSelectedColumnsListView.Items.Count - 1;
 					// Visibility changes on the grid column right away, not when OK is pressed.
 					column.Visible = true;
 				}

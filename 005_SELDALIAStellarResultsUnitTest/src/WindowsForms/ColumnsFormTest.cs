@@ -109,6 +109,18 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
+		public void ASortOnSeveralColumnsIsListedWhole()
+		{
+			m_Source.Sort = "Magnitude DESC, Name ASC";
+			using (ColumnsForm form = new ColumnsForm(m_Grid))
+			{
+				form.Show(m_Host);
+				Assert.AreEqual(2, Field<ListView>(form, "m_SortingSortedOnListView").Items.Count);
+				form.Close();
+			}
+		}
+
+		[Test()]
 		public void HidingAndMovingColumnsChangesTheGridAtOnce()
 		{
 			using (ColumnsForm form = new ColumnsForm(m_Grid))
