@@ -229,7 +229,7 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
             // 
             // m_BindingNavigator
             // 
-            this.m_BindingNavigator.AddNewItem = this.bindingNavigatorCountItem;
+            this.m_BindingNavigator.AddNewItem = null;
             this.m_BindingNavigator.CountItem = this.bindingNavigatorCountItem;
             this.m_BindingNavigator.DeleteItem = null;
             this.m_BindingNavigator.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
