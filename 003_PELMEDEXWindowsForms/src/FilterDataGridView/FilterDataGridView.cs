@@ -472,7 +472,7 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
                     if(this.m_DotNetBarManager != null && this.m_DotNetBarManager.IsDefinitionLoaded == true && this.m_DotNetBarManager.ContextMenus["cmFilters"] != null &&
                        this.m_DotNetBarManager.ContextMenus["cmFilters"].SubItems["cmiSidePanel"] != null)
                     {
-                        if (m_FilterSideBar.Visible && m_FilterSideBar.AutoHide)
+                        if (m_FilterSideBar.Visible)
                         {
                             m_DotNetBarManager.ContextMenus["cmFilters"].SubItems["cmiSidePanel"].Text = Properties.Resources.HideSidePanel;
                         }
