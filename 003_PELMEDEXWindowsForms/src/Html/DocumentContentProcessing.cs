@@ -38,6 +38,10 @@ namespace PELMEDEX.Windows.Forms.Html
 			{
 				mshtml.IHTMLDocument2 htmlDocument = new mshtml.HTMLDocumentClass();
 
+				// Design mode is set before write so that scripts in the markup do not run while
+				// it is parsed.
+				htmlDocument.designMode = "On";
+
 				htmlDocument.write(html);
 				htmlDocument.close();
 
