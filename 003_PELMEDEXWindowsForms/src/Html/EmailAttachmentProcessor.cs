@@ -48,7 +48,7 @@ namespace PELMEDEX.Windows.Forms.Html
 				foreach (IHTMLElement htmlElement in elementCollection)
 				{
 					string value = htmlElement.getAttribute(tag, 0) as string;
-					if (!string.IsNullOrEmpty(value))
+					if (!string.IsNullOrEmpty(value) && value.StartsWith("cid:", StringComparison.OrdinalIgnoreCase))
 					{
 						contentIds.Add(GetContentIdentifierString(value));
 					}
@@ -57,8 +57,8 @@ namespace PELMEDEX.Windows.Forms.Html
 		}
 
 		/// <summary>
-		/// Drops the first four characters without checking them, so every non-empty value counts
-		/// as a reference; a value shorter than four characters throws and ends the whole scan.
+		/// Drops the first four characters without checking them; callers pass only values that
+		/// start with the cid prefix.
 		/// </summary>
 		static string GetContentIdentifierString( string imageSrcAttributeValue )// Removes the "CID:" string from the beginning of the HTML srcATTRIBUTE (CID = Content identifier)
 		{
