@@ -139,10 +139,10 @@ namespace PELMEDEX.Windows.Forms.Html
 			}
 			set
 			{
-				int actualFontValue;
-				// The value is treated as a table key here, and the stored value is what the box
-				// shows.
-				if (_FontSizes.TryGetValue(value, out actualFontValue))
+				// A point size is shown as given; an HTML size from 1 to 7 is shown as its point
+				// size.
+				int actualFontValue = _FontSizes.ContainsKey(value) ? value : FindFontSizeByPixel(value);
+				if (actualFontValue != -1)
 				{
 					_ToolStripComboBox.Text = actualFontValue.ToString();
 				}
