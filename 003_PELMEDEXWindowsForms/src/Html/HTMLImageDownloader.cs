@@ -25,7 +25,14 @@ namespace PELMEDEX.Windows.Forms.Html
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 using (System.IO.Stream str = webClient.OpenRead(imageUrl))
                 {
-                    if (str != null) bmp = new Bitmap(str);
+                    if (str != null)
+                    {
+                        // GDI+ reads from the stream for the life of the bitmap, so it gets its own copy.
+                        System.IO.MemoryStream ms = new System.IO.MemoryStream();
+                        str.CopyTo(ms);
+                        ms.Position = 0;
+                        bmp = new Bitmap(ms);
+                    }
                 }
             }
 
