@@ -148,7 +148,7 @@ namespace PELMEDEX.Windows.Forms.Html
 
                     htmlDocument3 = htmlDocument.DomDocument as IHTMLDocument3;
                     // Both interfaces come from the same DomDocument object, so the finally block
-                    // releases that object through two wrappers.
+                    // releases that object only once.
                     htmlDocument2 = htmlDocument3 as IHTMLDocument2;
                     if (htmlDocument3 == null || htmlDocument2 == null)
                         return;
@@ -185,7 +185,7 @@ namespace PELMEDEX.Windows.Forms.Html
             finally
             {
                 //* Free the COM! *//
-                if (htmlDocument2 != null) Marshal.ReleaseComObject(htmlDocument2);
+                if (htmlDocument2 != null && !ReferenceEquals(htmlDocument2, htmlDocument3)) Marshal.ReleaseComObject(htmlDocument2);
                 // Every acquired COM wrapper is released here whether the method returned early,
                 // finished or threw; each is null-checked because an early return may leave some
                 // unset.
