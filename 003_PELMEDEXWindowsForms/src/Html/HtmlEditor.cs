@@ -165,6 +165,23 @@ namespace PELMEDEX.Windows.Forms.Html
 				{
 					_activeXInstance.SetClientSite(this);
 				}
+				else
+				{
+					htmlEditorCtrl.HandleCreated += OnHtmlEditorCtrlHandleCreated;
+				}
+			}
+		}
+
+		private void OnHtmlEditorCtrlHandleCreated(object sender, EventArgs e)
+		{
+			if (_activeXInstance != null || _isDisposed)
+			{
+				return;
+			}
+			_activeXInstance = (PELMEDEX.Interop.Windows.IOleObject)htmlEditorCtrl.ActiveXInstance;
+			if (_activeXInstance != null)
+			{
+				_activeXInstance.SetClientSite(this);
 			}
 		}
 
@@ -934,7 +951,7 @@ namespace PELMEDEX.Windows.Forms.Html
 		public List<Keys> ControlKeysFilter
 		{
 			get { return htmlEditorCtrl.CustomControlKeysFilter; }
-			set { htmlEditorCtrl.CustomKeysFilter = value; }
+			set { htmlEditorCtrl.CustomControlKeysFilter = value; }
 		}
 
 		public List<Keys> KeysFilter
@@ -1343,7 +1360,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					// InitNew and Load below then replace its whole content rather than appending
 					// to an older document.
 					htmlEditorCtrl.Navigate("about:blank");
-					TraceTopics.HTMLEditor.note("Document Encoding:{}", htmlEditorCtrl.Document.Encoding);
+					TraceTopics.HTMLEditor.note("Document Encoding:{}", htmlEditorCtrl.Document != null ? htmlEditorCtrl.Document.Encoding : null);
 
 					if (htmlEditorCtrl.Document != null && htmlEditorCtrl.Document.DomDocument != null)
 					{
