@@ -16,7 +16,7 @@ namespace PELMEDEX.Windows.Forms.Html
             // command target is skipped without error.
             Guard.ArgumentNotNull(htmlDomDocument, "htmlDomDocument");
 
-            IOleCommandExec(commandId, parameterIn, htmlDomDocument);
+            IOleCommandExec(commandId, promptUser, parameterIn, htmlDomDocument);
         }
         #region PrivateMembers
 
@@ -24,7 +24,7 @@ namespace PELMEDEX.Windows.Forms.Html
         /// Attempts to execute a command through IOleCommandExec interface, primarily to get access to the 
         /// options dialog for the HTML editor.
         /// </summary>
-        private static bool IOleCommandExec(uint commandId, object parameterIn, object htmlDomDocument)
+        private static bool IOleCommandExec(uint commandId, uint promptUser, object parameterIn, object htmlDomDocument)
         {
             IOleCommandTarget oleCommand = null;
             IntPtr pCmdGuid = IntPtr.Zero;
@@ -63,7 +63,7 @@ namespace PELMEDEX.Windows.Forms.Html
                 Marshal.GetNativeVariantForObject(parameterIn, inVariant);
 
                 // Success means Exec returned S_OK, which is 0.
-                hr = oleCommand.Exec(pCmdGuid, commandId, (uint)0, inVariant, IntPtr.Zero) == 0;
+                hr = oleCommand.Exec(pCmdGuid, commandId, promptUser, inVariant, IntPtr.Zero) == 0;
             }
 
             catch (Exception ex)
