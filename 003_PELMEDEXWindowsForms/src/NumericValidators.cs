@@ -129,9 +129,9 @@ namespace PELMEDEX.Windows.Forms
                 case ESCAPE_KEY:
                     return true;
                 default:
-                    // This check appends the character at the end rather than at the caret, so a
-                    // digit typed mid-text is judged as though added last.
-                    return IsLegalValue(s + c.ToString());
+                    // The character is inserted at the caret, so the check applies to the text the
+                    // keystroke would produce.
+                    return IsLegalValue(s.Insert(pos, c.ToString()));
             }
         }
     }
@@ -169,9 +169,9 @@ namespace PELMEDEX.Windows.Forms
                 case ESCAPE_KEY:
                     return true;
                 default:
-                    // Like the positive validator, the digit is appended at the end rather than
-                    // inserted at the caret.
-                    return IsLegalValue(s + c.ToString());
+                    // Like the positive validator, the digit is inserted at the caret rather than
+                    // appended at the end.
+                    return IsLegalValue(s.Insert(pos, c.ToString()));
             }
         }
     }

@@ -60,6 +60,8 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			// A minus anywhere but first is refused; the key is judged where the caret is.
 			Assert.IsFalse(integer.Validate('-', 1, "5"));
 			Assert.IsTrue(integer.Validate('1', 0, "5"));
+			Assert.IsFalse(NumericTextBoxValidatorFactory.CreateValidator(NumericTextBoxMode.PositiveInteger).Validate('3', 0, "214748364"));
+			Assert.IsFalse(NumericTextBoxValidatorFactory.CreateValidator(NumericTextBoxMode.NegativeInteger).Validate('5', 0, "-3"));
 		}
 	}
 }
