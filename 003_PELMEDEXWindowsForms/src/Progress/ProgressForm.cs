@@ -96,6 +96,7 @@ namespace PELMEDEX.Windows.Forms.Progress
                 m_ProgressBar.Value = m_ProgressBar.Minimum;
                 m_PropertyButtonPanel.btnCancel.Enabled = true;
                 m_PropertyButtonPanel.btnCancel.Text = Resources.CancelTextBeforeFinish;
+                m_Timer.Start();
                 // This must come last, because all handlers above have to be attached before the
                 // worker starts raising events.
                 m_ExportBackgroundWorker.RunWorkerAsync();
@@ -149,7 +150,6 @@ namespace PELMEDEX.Windows.Forms.Progress
             m_ProgressWorker.ProgressChanged += new EventHandler<ProgressChangedEventArgs>(OnWorkerProgressChanged);
             // The elapsed count restarts with each run.
             m_SecondCount = 0;
-            m_Timer.Start();
             m_ProgressWorker.Execute(m_ProgressWorkerParameters);
         }
 

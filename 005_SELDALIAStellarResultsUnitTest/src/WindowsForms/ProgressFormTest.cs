@@ -57,6 +57,11 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			ClientDriver.PumpUntil(() => bar.Value == 50);
 			Assert.AreSame(parameters, worker.Parameters);
+			// The elapsed time counts the seconds while the job runs.
+			Label elapsed = Find<Label>(form, "m_TimeElapsedLabel");
+			string started = elapsed.Text;
+			ClientDriver.PumpUntil(() => elapsed.Text != started);
+			Assert.AreNotEqual(started, elapsed.Text);
 			Assert.AreEqual("Writing rows", buttons.Message);
 			StringAssert.Contains("50", Find<Label>(form, "m_PercentLoadedLabel").Text);
 			Assert.IsFalse(open.Enabled);
