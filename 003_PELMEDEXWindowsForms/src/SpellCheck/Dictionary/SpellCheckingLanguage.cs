@@ -82,7 +82,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
             {
                 // Combines the two hashes, multiplying by 397 to spread Id values. unchecked lets
                 // the product wrap instead of throwing. A null field hashes as 0.
-                return ((Id != null ? Id.GetHashCode() : 0)*397) ^ (SpellChecker != null ? SpellChecker.GetHashCode() : 0);
+                return ((Id != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Id) : 0)*397) ^ (SpellChecker != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(SpellChecker) : 0);
             }
         }
 
