@@ -52,10 +52,16 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       {
         // The finalizer releases the reference only if Dispose has not already done so and set the
         // field to null.
-        if (m_Object != null)
+        try
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(m_Object);
-          m_Object = null;
+          if (m_Object != null)
+          {
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_Object);
+            m_Object = null;
+          }
+        }
+        catch
+        {
         }
       }
 
@@ -256,8 +262,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       public Disp_WordDocument(object Doc)
         : base(Doc)
       {
-        // The subclass keeps a second reference to the same object, which its Dispose and
-        // finalizer release after the base has released its own.
+        // The subclass keeps a second reference to the same object; its Dispose releases the
+        // object once, through this reference.
         m_officeDoc = Doc;
       }
 
@@ -319,6 +325,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       /// </summary>
       public override void Dispose()
       {
+        m_Object = null;
         base.Dispose();
         if (m_officeDoc != null)
         {
@@ -386,6 +393,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       /// </summary>
       public override void Dispose()
       {
+        m_Object = null;
         base.Dispose();
         if (m_officeDocs != null)
         {
@@ -446,6 +454,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       /// </summary>
       public override void Dispose()
       {
+        m_Object = null;
         base.Dispose();
         if (m_officeSugg != null)
         {
@@ -523,6 +532,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       /// </summary>
       public override void Dispose()
       {
+        m_Object = null;
         base.Dispose();
         if (m_officeSuggs != null)
         {
@@ -680,6 +690,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
       /// </summary>
       public override void Dispose()
       {
+        m_Object = null;
         base.Dispose();
         if (m_officeApp != null)
         {
