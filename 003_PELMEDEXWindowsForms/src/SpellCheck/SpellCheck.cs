@@ -114,6 +114,9 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
                     // CanceledRunningThread before the new run begins.
                     if (_SpellingWorkThread != null && _SpellingWorkThread.IsBusy) {
                         InternalStopChecking(true, SpellCompletedReason.CanceledRunningThread);
+                        lock(_ListOfWordsToCheck) {
+                            _SpellingWorkThread = null;
+                        }
                     }
 
                     //we use this list to hold all the words that were found with spelling errors, it's our strongly
@@ -255,6 +258,9 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
                             // The queue is shared with the parsing and stopping code, so every
                             // read and removal happens under its lock.
                             lock(_ListOfWordsToCheck) {
+                                if(sender != _SpellingWorkThread) {
+                                    return;
+                                }
                                 if(_ListOfWordsToCheck.Count > 0) {
                                     curWord = _ListOfWordsToCheck[0];
                                     _ListOfWordsToCheck.RemoveAt(0);
@@ -281,7 +287,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
                                         // Results that arrive after a stop are dropped, so
                                         // listeners see nothing once they have been told the run
                                         // ended.
-                                        if(!_IsTerminated) {
+                                        if(!_IsTerminated && sender == _SpellingWorkThread) {
                                             OnSpellCheckResults(new SpellResultArgs(curWord));
                                         }
                                     } else {
@@ -299,7 +305,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
                             }
                             // An empty queue ends the run with SpellCheckCompleted. The method
                             // returns on that path without reaching the Terminate call below.
-                            if (mylistOfWordsToCheckCount == 0)
+                            if (mylistOfWordsToCheckCount == 0 && sender == _SpellingWorkThread)
                             {
                                 InternalStopChecking(false,SpellCompletedReason.SpellCheckCompleted);
                                 return;
@@ -310,8 +316,10 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
 
                     TraceTopics.SpellCheck.status("Getting ready to stop the spell checking thread.  Shut down the engine now");
                     // This is reached only after a stop signal or after the engine reports it is
-                    // no longer initialized.
-                    _SpellChecker.Terminate();
+                    // no longer initialized. A worker replaced by a new run leaves the engine to it.
+                    if (sender == _SpellingWorkThread) {
+                        _SpellChecker.Terminate();
+                    }
 
                 } catch (Exception ex) {
                     TraceTopics.SpellCheck.exception(ex, "Catching exception in the spell checking thread");
@@ -406,7 +414,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
 
                     // The text is trimmed only for its length, which sets the end cursor. Word
                     // lookups below index the untrimmed _SpellcheckText.
-                    string strText = bodyText.Trim();
+                    string strText = bodyText.TrimEnd();
 
                     //first time in we'll start searching from the beginning of the message
                     //setting specicially that we want to start at the beginning of the body
