@@ -226,7 +226,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 			// selected suggestion.
 			OnHandleSpellCheckAction(new SpellCheckActionArgs(SpellCheckAction.Replace, _currentWord,
 				_haveModifiedSuggestion ? _modifiedMispelledWord : null,
-				_haveModifiedSuggestion ? _richTextBoxMispelled.Text.Trim() : _listBoxSuggestions.Text), true);
+				_haveModifiedSuggestion ? _richTextBoxMispelled.Text : _listBoxSuggestions.Text), true);
 		}
 
 		#endregion
@@ -271,10 +271,10 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 		{
 			OnHandleSpellCheckAction(new SpellCheckActionArgs(SpellCheckAction.Replace, _currentWord,
 				_haveModifiedSuggestion ? _modifiedMispelledWord : null,
-				_haveModifiedSuggestion ? _richTextBoxMispelled.Text.Trim() : _listBoxSuggestions.Text), true);
+				_haveModifiedSuggestion ? _richTextBoxMispelled.Text.Trim() : _listBoxSuggestions.Text), false);
 
-			// OnHandleSpellCheckAction has already advanced to the next word, because
-			// processNextWord is true. This line then advances again.
+			// processNextWord is false, so OnHandleSpellCheckAction does not advance; this line
+			// advances to the next word.
 			this.ProcessNextWord();
 		}
 
@@ -326,6 +326,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 						TraceTopics.SpellCheck.note("No suggestions for wordChecked={}", _currentWord.Word);
 						_listBoxSuggestions.Items.Add(SpellCheckNoSuggestions);
 						_listBoxSuggestions.Enabled = false;
+						_buttonChange.Enabled = false;
+						_buttonChangeAll.Enabled = false;
 					}
 					
 					// always set the yes button as teh accept button
@@ -406,6 +408,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 					// Keeps only the text after the last line feed, so the context never reaches
 					// back into the previous line.
 					body.Append(strPrevText.Substring(start + TextLineFeed.Length));
+					iStart += start + TextLineFeed.Length;
 				}
 
 				// The misspelled word begins at this offset in the displayed snippet, and this is
@@ -441,8 +444,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 				_modifiedMispelledWord = new MispelledWord();
 				_modifiedMispelledWord.Word = body.ToString();
 				_modifiedMispelledWord.iWordLen = body.Length;
-				// Records the start of the prefix as iStart, before any text is trimmed at a line
-				// feed.
+				// Records the body offset where the displayed snippet begins, after any text is
+				// trimmed at a line feed.
 				_modifiedMispelledWord.iWordStart = iStart;
 				_modifiedMispelledWord.eStatus = MispelledWord.SpellStatus.eSpellStatusMisspelled;
 
@@ -459,7 +462,9 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 			{
 				TraceTopics.SpellCheck.exception(e, "Setting the mispelled word into the spellCheck form");
 				// Fallback: shows the bare word without context, and still returns true.
+				_modifiedMispelledWord = _currentWord.MispelledWord;
 				_richTextBoxMispelled.Text = _currentWord.MispelledWord.Word;
+				this.ResetMispelledTextChanged();
 			}
 			return true;
 		}
@@ -616,6 +621,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 						TraceTopics.SpellCheck.note("No suggestions for wordChecked={}", wordChecked.Word);
 						_listBoxSuggestions.Items.Add(SpellCheckNoSuggestions);
 						_listBoxSuggestions.Enabled = false;
+						_buttonChange.Enabled = false;
+						_buttonChangeAll.Enabled = false;
 					}
 
 					
@@ -649,6 +656,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 			_buttonIgnore.Enabled = false;
 			_buttonIgnoreAll.Enabled = false;
 			_buttonChangeAll.Enabled = false;
+			_buttonChange.Enabled = true;
 			this._haveModifiedSuggestion = true;
 		}
 		#endregion
@@ -661,6 +669,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 			_buttonIgnore.Enabled = true;
 			_buttonIgnoreAll.Enabled = true;
 			_buttonChangeAll.Enabled = true;
+			_buttonChange.Enabled = true;
 			this._haveModifiedSuggestion = false;
 		}
 		#endregion
@@ -801,10 +810,11 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 				}
 
 				int positionAdjustment = 0;
+				int wordStart = 0;
 				if (args.MispelledSuggestionWord == null)
 				{
 					// no mispelled suggestion was set on this word, so use the checked.iWordStart to determine the positional adjustment
-					int wordStart = args.CheckedWord.MispelledWord.iWordStart;
+					wordStart = args.CheckedWord.MispelledWord.iWordStart;
 					// figure out if the replacement is longer or shorter than the original word to determine the word position adjustments
 					positionAdjustment = args.Suggestion.Length - args.CheckedWord.Word.Length;
 
@@ -814,7 +824,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 				else
 				{
 					// otherwise, use the misspelled.iWordStart position to update the positioning adjustments
-					int wordStart = args.MispelledSuggestionWord.iWordStart;
+					wordStart = args.MispelledSuggestionWord.iWordStart;
 
 					// figure out if the replacement is longer or shorter than the original word to determine the word position adjustments
 					positionAdjustment = args.Suggestion.Length - args.MispelledSuggestionWord.Word.Length;
@@ -830,10 +840,9 @@ namespace PELMEDEX.Windows.Forms.SpellCheck
 					{
 						foreach (CheckedWord word in _listWordsToCheck)
 						{
-							// Shifts every queued word, including those that come before the
-							// replaced one in the text. This is only correct when all queued words
-							// lie after the replacement.
-							word.MispelledWord.iWordStart = word.MispelledWord.iWordStart + positionAdjustment;
+							// Shifts only the queued words that lie after the replaced text.
+							if (word.MispelledWord.iWordStart > wordStart)
+								word.MispelledWord.iWordStart = word.MispelledWord.iWordStart + positionAdjustment;
 						}
 					}
 				}
