@@ -11,14 +11,13 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
 
             try
             {
-            // A null or unlinked x always sorts first. A null y compares as equal, so this
-            // ordering is not symmetric for nulls.
+            // Null or unlinked words sort first and compare as equal to each other.
             if(xWord == null || xWord.MispelledWord == null) {
-                return -1;
+                return (yWord == null || yWord.MispelledWord == null) ? 0 : -1;
             }
 
             if(yWord == null || yWord.MispelledWord == null) {
-                return 0;
+                return 1;
             }
 
             if(xWord.MispelledWord.iWordStart < yWord.MispelledWord.iWordStart) {
