@@ -201,6 +201,7 @@ namespace PELMEDEX.Windows.Forms
             var rightEdge = 0;
             if (string.IsNullOrEmpty(Text))
             {
+                graph.Dispose();
                 return;
             }
             var padding = 1;
@@ -286,7 +287,12 @@ namespace PELMEDEX.Windows.Forms
                 loc = new Point(loc.X + _SquiggleHalfSize, loc.Y + _SquiggleHalfSize);
                 path.AddLine(prevLoc, loc);
             }
-            graph.DrawPath(new Pen(_SquiggleColor), path);
+            using (var pen = new Pen(_SquiggleColor))
+            {
+                graph.DrawPath(pen, path);
+            }
+            path.Dispose();
+            graph.Dispose();
         }
 
         /// <summary>
