@@ -164,6 +164,10 @@ namespace PELMEDEX.Windows.Forms
 
                     // If ShowLink is first set true while _NormalFont already equals Font,
                     // _LinkFont is still null here.
+                    if (!originalValue)
+                    {
+                        _NormalColor = ForeColor;
+                    }
                     Font = _LinkFont;
                     ForeColor = LinkColor;
 
@@ -176,8 +180,11 @@ namespace PELMEDEX.Windows.Forms
                 }
                 else
                 {
-                    // Setting false before any true assigns a null _NormalFont to Font.
-                    Font = _NormalFont;
+                    // Setting false before any true leaves the current font in place.
+                    if (_NormalFont != null)
+                    {
+                        Font = _NormalFont;
+                    }
                     ForeColor = _NormalColor;
                 }
 
@@ -233,6 +240,7 @@ namespace PELMEDEX.Windows.Forms
             // unchanged.
             if (string.IsNullOrEmpty(Text))
             {
+                graph.Dispose();
                 return;
             }
             var padding = 1;
@@ -326,8 +334,13 @@ namespace PELMEDEX.Windows.Forms
                 loc = new Point(loc.X + _SquiggleHalfSize, loc.Y + _SquiggleHalfSize);
                 path.AddLine(prevLoc, loc);
             }
-            // The Graphics, Pen and GraphicsPath created here are not disposed in this method.
-            graph.DrawPath(new Pen(_SquiggleColor), path);
+            // The Graphics, Pen and GraphicsPath created here are disposed once the path is drawn.
+            using (var pen = new Pen(_SquiggleColor))
+            {
+                graph.DrawPath(pen, path);
+            }
+            path.Dispose();
+            graph.Dispose();
         }
 
         /// <summary>
