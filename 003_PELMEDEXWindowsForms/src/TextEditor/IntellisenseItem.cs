@@ -189,9 +189,10 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                 listItem.ImageIndex = imageIndex;
             }
 
-            // This overwrites any consumer Tag with the list item. The list item's Tag points back
+            // A consumer Tag is kept; otherwise Tag holds the list item. The list item's Tag points back
             // to this object.
-            this.Tag = listItem;
+            if ((this.Tag == null) || (this.Tag is ListViewItem))
+                this.Tag = listItem;
 
             return listItem;
         }
