@@ -187,9 +187,8 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 				return string.Empty;
 			}
 
-			// The font table is numbered from 0, but this adds 1. The first font, \f0, is written
-			// here as \f1.
-			return string.Format("{0}{1}", FontFamilyControlWord, _Fonts.IndexOf(fontFamilyName) + 1);
+			// The font table is numbered from 0, so the index is used as it is.
+			return string.Format("{0}{1}", FontFamilyControlWord, _Fonts.IndexOf(fontFamilyName));
 		}
 
 		/// <summary>
