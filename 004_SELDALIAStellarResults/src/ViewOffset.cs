@@ -109,7 +109,7 @@ namespace SELDALIA.StellarResults
 			// A view angle whose sine is zero, such as 0 or 180, would divide by zero below. In
 			// that case the object is placed at the centre, while the Visible value set by
 			// ComputeDeltas is kept.
-			if (Math.Sin(viewAngle * Math.PI / 180) == 0)
+			if (viewAngle % 180 == 0)
 			{
 				m_X = 0;
 				m_Y = 0;

@@ -78,6 +78,11 @@ namespace SELDALIA.StellarResults.UnitTest
 			// Below the horizon.
 			offset.ComputeOffset(new Altazimuth(-1, 0), new Altazimuth(1, 0), 5, 400);
 			Assert.IsFalse(offset.Visible);
+
+			// A view of 180 degrees puts the object at its centre.
+			offset.ComputeOffset(new Altazimuth(11, 2), view, 180, 400);
+			Assert.AreEqual(0, offset.X);
+			Assert.AreEqual(0, offset.Y);
 		}
 	}
 }
