@@ -65,7 +65,14 @@ namespace PELMEDEX.Windows.Forms
         public IAutoCompleteProvider AutoCompleteProvider
         {
             get { return _autoCompleteProvider; }
-            set { _autoCompleteProvider = value; }
+            set
+            {
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted -= LookupCompleted;
+                _autoCompleteProvider = value;
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted += LookupCompleted;
+            }
         }
 
         private readonly List<TokenItem> _TokenItems;
@@ -278,6 +285,7 @@ namespace PELMEDEX.Windows.Forms
             _autoCompleteProvider = prov;
 
             //need to add event
+            _autoCompleteProvider.LookupEntryCompleted -= LookupCompleted;
             _autoCompleteProvider.LookupEntryCompleted += LookupCompleted;
 
             //add event handlers to the parent form to unfocus the control

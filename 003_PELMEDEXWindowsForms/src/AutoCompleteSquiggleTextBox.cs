@@ -158,7 +158,11 @@ namespace PELMEDEX.Windows.Forms
             }
             set
             {
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted -= this.LookupCompleted;
                 _autoCompleteProvider = value;
+                if (_autoCompleteProvider != null)
+                    _autoCompleteProvider.LookupEntryCompleted += this.LookupCompleted;
             }
         }
 
@@ -306,8 +310,9 @@ namespace PELMEDEX.Windows.Forms
             }
 
             _autoCompleteProvider = prov;
-			// SetProvider attaches LookupCompleted every time it is called. Calling it twice with
-			// the same provider runs the handler twice per lookup.
+			// LookupCompleted is detached first, so calling SetProvider twice with the same
+			// provider still runs the handler once per lookup.
+			_autoCompleteProvider.LookupEntryCompleted -= this.LookupCompleted;
 			_autoCompleteProvider.LookupEntryCompleted += this.LookupCompleted;
             if (parentForm != null)
             {
