@@ -29,7 +29,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
             get { return btnAdvanced.Visible; }
             set             
             {
-                if (btnAdvanced.Visible != value)
+                if (btnAdvanced.Visible != value || !value)
                 {
                     // Without a menu the button stays hidden, so setting true before AdvancedMenu
                     // is assigned does nothing and the getter still returns false.
@@ -57,7 +57,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
             get { return btnApply.Visible; }
             set
             {
-                if (btnApply.Visible != value)
+                if (btnApply.Visible != value || !value)
                 {
                     btnApply.Visible = value;
                 }
@@ -70,7 +70,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
             get { return btnCancel.Visible; }
             set
             {
-                if (btnCancel.Visible != value)
+                if (btnCancel.Visible != value || !value)
                 {
                     btnCancel.Visible = value;
                 }
@@ -83,7 +83,7 @@ namespace PELMEDEX.Windows.Forms.ButtonPanel
             get { return btnOK.Visible; }
             set
             {
-                if (btnOK.Visible != value)
+                if (btnOK.Visible != value || !value)
                 {
                     btnOK.Visible = value;
                 }
