@@ -130,12 +130,17 @@ namespace PELMEDEX.Windows.Forms
             get { return _ShowLink; }
             set
             {
+                var originalValue = _ShowLink;
                 _ShowLink = value;
 
                 if (value)
                 {
                     // Unlike the plain text box, the link font is prebuilt, so setting ShowLink
                     // never disposes or rebuilds a font.
+                    if (!originalValue)
+                    {
+                        _NormalColor = ForeColor;
+                    }
                     Font = _LinkFont;
                     ForeColor = LinkColor;
 
