@@ -69,6 +69,11 @@ namespace SELDALIA.StellarResults.Client.UIElements
 			{
 				components.Dispose();
 			}
+			// Detaches from the observatory, which outlives this control.
+			if (disposing)
+			{
+				Observatory = null;
+			}
 			base.Dispose(disposing);
 		}
 
@@ -362,6 +367,11 @@ namespace SELDALIA.StellarResults.Client.UIElements
 			{
 				if (m_Observatory != value)
 				{
+					if (m_Observatory != null)
+					{
+						m_Observatory.ObservatoryViewAngleChanged -= new EventHandler<EventArgs<double>>(m_Observatory_ObservatoryViewAngleChanged);
+						m_Observatory.AstronomicalObjectBeingTrackedChanged -= new EventHandler<EventArgs<string>>(m_Observatory_AstronomicalObjectBeingTrackedChanged);
+					}
 					m_Observatory = value;
 					OnObservatoryChanged();
 				}
