@@ -17,12 +17,12 @@ namespace SELDALIA.StellarResults.UnitTest
 		[Test()]
 		public void NegativeAndRoundedSexagecimal()
 		{
-			int a, b, c;
-			GISUtilities.ConvertDoubleToSexagecimal(-0.5, out a, out b, out c);
-			Assert.AreEqual(new int[] { 0, -30, 0 }, new int[] { a, b, c });
-			Assert.AreEqual(-0.5, GISUtilities.ConvertSexagecimalToDouble(a, b, c), 1e-9);
-			GISUtilities.ConvertDoubleToSexagecimal(-12.99999, out a, out b, out c);
-			Assert.AreEqual(new int[] { -13, 0, 0 }, new int[] { a, b, c });
+			int degrees, minutes, seconds;
+			GISUtilities.ConvertDoubleToSexagecimal(-0.5, out degrees, out minutes, out seconds);
+			Assert.AreEqual(new int[] { 0, -30, 0 }, new int[] { degrees, minutes, seconds });
+			Assert.AreEqual(-0.5, GISUtilities.ConvertSexagecimalToDouble(degrees, minutes, seconds), 1e-9);
+			GISUtilities.ConvertDoubleToSexagecimal(-12.99999, out degrees, out minutes, out seconds);
+			Assert.AreEqual(new int[] { -13, 0, 0 }, new int[] { degrees, minutes, seconds });
 		}
 
 		/// <summary>

@@ -169,8 +169,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				// Selecting the column leaves its format and alignment as they were.
 				Assert.AreEqual("N1", m_Grid.Columns["Magnitude"].DefaultCellStyle.Format);
 				Assert.AreEqual(DataGridViewContentAlignment.NotSet, m_Grid.Columns["Magnitude"].DefaultCellStyle.Alignment);
-				FieldInfo text = typeof(ColumnControl).GetField("m_TextTextBox", BindingFlags.Instance | BindingFlags.NonPublic);
-				((TextBox)text.GetValue(control)).Text = "Mag";
+				((TextBox)typeof(ColumnControl).GetField("m_TextTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).Text = "Mag";
 				Assert.AreEqual("Mag", m_Grid.Columns["Magnitude"].HeaderText);
 
 				// The width box takes digits only.
