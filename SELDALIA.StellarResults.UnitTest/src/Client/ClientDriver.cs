@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using PELMEDEX.Interop.Windows;
 
 namespace SELDALIA.StellarResults.UnitTest
 {
@@ -43,8 +44,8 @@ namespace SELDALIA.StellarResults.UnitTest
 			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
 			IntPtr focus = (IntPtr)xplatUI.GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 			MethodInfo post = xplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, 0x0100), (IntPtr)(int)key, IntPtr.Zero });
-			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, 0x0101), (IntPtr)(int)key, IntPtr.Zero });
+			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, (int)WINDOWS_MESSAGE.WM_KEYDOWN), (IntPtr)(int)key, IntPtr.Zero });
+			post.Invoke(null, new object[] { focus, Enum.ToObject(msg, (int)WINDOWS_MESSAGE.WM_KEYUP), (IntPtr)(int)key, IntPtr.Zero });
 		}
 
 		/// <summary>

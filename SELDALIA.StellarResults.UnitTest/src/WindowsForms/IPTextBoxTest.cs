@@ -2,6 +2,7 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
+using PELMEDEX.Interop.Windows;
 using PELMEDEX.Windows.Forms;
 
 namespace SELDALIA.StellarResults.UnitTest.WindowsForms
@@ -27,7 +28,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			foreach (char key in keys)
 			{
 				Control focused = box.ActiveControl;
-				object[] message = { Message.Create(focused.Handle, 0x0102, (System.IntPtr)key, System.IntPtr.Zero) };
+				object[] message = { Message.Create(focused.Handle, (int)WINDOWS_MESSAGE.WM_CHAR, (System.IntPtr)key, System.IntPtr.Zero) };
 				typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(focused, message);
 			}
 		}
