@@ -76,7 +76,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} {1} [{2}] {3}{4}",
-                m_TimeStamp, m_Severity, string.Join(", ", new List<string>(m_Categories).ToArray()),
+                m_TimeStamp, m_Severity, string.Join(", ", m_Categories),
                 string.IsNullOrEmpty(m_Title) ? string.Empty : m_Title + ": ", m_Message);
         }
     }
