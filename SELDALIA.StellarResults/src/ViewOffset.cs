@@ -67,20 +67,20 @@ namespace SELDALIA.StellarResults
 			int yFactor = 1;
 			double altitudeDelta = 0;
         	double azimuthDelta = 0;
-			double currAltitude;
-			double currAzimuth;
-			double neededAzimuth;
-			double neededAltitude;
+			double objectAltitude;
+			double objectAzimuth;
+			double viewAzimuth;
+			double viewAltitude;
 
-			currAltitude = objectAltazimuth.Altitude;
-			currAzimuth = objectAltazimuth.Azimuth;
-			neededAzimuth = observatoryAltazimuth.Azimuth;
-			neededAltitude = observatoryAltazimuth.Altitude;
+			objectAltitude = objectAltazimuth.Altitude;
+			objectAzimuth = objectAltazimuth.Azimuth;
+			viewAzimuth = observatoryAltazimuth.Azimuth;
+			viewAltitude = observatoryAltazimuth.Altitude;
 
 			// The sign is chosen here because the vertical distance passed to ComputeDeltas
 			// carries no direction. An object below the view centre gets yFactor -1 so the offset
 			// points down.
-			if (currAltitude < neededAltitude)
+			if (objectAltitude < viewAltitude)
 			{
 				yFactor = -1;
 			}
@@ -89,22 +89,22 @@ namespace SELDALIA.StellarResults
 			// 180 degrees clockwise of the view azimuth. Both branches give -1 when it falls
 			// outside that half-circle. For a view at 90, an object at 200 gives +1 and one at 300
 			// gives -1.
-			if (neededAzimuth > 180)
+			if (viewAzimuth > 180)
 			{
-				if (currAzimuth < neededAzimuth && currAzimuth > neededAzimuth - 180)
+				if (objectAzimuth < viewAzimuth && objectAzimuth > viewAzimuth - 180)
 				{
 					xFactor = -1;
 				}
 			}
 			else
 			{
-				if (!(currAzimuth >= neededAzimuth && currAzimuth <= neededAzimuth + 180))
+				if (!(objectAzimuth >= viewAzimuth && objectAzimuth <= viewAzimuth + 180))
 				{
 					xFactor = -1;
 				}
 			}
 
-			AstronomicalCalculations.ComputeDeltas(neededAltitude, neededAzimuth, currAltitude, currAzimuth, viewAngle, out altitudeDelta, out azimuthDelta, out m_Visible);
+			AstronomicalCalculations.ComputeDeltas(viewAltitude, viewAzimuth, objectAltitude, objectAzimuth, viewAngle, out altitudeDelta, out azimuthDelta, out m_Visible);
 
 			// A view angle whose sine is zero, such as 0 or 180, would divide by zero below. In
 			// that case the object is placed at the centre, while the Visible value set by
