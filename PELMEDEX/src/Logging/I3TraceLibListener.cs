@@ -143,25 +143,25 @@ namespace PELMEDEX.Logging
                 if (this.Attributes.ContainsKey("uniqueLog"))
                 {
                     // Lower-cased so that "True" and "TRUE" also count. Only "true" or "1" select
-                    // logType 2, and the session id then stays 0.
+                    // eAddProcessID, and the session id then stays 0.
                     uniqueLog = this.Attributes["uniqueLog"].ToLower();
                 }
 
                 if ((uniqueLog == "true") ||
                     (uniqueLog == "1"))
                 {
-                    logType = 2;
+                    logType = (int)I3NetTrace.eVwrLogFlags_t.eAddProcessID;
                 }
                 else
                 {
                     // In this branch logType stays 0, and the session id from WTSHelper is used
                     // only when it is positive.
-                    int processId = WTSHelper.GetSessionID();
+                    int currentSessionId = WTSHelper.GetSessionID();
 
                     // Sessionless and Global results in zero.
-                    if (processId > 0)
+                    if (currentSessionId > 0)
                     {
-                        sessionId = processId; ;
+                        sessionId = currentSessionId;
                     }
                 }
                 
