@@ -379,11 +379,11 @@ namespace PELMEDEX
         {
             // The week starts on Monday, and week 1 is the first full Monday-to-Sunday week. Days
             // before that Monday count in the last week of the year before.
-            System.DayOfWeek doFirstDayOfWeek = System.DayOfWeek.Monday;
+            System.DayOfWeek firstDayOfWeek = System.DayOfWeek.Monday;
             System.Globalization.CalendarWeekRule weekRule = System.Globalization.CalendarWeekRule.FirstFullWeek;
             // The calendar was taken from the culture of the thread that first touched this class,
             // not the culture of the calling thread.
-            return DateTimeUtilities.m_Calendar.GetWeekOfYear(date, weekRule, doFirstDayOfWeek);
+            return DateTimeUtilities.m_Calendar.GetWeekOfYear(date, weekRule, firstDayOfWeek);
         }
 
         /// <summary>

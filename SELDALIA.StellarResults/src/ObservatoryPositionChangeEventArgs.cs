@@ -45,13 +45,13 @@ namespace SELDALIA.StellarResults
 		/// Constructor which takes an azimuth and altitude.
 		/// </summary>
 		/// <param name="azimuth"></param>
-		/// <param name="altitiude"></param>
-		public ObservatoryPositionChangeEventArgs(decimal azimuth, decimal altitiude)
+		/// <param name="altitude"></param>
+		public ObservatoryPositionChangeEventArgs(decimal azimuth, decimal altitude)
 		{
 			// The constructor takes azimuth first, then altitude, the order
 			// OnObservatoryPositionChanged passes them.
 			m_Azimuth = azimuth;
-			m_Altitude = altitiude;
+			m_Altitude = altitude;
 		}
     }
 }
