@@ -448,16 +448,16 @@ namespace PELMEDEX
                     return dateTimeInterval;
                 case DateTimeUnit.Second:
                     // The result is in milliseconds and keeps fractions: 1.5 seconds gives 1500.
-                    return (double)(dateTimeInterval * 1000);
+                    return dateTimeInterval * 1000;
                 case DateTimeUnit.Minute:
-                    return (double)(dateTimeInterval * 60000);
+                    return dateTimeInterval * 60000;
                 case DateTimeUnit.Hour:
-                    return (double)(dateTimeInterval * 3600000);
+                    return dateTimeInterval * 3600000;
                 case DateTimeUnit.Day:
                     // One day is 24 * 60 * 60 * 1000 = 86,400,000 ms.
-                    return (double)(dateTimeInterval * 86400000);
+                    return dateTimeInterval * 86400000;
                 case DateTimeUnit.Week:
-                    return (double)(dateTimeInterval * 604800000);
+                    return dateTimeInterval * 604800000;
                 default:
                     throw new ArgumentException(Properties.Resources.InvalidTimerIntervalFromDateTimeUnit);
             }

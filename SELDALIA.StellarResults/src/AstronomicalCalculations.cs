@@ -73,8 +73,6 @@ namespace SELDALIA.StellarResults
 			// Julian days start at noon, so adding 0.5 makes the fraction count from midnight.
 			jd = jd + 0.5;            // Astronomical to civil 
 
-			DateTime dt;
-
 			// igreg is the last valid date with the Julian calendar
 			int year, month, day, hour, minute, second; // Integer output variables 
 			double igreg = 2299161;
@@ -103,15 +101,14 @@ namespace SELDALIA.StellarResults
 			jd -= ja;
 			// The added 0.5 rounds to the nearest second; a fraction just under one day gives hour
 			// 24, which DateTime rejects.
-			double dblSecond = (double)(jd * 86400.0 + 0.5);
+			double dblSecond = jd * 86400.0 + 0.5;
 
 			hour = (int)(dblSecond / 3600L);
 			minute = (int)((dblSecond / 60L) % 60L);
 			second = (int)(dblSecond % 60L);
 
 			// The result has DateTimeKind.Unspecified.
-			dt = new DateTime(year, month, day, hour, minute, second);
-			return dt;
+			return new DateTime(year, month, day, hour, minute, second);
 		}
 		/// <summary>
 		/// This function computes the Greenwich Mean Sidereal Time.
@@ -125,8 +122,7 @@ namespace SELDALIA.StellarResults
 		/// </remarks>
 		public static double ComputeSiderealTimeGMT ( DateTime dtGMT )
 		{
-			double rJulianDate = ConvertDateToJulian(dtGMT);
-			return ComputeSiderealTimeGMT(rJulianDate);
+			return ComputeSiderealTimeGMT(ConvertDateToJulian(dtGMT));
 		}
 		public static double ComputeSiderealTimeGMT(double jdGMT)
 		{
@@ -146,11 +142,9 @@ namespace SELDALIA.StellarResults
 		/// </returns>
 		public static double ComputeSiderealTimeLocal(DateTime dtLocal, double lg)
 		{
-			double result;
 			// ToUniversalTime treats an Unspecified-kind value as local time.
 			DateTime dtGMT = dtLocal.ToUniversalTime();
-			result = ConvertDateToJulian(dtGMT);
-			return ComputeSiderealTimeLocal(result, lg);
+			return ComputeSiderealTimeLocal(ConvertDateToJulian(dtGMT), lg);
 		}
 		/// <summary>
 		/// Computes the local siderial Time.
