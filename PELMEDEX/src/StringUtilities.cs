@@ -107,7 +107,7 @@ namespace PELMEDEX {
       {
          Guard.ArgumentNotNull(character, "character");
 
-         return ((int)character >> 8) <= 0;
+         return (character >> 8) <= 0;
       }
 
       /// <summary>

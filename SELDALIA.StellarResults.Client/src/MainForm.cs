@@ -772,11 +772,10 @@ namespace SELDALIA.StellarResults.Client
 			bool success = false;
 			try
 			{
-				FileInfo fileInfo = new FileInfo(fileName);
 				// The name is replaced by its full path before anything is stored. Recent items
 				// and the saved setting then hold absolute paths that do not depend on the current
 				// directory.
-				fileName = fileInfo.FullName;
+				fileName = new FileInfo(fileName).FullName;
 				// An InvalidOperationException from this load is reported to the user as a file
 				// that is not a simulation file.
 				LoadSimulation(XmlSerializationBase.Load<Simulation>(fileName));

@@ -225,9 +225,8 @@ namespace PELMEDEX.Reflection
             }
 
             // Get Version
-            Version aVersion = m_Assembly.GetName().Version;
             // The version comes from the assembly name, not from a version attribute.
-            m_Version = aVersion;
+            m_Version = m_Assembly.GetName().Version;
 
             // Find the right String for Copyright
             Attributes = m_Assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), true);

@@ -232,8 +232,7 @@ namespace SELDALIA.StellarResults.Client.UIElements
 			// The flag is cleared first so that later MouseLeave events unhighlight again.
 			m_ContextMenuOpened = false;
 			Rectangle bounds = new Rectangle(Location, Size);
-			Point mousePosition = Control.MousePosition;
-			if (!bounds.Contains(new Point(mousePosition.X, MousePosition.Y)))
+			if (!bounds.Contains(Control.MousePosition))
 			{
 				HighlightControl(false);
 			}

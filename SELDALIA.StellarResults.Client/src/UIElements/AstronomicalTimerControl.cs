@@ -79,7 +79,7 @@ public class AstronomicalTimerControl : System.Windows.Forms.UserControl
 			{
 				// No UI update once either this control or the timer is disposed, because Invoke
 				// on a disposed control throws.
-				if (!this.IsDisposed && !((PELMEDEX.Disposable)this.m_AstronomicalTimer).IsDisposed)
+				if (!this.IsDisposed && !this.m_AstronomicalTimer.IsDisposed)
 				{
 					if (this.InvokeRequired)
 					{

@@ -144,7 +144,7 @@ namespace SELDALIA.StellarResults.Client.UIElements
 			}
 
 			// Display the horizon
-			if (m_Observatory != null && ((double) m_Observatory.ViewAngle - m_Observatory.Altazimuth.Altitude) > 0)
+			if (m_Observatory != null && (m_Observatory.ViewAngle - m_Observatory.Altazimuth.Altitude) > 0)
 			{
 				// The result is the horizon's height above the bottom of the view. For size 300,
 				// altitude 10 and view angle 30: 150 - (int)(150 * 0.1736 / 0.5) = 150 - 52 = 98,
