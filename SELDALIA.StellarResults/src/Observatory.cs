@@ -119,7 +119,7 @@ namespace SELDALIA.StellarResults
 			// Ticks every 250 ms; each tick moves the part of a MovePerSecond step that its
 			// simulated time takes.
 			m_ChangePositionTimer.Interval = 250;
-			m_ChangePositionTimer.Elapsed += new ElapsedEventHandler(m_Timer_Elapsed);
+			m_ChangePositionTimer.Elapsed += new ElapsedEventHandler(m_ChangePositionTimer_Elapsed);
 		}
 		/// <summary>
 		/// Constructor which takes an ID.
@@ -399,7 +399,7 @@ namespace SELDALIA.StellarResults
 			}
 		}
 
-		private void m_Timer_Elapsed(object sender, ElapsedEventArgs e)
+		private void m_ChangePositionTimer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			if (this.m_TimerDelay > 0)
 			{
