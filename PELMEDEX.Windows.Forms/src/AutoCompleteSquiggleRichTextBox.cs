@@ -482,15 +482,15 @@ namespace PELMEDEX.Windows.Forms
                             }
 
                             //4. calc positions
-                            int endPosX = position + startingWhiteSpaces;
-                            // endPosX holds the first non-blank index and startPos the inclusive
-                            // last index. For "ab; cd" the entries are (0,1,"ab") and (4,5,"cd"),
-                            // because " cd" starts at 3 and has one leading blank.
-                            int startPos = endPosX + tokenTextTrimmed.Length - 1;
+                            int startPosition = position + startingWhiteSpaces;
+                            // startPosition holds the first non-blank index and endPosition the
+                            // inclusive last index. For "ab; cd" the entries are (0,1,"ab") and
+                            // (4,5,"cd"), because " cd" starts at 3 and has one leading blank.
+                            int endPosition = startPosition + tokenTextTrimmed.Length - 1;
 
                             //5. make a new TokenItem object
                             TokenItem newTokenItem = new TokenItem(
-                              endPosX, startPos, tokenTextTrimmed);
+                              startPosition, endPosition, tokenTextTrimmed);
 
                             #endregion
 
@@ -581,11 +581,11 @@ namespace PELMEDEX.Windows.Forms
                 }
 
                 //4. calc positions
-                int endPosX = position + startingWhiteSpaces;
-                int startPos = endPosX + tokenTextTrimmed.Length - 1;
+                int startPosition = position + startingWhiteSpaces;
+                int endPosition = startPosition + tokenTextTrimmed.Length - 1;
 
                 //5. make a new TokenItem object
-                newTokenItems.Add(new TokenItem(endPosX, startPos, tokenTextTrimmed, tokenItem.Tag));
+                newTokenItems.Add(new TokenItem(startPosition, endPosition, tokenTextTrimmed, tokenItem.Tag));
 
                 #endregion
 

@@ -306,10 +306,10 @@ namespace PELMEDEX.Windows.Forms
             bool legalDecimalChar = false;
             // A multi-character separator is matched one character at a time, so any of its
             // characters counts as the separator key.
-            char[] shortDateSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
-            foreach (char shortDateSeparatorChar in shortDateSeparator)
+            char[] decimalSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
+            foreach (char decimalSeparatorChar in decimalSeparator)
             {
-                if (c == shortDateSeparatorChar)
+                if (c == decimalSeparatorChar)
                 {
                     legalDecimalChar = true;
                     break;
@@ -369,10 +369,10 @@ namespace PELMEDEX.Windows.Forms
             { return false; }
 
             bool legalDecimalChar = false;
-            char[] shortDateSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
-            foreach (char shortDateSeparatorChar in shortDateSeparator)
+            char[] decimalSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
+            foreach (char decimalSeparatorChar in decimalSeparator)
             {
-                if (c == shortDateSeparatorChar)
+                if (c == decimalSeparatorChar)
                 {
                     legalDecimalChar = true;
                     break;
@@ -439,10 +439,10 @@ namespace PELMEDEX.Windows.Forms
             { return false; }
 
             bool legalDecimalChar = false;
-            char[] shortDateSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
-            foreach (char shortDateSeparatorChar in shortDateSeparator)
+            char[] decimalSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray();
+            foreach (char decimalSeparatorChar in decimalSeparator)
             {
-                if (c == shortDateSeparatorChar)
+                if (c == decimalSeparatorChar)
                 {
                     legalDecimalChar = true;
                     break;
