@@ -34,7 +34,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         private AccentListViewItem _SelectedRootItem;
         private bool _DoSnapMouse;
         private bool _AllowMouseOvers;
-        private OnSelectedItemChangedHandler ce;
+        private OnSelectedItemChangedHandler _SelectedItemChanged;
         private int _ItemHeight = 29;
         private Padding _ItemTextPadding = new Padding(20, 0, 0, 0);
         private Padding _HeaderTextPadding = new Padding(0, 7, 0, 0);
@@ -59,11 +59,11 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             add
             {
-                ce += value;
+                _SelectedItemChanged += value;
             }
             remove
             {
-                ce -= value;
+                _SelectedItemChanged -= value;
             }
         }
         #endregion
@@ -472,7 +472,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             bool isRootItemSelected = false;
             bool isMouseOver = false;
-            bool sub = false;
+            bool isSubItemSelected = false;
             Graphics g = e.Graphics;
             // Selects the first item when nothing is selected yet, so a non-empty list always
             // paints with a selection. This setter may itself raise item events that trigger
@@ -606,19 +606,19 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                         _ItemLocations.Add(subItem, currentSubRegion);
                         if (subItem.Selected)
                         {
-                            sub = true;
+                            isSubItemSelected = true;
                             // The 6-pixel offset places the sub pointer below the row's top edge.
                             g.DrawImage(Resources.sub_pointer, new Point(pnlContent.Location.X + 20, pnlContent.Location.Y + (_ItemHeight * itemCount) + 6));
                         }
                         else
                         {
-                            sub = false;
+                            isSubItemSelected = false;
                         }
                         g.DrawLine(new Pen(_ItemSeperatorLineColor), new Point(pnlContent.Location.X + 257, pnlContent.Location.Y + (_ItemHeight * itemCount) + _ItemHeight), new Point(pnlContent.Location.X + 20, pnlContent.Location.Y + (_ItemHeight * itemCount) + _ItemHeight));
                         xPos = pnlContent.Location.X + 20 + _ItemTextPadding.Left;
                         yPos = pnlContent.Location.Y + (_ItemHeight * itemCount) + _ItemHeight / 2 - (int)this.Font.GetHeight() / 2;
                         pointForTheCenter = new Point(xPos, yPos);
-                        if (sub)
+                        if (isSubItemSelected)
                         {
                             g.DrawString(subItem.Text, this.Font, new SolidBrush(_SelectedSubitemFontColor), pointForTheCenter);
                         }
@@ -1137,9 +1137,9 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             }
             // Subscribers receive the collection as sender here. OnSelectedItemChanged passes the
             // control itself.
-            if (ce != null)
+            if (_SelectedItemChanged != null)
             {
-                ce(sender, e);
+                _SelectedItemChanged(sender, e);
             }
             pnlContent.Invalidate();
             pnlContent.Update();
@@ -1232,9 +1232,9 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         protected virtual void OnSelectedItemChanged(EventArgs e)
         {
             // Raised from IsPaintRequired on every root item click, with this control as sender.
-            if (ce != null)
+            if (_SelectedItemChanged != null)
             {
-                ce(this, e);
+                _SelectedItemChanged(this, e);
             }
         }
         #endregion

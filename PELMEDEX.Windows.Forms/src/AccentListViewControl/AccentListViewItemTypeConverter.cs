@@ -35,14 +35,14 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             if (value is string)
             {
                 // Create an AccentListViewItem
-                string aliCreatedAccentListViewItem = (string)value;
+                string text = (string)value;
                 // Any parse failure, such as fewer than four parts, yields a blank item instead of
                 // an exception.
                 try
                 {
                     // Text or a name containing ';' or ':' shifts the parts and gives the wrong
                     // values.
-                    string[] values = aliCreatedAccentListViewItem.Split(';', ':');
+                    string[] values = text.Split(';', ':');
                     return new AccentListViewItem(values[1], values[3], new AccentListViewSubItem[0]);
                 }
                 catch
@@ -58,12 +58,12 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             if (destinationType == typeof(string))
             {
-                AccentListViewItem aliEdit = (AccentListViewItem)value;
-                return string.Format("Text: {0}; Name: {1}", aliEdit.Text, aliEdit.Name);
+                AccentListViewItem item = (AccentListViewItem)value;
+                return string.Format("Text: {0}; Name: {1}", item.Text, item.Name);
             }
             else if (destinationType == typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor)) 
             {
-                AccentListViewItem aliEdit = (AccentListViewItem)value;                
+                AccentListViewItem item = (AccentListViewItem)value;                
 
                 // Must match the (string, string, AccentListViewSubItem[]) constructor; if it is
                 // missing, GetConstructor returns null.
@@ -73,7 +73,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                 // designer writes no extra property assignments; Tag and ToolTipText are therefore
                 // not written out.
                 return new System.ComponentModel.Design.Serialization.InstanceDescriptor(
-                    constructorInfo, new object[] { aliEdit.Text, aliEdit.Name, aliEdit.SubItems.GetValues() }, true);
+                    constructorInfo, new object[] { item.Text, item.Name, item.SubItems.GetValues() }, true);
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
