@@ -410,31 +410,31 @@ namespace PELMEDEX.Windows.Forms
                     if (_autoCompleteProvider != null)
                     {
                         int position = 0;
-                        foreach (string textColl in _NonTokenItems)
+                        foreach (string entry in _NonTokenItems)
                         {
-                            string trimmed = textColl.Trim();
+                            string trimmed = entry.Trim();
                             if (!string.IsNullOrEmpty(trimmed))
                             {
                                 //Trim spaces
                                 //Find out how many spaces at the front of the text
                                 int trimStartSpace = 0;
                                 for (;
-                                     trimStartSpace < textColl.Length;
+                                     trimStartSpace < entry.Length;
                                      trimStartSpace++)
                                 {
-                                    if (!char.IsWhiteSpace(textColl[trimStartSpace]))
+                                    if (!char.IsWhiteSpace(entry[trimStartSpace]))
                                         break;
                                 }
 
                                 //Find out how many spaces at the back of the text
                                 int trimRearSpace = 0;
                                 for (;
-                                     trimRearSpace < textColl.Length;
+                                     trimRearSpace < entry.Length;
                                      trimRearSpace++)
                                 {
                                     if (
                                         !char.
-                                             IsWhiteSpace(textColl[textColl.Length -
+                                             IsWhiteSpace(entry[entry.Length -
                                                                    1 - trimRearSpace]))
                                         break;
                                 }
@@ -482,7 +482,7 @@ namespace PELMEDEX.Windows.Forms
                             // The extra 1 accounts for the separator that Split removed, so
                             // positions stay aligned with Text. For "a;  b", the "  b" piece
                             // starts at 2 and its token starts at 4.
-                            position += textColl.Length + 1;
+                            position += entry.Length + 1;
                         }
                     }
                 }
@@ -500,29 +500,29 @@ namespace PELMEDEX.Windows.Forms
 
             var tokenItems = new List<TokenItem>();
             int position = 0;
-            foreach (var textColl in nonTokenItems)
+            foreach (var entry in nonTokenItems)
             {
-                string trimmed = textColl.Text.Trim();
+                string trimmed = entry.Text.Trim();
                 if (!string.IsNullOrEmpty(trimmed))
                 {
                     //Fix spacing
                     int trimStartSpace = 0;
                     for (trimStartSpace = 0;
-                         trimStartSpace < textColl.Text.Length;
+                         trimStartSpace < entry.Text.Length;
                          trimStartSpace++)
                     {
-                        if (!char.IsWhiteSpace(textColl.Text[trimStartSpace]))
+                        if (!char.IsWhiteSpace(entry.Text[trimStartSpace]))
                             break;
                     }
 
                     int trimRearSpace = 0;
                     for (trimRearSpace = 0;
-                         trimRearSpace < textColl.Text.Length;
+                         trimRearSpace < entry.Text.Length;
                          trimRearSpace++)
                     {
                         if (
                             !char.
-                                 IsWhiteSpace(textColl.Text[textColl.Text.Length -
+                                 IsWhiteSpace(entry.Text[entry.Text.Length -
                                                             1 - trimRearSpace]))
                             break;
                     }
@@ -530,9 +530,9 @@ namespace PELMEDEX.Windows.Forms
                     int startPosition = position + trimStartSpace;
                     int endPosition = startPosition + trimmed.Length - 1;
                     tokenItems.Add(new TokenItem(startPosition, endPosition,
-                                                 trimmed, textColl.Tag));
+                                                 trimmed, entry.Tag));
                 }
-                position += textColl.Text.Length + 1;
+                position += entry.Text.Length + 1;
             }
             return tokenItems;
         }

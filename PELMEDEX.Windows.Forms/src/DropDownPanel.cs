@@ -222,8 +222,8 @@ namespace PELMEDEX.Windows.Forms
             Graphics g = Graphics.FromImage(_BitmapCollapseNormal);
             g.Clear(Color.Transparent);
 
-            RectangleF sarea = new RectangleF(PanelHeaderArrowBitmapXPosition, PanelHeaderArrowBitmapYPosition, PanelHeaderArrowBitmapWidth, PanelHeaderArrowBitmapHeight);
-            g.DrawString(Resources.PanelHeaderCollapseCharacter, _ArrowFont, new SolidBrush(_ArrowColor), sarea, _FullCenteredFormat);
+            RectangleF arrowArea = new RectangleF(PanelHeaderArrowBitmapXPosition, PanelHeaderArrowBitmapYPosition, PanelHeaderArrowBitmapWidth, PanelHeaderArrowBitmapHeight);
+            g.DrawString(Resources.PanelHeaderCollapseCharacter, _ArrowFont, new SolidBrush(_ArrowColor), arrowArea, _FullCenteredFormat);
 
             g.Dispose();
 
@@ -246,7 +246,7 @@ namespace PELMEDEX.Windows.Forms
             g = Graphics.FromImage(_BitmapCollapseOver);
             g.Clear(Color.Transparent);
 
-            g.DrawString(Resources.PanelHeaderCollapseCharacter, _ArrowFont, new SolidBrush(_HeaderTextMouseOverColor), sarea, _FullCenteredFormat);
+            g.DrawString(Resources.PanelHeaderCollapseCharacter, _ArrowFont, new SolidBrush(_HeaderTextMouseOverColor), arrowArea, _FullCenteredFormat);
 
             g.Dispose();
 

@@ -581,13 +581,13 @@ namespace PELMEDEX.Windows.Forms.FilterDataGridView
                 //Row
                 m_ColumnIndex = -1;
                 //Header
-                string m_CacheDataGridViewContextMenu = this.m_DotNetBarManager.GetContextMenuEx(this.m_ListDataGridView);
+                string currentContextMenu = this.m_DotNetBarManager.GetContextMenuEx(this.m_ListDataGridView);
                 // A menu found on the grid that is neither the remembered row menu nor the header
                 // menu was assigned by the host. It is kept as the row menu so later right clicks
                 // restore it instead of the default.
-                if (!string.IsNullOrEmpty(m_CacheDataGridViewContextMenu) && m_CacheDataGridViewContextMenu != m_ListDataGridViewContextMenu && m_CacheDataGridViewContextMenu != m_ListDataGridViewHeaderContextMenu)
+                if (!string.IsNullOrEmpty(currentContextMenu) && currentContextMenu != m_ListDataGridViewContextMenu && currentContextMenu != m_ListDataGridViewHeaderContextMenu)
                 {
-                    m_ListDataGridViewContextMenu = m_CacheDataGridViewContextMenu;
+                    m_ListDataGridViewContextMenu = currentContextMenu;
                 }
                 // The menu is cleared first so exactly one of the branches below decides which
                 // menu opens for this click.

@@ -50,7 +50,7 @@ namespace PELMEDEX.Windows.Forms.Providers.Persistence
             // unchanged.
             using (MethodTrace trace = new MethodTrace(m_TraceTopic, "XmlPersistenceProvider.LoadState"))
             {
-                bool succes = false;
+                bool success = false;
                 try
                 {
                     trace.TraceNote("Loading state for '{0}'.", parentName);
@@ -118,7 +118,7 @@ namespace PELMEDEX.Windows.Forms.Providers.Persistence
                                     dataGridEl.InnerXml = dataElement.InnerXml;
                                     data = (ControlPersistenceData)XmlSerializationBase.LoadFromString(dataGridEl.OuterXml, typeof(ControlPersistenceData));
                                 }
-                                succes = true;
+                                success = true;
 
                             }
                         }
@@ -128,7 +128,7 @@ namespace PELMEDEX.Windows.Forms.Providers.Persistence
                 {
                     trace.TraceException(ex);
                 }
-                return succes;
+                return success;
             }
         }
 
