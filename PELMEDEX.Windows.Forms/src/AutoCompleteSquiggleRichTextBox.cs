@@ -850,9 +850,7 @@ namespace PELMEDEX.Windows.Forms
                 // A Graphics is created and disposed for each item, since MeasureString needs one.
                 using (Graphics g = _lvAutoComplete.CreateGraphics()) //creates drawing surface required for MeasureString
                 {
-                    var itemWidthSize = g.MeasureString(itm.Text, _lvAutoComplete.Font);
-                    float itemWidth = itemWidthSize.Width;
-                    maxItemWidth = Math.Max(maxItemWidth, itemWidth);
+                    maxItemWidth = Math.Max(maxItemWidth, g.MeasureString(itm.Text, _lvAutoComplete.Font).Width);
                 }
             }
 
@@ -874,8 +872,7 @@ namespace PELMEDEX.Windows.Forms
                 _lvAutoComplete.Scrollable = false;
 
             /* Set height of listview based on fonts and count of items displayed. */
-            int height = (itemCount + 1) * (_lvAutoComplete.Font.Height + 2);
-            _lvAutoComplete.Height = height;
+            _lvAutoComplete.Height = (itemCount + 1) * (_lvAutoComplete.Font.Height + 2);
 
             /* Set width to container width unless overflow, then set width to container width. */
             _lvAutoComplete.Width = _lvAutoComplete.Columns[0].Width + 10 + scrollBarWidth;

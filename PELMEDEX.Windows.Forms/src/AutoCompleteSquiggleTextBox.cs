@@ -568,8 +568,7 @@ namespace PELMEDEX.Windows.Forms
 
             // One extra row of padding is added, and each row is the font height plus 2. For
             // example, 15 rows at font height 13 give 16 × 15 = 240 pixels.
-            int theheight = (numItems + 1) * (_lvAutoComplete.Font.Height + 2);
-            _lvAutoComplete.Height = theheight;
+            _lvAutoComplete.Height = (numItems + 1) * (_lvAutoComplete.Font.Height + 2);
             _lvAutoComplete.Width = _lvAutoComplete.Columns[0].Width + 10 + scrollBarWidth;
             // If the list would be at least twice the text box's width, it is narrowed to exactly
             // the text box's width.

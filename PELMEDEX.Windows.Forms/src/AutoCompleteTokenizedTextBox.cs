@@ -900,9 +900,8 @@ namespace PELMEDEX.Windows.Forms
 
             // One extra row of height is reserved. For 3 items with a font height of 13, the
             // height is 4 × 15 = 60.
-            int hgt = (numItemsToShow + 1) *
-                      (_lvAutoComplete.Font.Height + 2);
-            _lvAutoComplete.Height = hgt;
+            _lvAutoComplete.Height = (numItemsToShow + 1) *
+                                     (_lvAutoComplete.Font.Height + 2);
             _lvAutoComplete.Width = _lvAutoComplete.Columns[0].Width + 10 +
                                     additionalwidth;
             // A list at least twice as wide as the text box is clamped to the text box width.

@@ -409,9 +409,6 @@ namespace PELMEDEX.Windows.Forms
                     Graphics g = e.Graphics;
                     g.SmoothingMode = SmoothingMode.AntiAlias;
 
-                    Pen borderPen2 = new Pen(SystemBrushes.ControlDarkDark, PanelPenWidth);
-                    Pen borderPen3 = new Pen(Brushes.Red, PanelPenWidth);
-
                     // The border pen is created lazily and shared with the header paint handler,
                     // which has the same check.
                     if (_BorderPen == null)
@@ -456,7 +453,7 @@ namespace PELMEDEX.Windows.Forms
             // The child panels follow the outer size with the same margins used in
             // InitializePanel.
             _PanelHeader.Width = Width;
-            _PanelContent.Width = Width - (int)(PanelAnimationMultiplier * PanelContentMargin);
+            _PanelContent.Width = Width - PanelAnimationMultiplier * PanelContentMargin;
             _PanelContent.Height = Height - _PanelHeader.Height - PanelContentMargin;                        
 
             CreatePaths();

@@ -155,8 +155,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             foreach (string s in items)
             {
-                AccentListViewSubItem sItem = new AccentListViewSubItem(s);
-                _SubItems.Add(sItem);
+                _SubItems.Add(new AccentListViewSubItem(s));
             }
         }
 
@@ -172,8 +171,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             _Text = text;
             foreach (string s in items)
             {
-                AccentListViewSubItem sItem = new AccentListViewSubItem(s);
-                _SubItems.Add(sItem);
+                _SubItems.Add(new AccentListViewSubItem(s));
             }
         }
 

@@ -731,7 +731,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             // max 200, value 50 and Width 400, it gives 100. Convert.ToInt32 rounds to nearest,
             // with halves going to even. Callers must not pass an empty range, because the divisor
             // would then be zero.
-            return System.Convert.ToInt32((((double)value - (double)this._min) / ((double)this._max - (double)this._min)) * this.Width);
+            return System.Convert.ToInt32((((double)value - this._min) / ((double)this._max - this._min)) * this.Width);
         }
 
         /// <summary>

@@ -217,7 +217,7 @@ namespace PELMEDEX.Windows.Forms.Progress
                     m_TimeRemainingLabel.Text = string.Format(Resources.Seconds,(decimal)(((100 - e.ProgressPercentage)*m_SecondCount)/e.ProgressPercentage));
                     // The value is divided by 100 because the Percent format multiplies by 100: 25
                     // becomes 0.25 and is shown as 25 %.
-                    m_PercentLoadedLabel.Text = string.Format(Resources.Percent,(decimal)e.ProgressPercentage/100m);
+                    m_PercentLoadedLabel.Text = string.Format(Resources.Percent,e.ProgressPercentage/100m);
                     // ProgressBar.Value throws outside Minimum..Maximum, so reported percentages
                     // must stay within the bar's range.
                     m_ProgressBar.Value = e.ProgressPercentage;

@@ -22,7 +22,7 @@ namespace PELMEDEX.Windows.Forms.Providers.Persistence
 
         public static PersistenceProviderBase Provider
         {
-            get { return (PersistenceProviderBase) m_ProviderRepository.Provider; }
+            get { return m_ProviderRepository.Provider; }
         }
 
         public static ProviderCollection<PersistenceProviderBase> Providers
