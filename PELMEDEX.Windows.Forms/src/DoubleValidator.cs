@@ -36,7 +36,7 @@ namespace PELMEDEX.Windows.Forms
         {
             // A single '-' is legal only if it's the first character to enter the field,
             // Other characters must call the ILocale-specific IsLegalChar.
-            if (c == '-')
+            if (c == MINUS_KEY)
             {
                 // A '-' anywhere else falls through to the base check, which decides for itself
                 // whether to accept it.
@@ -64,7 +64,7 @@ namespace PELMEDEX.Windows.Forms
             
             // Same reasoning for a negative start: "-." must pass so that "-.5" can be typed one
             // key at a time.
-            if (string.Compare(s, '-'.ToString() + NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, true, CultureInfo.InvariantCulture) == 0)
+            if (string.Compare(s, MINUS_KEY.ToString() + NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, true, CultureInfo.InvariantCulture) == 0)
             {
                 return true;
             }
@@ -96,15 +96,15 @@ namespace PELMEDEX.Windows.Forms
             // empty or partial and still need to be allowed.
             switch (c)
             {
-                case '\b':   // a backspace char
+                case BACKSPACE_KEY:
                     break;
-                case '-':   
+                case MINUS_KEY:
                     // allow setting the leading "-" at the beginning of the new string regardless of the current string length
                     // which may be zero at the time of the new input
                     break;
 
                 default:
-                    if (c == (char)27)  // escape char
+                    if (c == ESCAPE_KEY)
                     {
                         break;
                     }

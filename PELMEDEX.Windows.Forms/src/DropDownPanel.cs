@@ -333,9 +333,9 @@ namespace PELMEDEX.Windows.Forms
             // The content outline starts at the header's bottom edge and rounds only the bottom
             // corners, matching the expanded header above it.
             _RoundedContentExpanded = new GraphicsPath();
-            _RoundedContentExpanded.AddLine(1, _PanelHeader.Height, Width - PanelLineMargin, _PanelHeader.Height);
+            _RoundedContentExpanded.AddLine(PanelLineMargin, _PanelHeader.Height, Width - PanelLineMargin, _PanelHeader.Height);
             _RoundedContentExpanded.AddLine(Width - PanelLineMargin, _PanelHeader.Height, Width - PanelLineMargin, Height - PanelLineMargin - PanelRoundedBorderArcMargin);
-            _RoundedContentExpanded.AddArc(Width - PanelArcWidth - PanelLineMargin, Height - PanelArcHeight - PanelLineMargin, 10, 10, 0, 90);
+            _RoundedContentExpanded.AddArc(Width - PanelArcWidth - PanelLineMargin, Height - PanelArcHeight - PanelLineMargin, PanelArcWidth, PanelArcHeight, PanelArcBottomRightStartAngle, PanelArcSweepAngle);
             _RoundedContentExpanded.AddLine(Width - PanelLineMargin - PanelRoundedBorderArcMargin, Height - PanelLineMargin, PanelRoundedBorderArcMargin, Height - PanelLineMargin);
             _RoundedContentExpanded.AddArc(PanelLineMargin, Height - PanelArcHeight - PanelLineMargin, PanelArcWidth, PanelArcHeight, PanelArcBottomLeftStartAngle, PanelArcSweepAngle);
             _RoundedContentExpanded.AddLine(PanelLineMargin, Height - PanelRoundedBorderArcMargin - PanelLineMargin, PanelLineMargin, _PanelHeader.Height);
@@ -422,7 +422,7 @@ namespace PELMEDEX.Windows.Forms
                     if (_DrawRoundedCorners)
                     {
                         g.FillPath(new SolidBrush(_ContentAreaColor), _RoundedContentExpanded);
-                        g.DrawLine(_BorderPen, PanelLineStartYPosition, _PanelHeader.Height, PanelLineStartYPosition, Height - PanelRoundedBorderArcMargin - PanelLineMargin);
+                        g.DrawLine(_BorderPen, PanelLineStartXPosition, _PanelHeader.Height, PanelLineStartXPosition, Height - PanelRoundedBorderArcMargin - PanelLineMargin);
                         g.DrawArc(_BorderPen, PanelArcStartXPosition, Height - PanelArcHeight - PanelLineMargin, PanelArcWidth, PanelArcHeight, PanelArcBottomLeftStartAngle, PanelArcSweepAngle);
                         g.DrawLine(_BorderPen, PanelRoundedBorderArcMargin, Height - PanelLineMargin, Width - PanelRoundedBorderArcMargin - PanelLineMargin, Height - PanelLineMargin);
                         g.DrawArc(_BorderPen, Width - PanelArcWidth - PanelLineMargin, Height - PanelArcHeight - PanelLineMargin, PanelArcWidth, PanelArcHeight, PanelArcBottomRightStartAngle, PanelArcSweepAngle);
@@ -433,8 +433,8 @@ namespace PELMEDEX.Windows.Forms
                         // For square corners, the fill comes from BackColor instead of a path.
                         BackColor = _ContentAreaColor;
 
-                        g.DrawLine(_BorderPen, PanelLineStartYPosition, _PanelHeader.Height, PanelLineStartYPosition, Height);
-                        g.DrawLine(_BorderPen, PanelLineStartYPosition, Height - PanelLineMargin, Width - PanelLineMargin, Height - PanelLineMargin);
+                        g.DrawLine(_BorderPen, PanelLineStartXPosition, _PanelHeader.Height, PanelLineStartXPosition, Height);
+                        g.DrawLine(_BorderPen, PanelLineStartXPosition, Height - PanelLineMargin, Width - PanelLineMargin, Height - PanelLineMargin);
                         g.DrawLine(_BorderPen, Width - PanelLineMargin, Height - PanelLineMargin, Width - PanelLineMargin, _PanelHeader.Height);
                     }
                 }

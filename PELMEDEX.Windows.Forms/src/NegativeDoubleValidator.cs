@@ -32,7 +32,7 @@ namespace PELMEDEX.Windows.Forms
                 return false;
             }
 
-            if (string.Compare(s, '-'.ToString() + NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, true, CultureInfo.InvariantCulture) == 0)
+            if (string.Compare(s, MINUS_KEY.ToString() + NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, true, CultureInfo.InvariantCulture) == 0)
             {
                 return true;
             }
