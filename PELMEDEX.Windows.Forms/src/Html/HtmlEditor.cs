@@ -382,7 +382,6 @@ namespace PELMEDEX.Windows.Forms.Html
 				{
 					return false;
 				}
-				// Bugzilla # 598
 				// This next part results in getting the actual text of the link dragged over
 				var text = (string)dataObject.GetData(typeof(string));
 
@@ -398,7 +397,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					if (!String.IsNullOrEmpty(text))
 					{
 						String htmlLink;
-						// Bugzilla # 598 - Turn links into href
+						// Turn links into href
 						if (text.StartsWith("http", true, CultureInfo.InvariantCulture))
 						{
 							htmlLink = Helpers.CreateAnchorHtml(text, String.Empty, String.Empty, text, false);
@@ -1411,7 +1410,7 @@ namespace PELMEDEX.Windows.Forms.Html
 
 							TraceTopics.HTMLEditor.verbose("Created IStream successfully");
 							TraceTopics.HTMLEditor.verbose("Casting IHTMLDocument2 to IPersistStreamInit");
-							// Bugzilla #586 - Current implementation will crash because it is an unknown refernce.
+							// Current implementation will crash because it is an unknown refernce.
 							var initStr = _currentDoc as Interfaces.IPersistStreamInit;
 							TraceTopics.HTMLEditor.verbose("Successfully casted IHTMLDocument2 to IPersistIstreamInit");
 							if (initStr != null)
@@ -1872,10 +1871,10 @@ namespace PELMEDEX.Windows.Forms.Html
 				if (htmlEditorCtrl.Document != null)
 				{
 					IHTMLDocument2 _doc2 = htmlEditorCtrl.Document.DomDocument as IHTMLDocument2;
-					// Bugzilla # 830 - Need to set the font before we put any text in the document.
+					// Need to set the font before we put any text in the document.
 					SetSelectedFont();
 
-					// Bugzilla #1785.  Running in a UI Thread has lend to UI locks. Use the async.
+					// Running in a UI Thread has lend to UI locks. Use the async.
 					_executor.Execute(
 						// Pre-Process operation
 						() =>
@@ -1934,7 +1933,7 @@ namespace PELMEDEX.Windows.Forms.Html
 				if (htmlEditorCtrl.Document != null)
 				{
 					doc2 = htmlEditorCtrl.Document.DomDocument as IHTMLDocument2;
-					// Bugzilla # 830 - Need to set the font before we put any text in the document.
+					// Need to set the font before we put any text in the document.
 					SetSelectedFont();
 					fontFace = _FontControls[0].CurrentlySelectedFont;
 					// Pixel size is converted to int for Helpers.InsertBodyText, so a fractional
@@ -1964,7 +1963,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					// Inset client HTML
 					if (doc2 != null)
 					{
-						// Bugzilla #1785.  Running in a UI Thread has lend to UI locks. Use the async.
+						// Running in a UI Thread has lend to UI locks. Use the async.
 						_executor.Execute(
 							// Pre-Process operation
 							() =>
@@ -1999,7 +1998,7 @@ namespace PELMEDEX.Windows.Forms.Html
 				EnableImageDisplay();
 				BroswerOptionsCheck();
 
-				// Bugzilla #848. Convert the cid tags to SRC tags
+				// Convert the cid tags to SRC tags
 				DocumentContentProcessing.ConvertCidToSrc(htmlEditorCtrl.Document, contentAttachments);
 				// This is here to ensure that we have the correct content in case some one decides to change a paramater
 				_CurrentDocumentImages = CreateContentList(htmlEditorCtrl.Document, true);
