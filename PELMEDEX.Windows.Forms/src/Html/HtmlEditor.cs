@@ -1412,16 +1412,16 @@ namespace PELMEDEX.Windows.Forms.Html
 							TraceTopics.HTMLEditor.verbose("Casting IHTMLDocument2 to IPersistStreamInit");
 							// Current implementation will crash because it is an unknown refernce.
 							var initStr = _currentDoc as Interfaces.IPersistStreamInit;
-							TraceTopics.HTMLEditor.verbose("Successfully casted IHTMLDocument2 to IPersistIstreamInit");
+							TraceTopics.HTMLEditor.verbose("Successfully casted IHTMLDocument2 to IPersistStreamInit");
 							if (initStr != null)
 							{
-								TraceTopics.HTMLEditor.verbose("Initializing new IPersistentStreamInit");
+								TraceTopics.HTMLEditor.verbose("Initializing new IPersistStreamInit");
 								// InitNew must come before Load. IPersistStreamInit expects the
 								// object to be initialised once before it reads from a stream.
 								initStr.InitNew();
-								TraceTopics.HTMLEditor.verbose("Loading IStream into IPersistentStreamInit");
+								TraceTopics.HTMLEditor.verbose("Loading IStream into IPersistStreamInit");
 								initStr.Load(str);
-								TraceTopics.HTMLEditor.verbose("Load completed of IPersistentStreamInit");
+								TraceTopics.HTMLEditor.verbose("Load completed of IPersistStreamInit");
 								initStr = null;
 							}
 							// Release the stream
@@ -2686,7 +2686,7 @@ namespace PELMEDEX.Windows.Forms.Html
 		}
 		#endregion
 
-		#region IOleClientSie implementation
+		#region IOleClientSite implementation
 
 		public int SaveObject()
 		{

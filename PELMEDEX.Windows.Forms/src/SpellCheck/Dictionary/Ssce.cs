@@ -7,7 +7,7 @@ using Microsoft.Win32;
 namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
 {
   /// <summary>
-  /// ESCE context for managing C# references to an unmanaged ESCE engine.
+  /// SSCE context for managing C# references to an unmanaged SSCE engine.
   /// </summary>
   public class Ssce
   {

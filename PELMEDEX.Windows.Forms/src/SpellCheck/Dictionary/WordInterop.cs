@@ -339,7 +339,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
 
     #region Disp_WordDocuments
     /// <summary>
-    /// Class for handling the Docuemnts collection ActiveX object.
+    /// Class for handling the Documents collection ActiveX object.
     /// </summary>
     public class Disp_WordDocuments : Disp_Base
     {
