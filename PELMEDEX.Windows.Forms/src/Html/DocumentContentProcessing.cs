@@ -230,7 +230,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					{
 						// Cuts off the four characters of "cid:"; the prefix check above
 						// guarantees they are there.
-						string contentID = elementSource.Substring(4);
+						string contentID = elementSource.Substring(CONTENT_IDENTIFIER_PREFIX.Length);
 
 						// Find matching content id
 						IContentAttachment contentAttachment = contentAttachments.Find(attachment => string.Equals(attachment.ContentID, contentID, StringComparison.OrdinalIgnoreCase));
@@ -308,7 +308,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					if(!string.IsNullOrEmpty(elementSource) 
 						&& elementSource.StartsWith(CONTENT_IDENTIFIER_PREFIX, StringComparison.OrdinalIgnoreCase))
 					{
-						string contentID = elementSource.Substring(4);
+						string contentID = elementSource.Substring(CONTENT_IDENTIFIER_PREFIX.Length);
 
 						// Find matching content id
 						IContentAttachment contentAttachment = contentAttachments.Find(attachment => string.Equals(attachment.ContentID, contentID,StringComparison.OrdinalIgnoreCase));

@@ -36,9 +36,8 @@ namespace PELMEDEX.Windows.Forms.Html
 			bool customControlKey = false;
 			bool customKeyFilter = false;
 			// Only key-down messages are filtered; every other message goes to the base handling.
-			if (msg.Msg == 0x100)
+			if (msg.Msg == (int)WINDOWS_MESSAGE.WM_KEYDOWN)
 			{
-				//WM_KEYDOWN
 				Keys keyCode = (Keys)(msg.WParam.ToInt32() & 0xffff);
 
 				// Only an exact Control modifier matches; Control with Shift or Alt skips these

@@ -87,15 +87,15 @@ namespace PELMEDEX.Windows.Forms.Html
             searchCase = 0;
             if (matchWholeWord && matchCase)
             {
-                searchCase = 6;
+                searchCase = (int)_FINDTEXT.FINDTEXT_WHOLEWORD | (int)_FINDTEXT.FINDTEXT_MATCHCASE;
             }
             else if (matchWholeWord)
             {
-                searchCase = 2;
+                searchCase = (int)_FINDTEXT.FINDTEXT_WHOLEWORD;
             }
             else if (matchCase)
             {
-                searchCase = 4;
+                searchCase = (int)_FINDTEXT.FINDTEXT_MATCHCASE;
             }
         }
 

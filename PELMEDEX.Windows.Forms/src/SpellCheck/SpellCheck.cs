@@ -348,7 +348,6 @@ namespace PELMEDEX.Windows.Forms.SpellCheck {
 
             // Bounds the search window. A word longer than 400 characters on one side of pos is
             // cut at the window edge.
-            const int SSCE_MAX_WORD_LEN = 400;     // max # of character that can be checked on for word boundary
             string strCurrSubstr = String.Empty;   // sub-string that holds the buffer within which we check for spelling
             
             //record the current selection.
