@@ -81,7 +81,7 @@ namespace PELMEDEX.Windows.Forms.Html
 			get
 			{
 				bool isCommandEnabled;
-				mshtml.IHTMLDocument2 document = _HtmlEditor.Document as mshtml.IHTMLDocument2;
+				mshtml.IHTMLDocument2 document = _HtmlEditor.Document;
                 if (document == null)
                 {
                     isCommandEnabled = false;

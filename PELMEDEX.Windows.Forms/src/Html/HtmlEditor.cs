@@ -1936,9 +1936,7 @@ namespace PELMEDEX.Windows.Forms.Html
 					// Need to set the font before we put any text in the document.
 					SetSelectedFont();
 					fontFace = _FontControls[0].CurrentlySelectedFont;
-					// Pixel size is converted to int for Helpers.InsertBodyText, so a fractional
-					// size is truncated.
-					fontSize = Convert.ToInt32(_FontSizes[0].CurrentFontPixelSize);
+					fontSize = _FontSizes[0].CurrentFontPixelSize;
 					if (doc2 != null)
 					{
 						Helpers.InsertBodyText(doc2, selectInsertedText, textToInsert, fontFace, fontSize);

@@ -119,8 +119,8 @@ namespace PELMEDEX.Windows.Forms.Html
                     {
                         // Both values are read and cleared before the temporary settings are
                         // written; the finally block writes them back.
-                        laststoredFooterValue = (string)RegistryClearAndGet("footer");
-                        laststoredHeaderValue = (string)RegistryClearAndGet("header");
+                        laststoredFooterValue = RegistryClearAndGet("footer");
+                        laststoredHeaderValue = RegistryClearAndGet("header");
                         // While this print runs, the page header is empty and the footer is "&p".
                         SetPageHeaderAndFooterSettings(string.Empty, "&p");
 
@@ -140,7 +140,7 @@ namespace PELMEDEX.Windows.Forms.Html
                             if (textToElement != null)
                             {
                                 textToElement.innerText = emailToPerson;
-                                IHTMLElement2 appendToElement = (IHTMLElement2)documentForPrinting.body as IHTMLElement2;
+                                IHTMLElement2 appendToElement = (IHTMLElement2)documentForPrinting.body;
                                 appendToElement.insertAdjacentElement("beforeBegin", textToElement);
                             }
                         }
@@ -151,7 +151,7 @@ namespace PELMEDEX.Windows.Forms.Html
                             // fields.
                             hrLine.setAttribute("size", "7", 0); // 0: case insensitive, 1: case sensitive
                             hrLine.setAttribute("noshade", "true", 0);
-                            IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body as IHTMLElement2;
+                            IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body;
                             appendToBodyElement.insertAdjacentElement("beforeBegin", hrLine);
                         }
 
@@ -166,7 +166,7 @@ namespace PELMEDEX.Windows.Forms.Html
                                 headerElement.innerText = string.Equals(entry.Key.ToString(), "banner", System.StringComparison.OrdinalIgnoreCase)
                                     ? string.Format("{0}", entry.Value)
                                     : string.Format("{0}: {1}", entry.Key, entry.Value);
-                                IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body as IHTMLElement2;
+                                IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body;
                                 appendToBodyElement.insertAdjacentElement("beforeBegin", headerElement);
                             }
                         }
@@ -174,7 +174,7 @@ namespace PELMEDEX.Windows.Forms.Html
                         IHTMLElement newLine = documentForPrinting.createElement("BR");
                         if (newLine != null)
                         {
-                            IHTMLElement2 appendToElement = (IHTMLElement2)documentForPrinting.body as IHTMLElement2;
+                            IHTMLElement2 appendToElement = (IHTMLElement2)documentForPrinting.body;
                             appendToElement.insertAdjacentElement("beforeEnd", newLine);
                             appendToElement.insertAdjacentElement("beforeEnd", newLine);
                         }
@@ -188,7 +188,7 @@ namespace PELMEDEX.Windows.Forms.Html
                             if (footerElement != null)
                             {
                                 footerElement.innerText = string.Format("{0}: {1}", entry.Key, entry.Value);
-                                IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body as IHTMLElement2;
+                                IHTMLElement2 appendToBodyElement = (IHTMLElement2)documentForPrinting.body;
                                 appendToBodyElement.insertAdjacentElement("afterEnd", footerElement);
                             }
                         }

@@ -610,7 +610,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                     }
                     else if (IsIntellisenseOpen)
                     {
-                        switch ((Keys)(int)m.WParam)
+                        switch (keydown)
                         {
                             // Right is left to the base control, and the popup stays open.
                             case Keys.Right:

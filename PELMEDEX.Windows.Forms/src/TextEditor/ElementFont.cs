@@ -347,10 +347,10 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 				// and is ignored here.
 				FontStyle style = SystemFonts.DefaultFont.Style;
 
-				style = (FontStyle)(IsBold ? (int)style | (int)FontStyle.Bold : (int)style & ~(int)FontStyle.Bold);
-				style = (FontStyle)(IsItalic ? (int)style | (int)FontStyle.Italic : (int)style & ~(int)FontStyle.Italic);
-				style = (FontStyle)(IsUnderline ? (int)style | (int)FontStyle.Underline : (int)style & ~(int)FontStyle.Underline);
-				style = (FontStyle)(IsStrikeThrough ? (int)style | (int)FontStyle.Strikeout : (int)style & ~(int)FontStyle.Strikeout);
+				style = IsBold ? style | FontStyle.Bold : style & ~FontStyle.Bold;
+				style = IsItalic ? style | FontStyle.Italic : style & ~FontStyle.Italic;
+				style = IsUnderline ? style | FontStyle.Underline : style & ~FontStyle.Underline;
+				style = IsStrikeThrough ? style | FontStyle.Strikeout : style & ~FontStyle.Strikeout;
 
 				// This throws if Size is zero or negative. The same instance is returned until a
 				// property changes.
