@@ -334,17 +334,17 @@ namespace PELMEDEX.Windows.Forms.Html
             IntPtr glbHandle = medium.unionmember;
             // HandleRef keeps the handle paired with its owner during the Win32 calls; there is no
             // managed owner here, hence null.
-            HandleRef handlREF = new HandleRef(null, glbHandle);
+            HandleRef handleRef = new HandleRef(null, glbHandle);
 
             byte[] bytesOut = null;
 
             try
             {
                 //* Lock and Get the Handle Size *// 
-                IntPtr handlePointer = Win32Methods.GlobalLock(handlREF);
+                IntPtr handlePointer = Win32Methods.GlobalLock(handleRef);
                 // GlobalSize is the allocation size, which can be larger than the data, so the
                 // returned array may have trailing bytes past the end of the HTML.
-                int globalSize = Win32Methods.GlobalSize(handlREF);
+                int globalSize = Win32Methods.GlobalSize(handleRef);
 
                 //* Prepare a Byte Array to be filled *// 
                 bytesOut = new byte[globalSize];
@@ -359,7 +359,7 @@ namespace PELMEDEX.Windows.Forms.Html
             finally
             {
                 //* Ensure GlobalHandle is released *// 
-                Win32Methods.GlobalUnlock(handlREF);
+                Win32Methods.GlobalUnlock(handleRef);
             }
 
             // Null when any step fails; callers must check for that.
@@ -861,16 +861,16 @@ namespace PELMEDEX.Windows.Forms.Html
 
                     if (controlRange != null)
                     {
-                        IHTMLElement element1 = null;
+                        IHTMLElement selectedElement = null;
 
                         int length = controlRange.length;
                         
                         for (int i = 0; i < length; i++)
                         {
-                            element1 = controlRange.item(i);
+                            selectedElement = controlRange.item(i);
 
-                            if (element1 != null)
-                                RemoveNode(element1, true);
+                            if (selectedElement != null)
+                                RemoveNode(selectedElement, true);
                         }
 
                         // The as-cast yields null here if the new range is still a control range,
@@ -890,23 +890,23 @@ namespace PELMEDEX.Windows.Forms.Html
                     return;
                 }
 
-                var sdisplay = span as IHTMLElement;
-                if (sdisplay != null)
+                var insertedSpan = span as IHTMLElement;
+                if (insertedSpan != null)
                 {
-                    range.pasteHTML(sdisplay.outerHTML);
+                    range.pasteHTML(insertedSpan.outerHTML);
                     // Collapse to the end so the caret sits after the pasted text.
                     range.collapse(false);
 
-                    if (selectInsertedText && !String.IsNullOrEmpty(sdisplay.innerText))
+                    if (selectInsertedText && !String.IsNullOrEmpty(insertedSpan.innerText))
                     {
                         // Selection back-step length: the text length minus half the CRLF-split
                         // count rounded up, and only when that is above 1. Example: "a\r\nb"
                         // splits into 2 parts, ceil(2/2)=1, so nothing is removed and the range
                         // moves back 4 characters.
-                        int lineBreakCount = (int)Math.Ceiling(LineBreakCount(sdisplay.innerText)/2.0);
+                        int lineBreakCount = (int)Math.Ceiling(LineBreakCount(insertedSpan.innerText)/2.0);
 
                         //* Get the length of the text in the editor *// 
-                        int moveStartBy = sdisplay.innerText.Length - (lineBreakCount > 1 ? lineBreakCount : 0);
+                        int moveStartBy = insertedSpan.innerText.Length - (lineBreakCount > 1 ? lineBreakCount : 0);
 
                         //* Move the range start back by that much *// 
                         range.moveStart("character", -moveStartBy);
@@ -1214,14 +1214,14 @@ namespace PELMEDEX.Windows.Forms.Html
                     // can be compared.
                     tempSegment.GetPointers(markupPointerStart, markupPointerEnd);
 
-                    int iresult;
-                    markupPointerStart.IsEqualTo(_MarkupPointerStart, out iresult);
+                    int startsEqual;
+                    markupPointerStart.IsEqualTo(_MarkupPointerStart, out startsEqual);
 
-                    int iresult1;
-                    markupPointerEnd.IsEqualTo(_MarkupPointerEnd, out iresult1);
+                    int endsEqual;
+                    markupPointerEnd.IsEqualTo(_MarkupPointerEnd, out endsEqual);
 
                     // IsEqualTo returns its result as an int; non-zero means equal.
-                    if (Convert.ToBoolean(iresult) && Convert.ToBoolean(iresult1))
+                    if (Convert.ToBoolean(startsEqual) && Convert.ToBoolean(endsEqual))
                     {
                         isHighlighted = true;
                         segment = tempSegment;

@@ -1248,9 +1248,9 @@ namespace PELMEDEX.Windows.Forms.Html
 			}
 		}
 
-		private void OnMouseOverEvent(IHTMLEventObj evntObject)
+		private void OnMouseOverEvent(IHTMLEventObj eventObject)
 		{
-			var pAnchor = Helpers.GetAnchorElement(evntObject.srcElement);
+			var pAnchor = Helpers.GetAnchorElement(eventObject.srcElement);
 
 			try
 			{
@@ -1278,8 +1278,8 @@ namespace PELMEDEX.Windows.Forms.Html
 
 					var screenPopup = new PopupLocation
  					{
-						ClientX = evntObject.clientX,
-						ClientY = evntObject.clientY,
+						ClientX = eventObject.clientX,
+						ClientY = eventObject.clientY,
 						Width = hrefStringSize.Width + clickStringSize.Width,
 						Height = 10 + clickStringSize.Height + hrefStringSize.Height
 					};
@@ -1411,18 +1411,18 @@ namespace PELMEDEX.Windows.Forms.Html
 							TraceTopics.HTMLEditor.verbose("Created IStream successfully");
 							TraceTopics.HTMLEditor.verbose("Casting IHTMLDocument2 to IPersistStreamInit");
 							// Current implementation will crash because it is an unknown refernce.
-							var initStr = _currentDoc as Interfaces.IPersistStreamInit;
+							var persistStreamInit = _currentDoc as Interfaces.IPersistStreamInit;
 							TraceTopics.HTMLEditor.verbose("Successfully casted IHTMLDocument2 to IPersistStreamInit");
-							if (initStr != null)
+							if (persistStreamInit != null)
 							{
 								TraceTopics.HTMLEditor.verbose("Initializing new IPersistStreamInit");
 								// InitNew must come before Load. IPersistStreamInit expects the
 								// object to be initialised once before it reads from a stream.
-								initStr.InitNew();
+								persistStreamInit.InitNew();
 								TraceTopics.HTMLEditor.verbose("Loading IStream into IPersistStreamInit");
-								initStr.Load(str);
+								persistStreamInit.Load(str);
 								TraceTopics.HTMLEditor.verbose("Load completed of IPersistStreamInit");
-								initStr = null;
+								persistStreamInit = null;
 							}
 							// Release the stream
 							try
@@ -1696,7 +1696,7 @@ namespace PELMEDEX.Windows.Forms.Html
 
 		public IList<ContextMenuItemBase> AdditionalContextMenuItems { get; private set; }
 
-		private void BroswerOptionsCheck()
+		private void BrowserOptionsCheck()
 		{
 			if (_PerformBrowserOptionImageCheck)
 			{
@@ -1994,7 +1994,7 @@ namespace PELMEDEX.Windows.Forms.Html
 				// Images are enabled before the cid-to-src rewrite so the rewritten sources can
 				// load.
 				EnableImageDisplay();
-				BroswerOptionsCheck();
+				BrowserOptionsCheck();
 
 				// Convert the cid tags to SRC tags
 				DocumentContentProcessing.ConvertCidToSrc(htmlEditorCtrl.Document, contentAttachments);
@@ -2499,9 +2499,9 @@ namespace PELMEDEX.Windows.Forms.Html
 			return false;
 		}
 
-		private void OnDocumentMouseOutEvent(IHTMLEventObj evntObject)
+		private void OnDocumentMouseOutEvent(IHTMLEventObj eventObject)
 		{
-			var anchor = Helpers.GetAnchorElement(evntObject.srcElement);
+			var anchor = Helpers.GetAnchorElement(eventObject.srcElement);
 			if (anchor == null)
 			{
 				return;

@@ -28,18 +28,18 @@ namespace PELMEDEX.Windows.Forms.Html
         {
             IOleCommandTarget oleCommand = null;
             IntPtr pCmdGuid = IntPtr.Zero;
-            bool hr = false;
+            bool succeeded = false;
             IntPtr inVariant = IntPtr.Zero;
 
 
             try
             {
-                Guid Cmd_GUID = new Guid("DE4BA900-59CA-11CF-9592-444553540000");
-                byte[] b = Cmd_GUID.ToByteArray();
+                Guid commandGroupGuid = new Guid("DE4BA900-59CA-11CF-9592-444553540000");
+                byte[] guidBytes = commandGroupGuid.ToByteArray();
                 // Exec takes the command-group GUID as a pointer, so its 16 bytes are copied into
                 // unmanaged memory.
-                pCmdGuid = Marshal.AllocCoTaskMem(b.Length * 2);
-                Marshal.Copy(b, 0, pCmdGuid, b.Length);
+                pCmdGuid = Marshal.AllocCoTaskMem(guidBytes.Length * 2);
+                Marshal.Copy(guidBytes, 0, pCmdGuid, guidBytes.Length);
                 IHTMLDocument2 document = null;
 
                 document = htmlDomDocument as IHTMLDocument2;
@@ -63,7 +63,7 @@ namespace PELMEDEX.Windows.Forms.Html
                 Marshal.GetNativeVariantForObject(parameterIn, inVariant);
 
                 // Success means Exec returned S_OK, which is 0.
-                hr = oleCommand.Exec(pCmdGuid, commandId, promptUser, inVariant, IntPtr.Zero) == 0;
+                succeeded = oleCommand.Exec(pCmdGuid, commandId, promptUser, inVariant, IntPtr.Zero) == 0;
             }
 
             catch (Exception ex)
@@ -89,7 +89,7 @@ namespace PELMEDEX.Windows.Forms.Html
                 }
             }
 
-            return hr;
+            return succeeded;
             
         }
         #endregion PrivateMembers

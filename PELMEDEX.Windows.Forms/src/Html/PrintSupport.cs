@@ -215,10 +215,10 @@ namespace PELMEDEX.Windows.Forms.Html
             Guard.ArgumentNotNull(htmlDomDocument, "htmlDocument");
 
             //Command ids are issued in the MSHTML command group: 2003 shows the print preview, 27 prints.
-            uint PROMPTUSER = showPrintDialog ? (uint)1 : (uint)2;
-            uint CMDID = preview ? (uint)2003 : (uint)27;
+            uint promptOption = showPrintDialog ? (uint)1 : (uint)2;
+            uint commandId = preview ? (uint)2003 : (uint)27;
 
-            InternalExecCommand.Execute(htmlDomDocument, CMDID, PROMPTUSER, _VariantIn, _VariantOut);
+            InternalExecCommand.Execute(htmlDomDocument, commandId, promptOption, _VariantIn, _VariantOut);
 
         }
     }

@@ -1992,7 +1992,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
             }
         }
 
-        private void SetIntellisenseLocation(bool moveHorizontly)
+        private void SetIntellisenseLocation(bool moveHorizontally)
         {
             Point cursorPosition = GetPositionFromCharIndex(SelectionStart);
             Screen controlScreen = Screen.FromControl(this);
@@ -2020,7 +2020,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 
             // While filtering, the popup keeps its left edge and only moves up or down and
             // resizes.
-            if (!moveHorizontly)
+            if (!moveHorizontally)
             {
                 rectangle.X = _IntellisenseControlHost.Left;
             }

@@ -20,7 +20,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
         /// The order for languages to match against
         /// [CultureInfo, TwoLetterISOLanguageName, First Language from languages array]
         /// </summary>
-        private static readonly Dictionary<String, string> _WintreeDictionariesMap = 
+        private static readonly Dictionary<String, string> _WintertreeDictionariesMap = 
             new Dictionary<string, string>
                 {
                     // http://msdn.microsoft.com/en-us/library/ms533052(vs.85).aspx
@@ -51,7 +51,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
         public static IEnumerable<SpellCheckingLanguage> GetAvailableLanguages()
         {
             var languages = new List<SpellCheckingLanguage>();
-            foreach (var dictionary in _WintreeDictionariesMap.Keys)
+            foreach (var dictionary in _WintertreeDictionariesMap.Keys)
             {
                 // Ids come from the map keys, so passing one back to GetDictionaryFiles always
                 // finds an exact match.
@@ -85,10 +85,10 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
             string dictionaryFile;
             // The dictionary lookup is case-sensitive, so "en-us" misses "en-US" here and gets the
             // "en" files. In this map those are the same files.
-            if (!_WintreeDictionariesMap.TryGetValue(languageId, out dictionaryFile))
+            if (!_WintertreeDictionariesMap.TryGetValue(languageId, out dictionaryFile))
             {
                 TraceTopics.SpellCheck.error("There is no spellcheck dictionary for language:({}).  Using the default:({})", languageId, DEFAULT_LANGUAGE);
-                dictionaryFile = _WintreeDictionariesMap[DEFAULT_LANGUAGE];
+                dictionaryFile = _WintertreeDictionariesMap[DEFAULT_LANGUAGE];
             }
 
             return dictionaryFile;
@@ -102,7 +102,7 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
             var languageId = currentUiCulture.Name;
 
             TraceTopics.SpellCheck.status("Trying the CurrentUICulture Name:({})", languageId);
-            if (_WintreeDictionariesMap.TryGetValue(languageId, out dictionaryFile))
+            if (_WintertreeDictionariesMap.TryGetValue(languageId, out dictionaryFile))
             {
                 return dictionaryFile;
             }
@@ -111,13 +111,13 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
 
             var shortLanguageId = currentUiCulture.TwoLetterISOLanguageName;
             TraceTopics.SpellCheck.status("No dictionary was found for:({}). Trying the CurrentUICulture TwoLetterISOLanguageName:({})", languageId, shortLanguageId);
-            if (_WintreeDictionariesMap.TryGetValue(shortLanguageId, out dictionaryFile))
+            if (_WintertreeDictionariesMap.TryGetValue(shortLanguageId, out dictionaryFile))
             {
                 return dictionaryFile;
             }
 
             TraceTopics.SpellCheck.status("No dictionary was found for:({}). Using the default language:({})", shortLanguageId, DEFAULT_LANGUAGE);
-            return _WintreeDictionariesMap[DEFAULT_LANGUAGE];
+            return _WintertreeDictionariesMap[DEFAULT_LANGUAGE];
         }
     }
 }

@@ -152,8 +152,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
                         return;
                     }
 
-                    var flagString = new StringBuilder();
-                    var code = SentrySpellingCheckerEngine.CheckWord(_sessionId, word, ref flagString);
+                    var otherWord = new StringBuilder();
+                    var code = SentrySpellingCheckerEngine.CheckWord(_sessionId, word, ref otherWord);
 
                     if (code == 0)
                     {
@@ -179,8 +179,8 @@ namespace PELMEDEX.Windows.Forms.SpellCheck.Dictionary
 
                     var suggestDepth = SentrySpellingCheckerEngine.GetMinSuggestDepth();
                     string[] suggestionResults;
-                    short[] dummyFlags;
-                    code = SentrySpellingCheckerEngine.Suggest(_sessionId, word, suggestDepth, out suggestionResults, out dummyFlags, 6);
+                    short[] scores;
+                    code = SentrySpellingCheckerEngine.Suggest(_sessionId, word, suggestDepth, out suggestionResults, out scores, 6);
 
                     if (code != 0)
                     {
