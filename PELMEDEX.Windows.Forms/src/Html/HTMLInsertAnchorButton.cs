@@ -22,8 +22,8 @@ namespace PELMEDEX.Windows.Forms.Html
 
             InsertAnchor insertAnchor = new InsertAnchor();
 
-            // The selection, with line breaks removed, pre-fills the link dialog.
-            string htmlSelection = _HtmlEditor.GetSelectedText(true /* removeLineBreaks */, false);
+            // The selection in the top-level document, as text, pre-fills the link dialog.
+            string htmlSelection = _HtmlEditor.GetSelectedText(true /* bTopLevel */, false);
             
             // Nothing is inserted when the dialog is cancelled or the link text is left empty.
             if (insertAnchor.ShowInsertAnchorDialog(_HtmlEditor, htmlSelection) == DialogResult.OK && 
