@@ -86,7 +86,20 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         public AccentListViewItem this[int i]
         {
             get { return (AccentListViewItem)InnerList[i]; }
-            set { InnerList[i] = value; }
+            set
+            {
+                // The replaced item is detached as Remove detaches it, and the new one takes its
+                // place, index and subscriptions as Add gives them.
+                this[i].SetOwner(null);
+                this[i].ItemChanged -= new EventHandler(item_ItemChanged);
+                this[i].RepaintControl -= new EventHandler(item_RepaintControl);
+                this[i].SetIndex(0);
+                value.SetIndex(i);
+                value.SetOwner(_Owner);
+                value.ItemChanged += new EventHandler(item_ItemChanged);
+                value.RepaintControl += new EventHandler(item_RepaintControl);
+                List[i] = value;
+            }
         }
 
         #endregion
@@ -114,10 +127,9 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             item.RepaintControl += new EventHandler(item_RepaintControl);
             List.Add(item);
 
-            // The first item added is flagged selected, but _SelectedItemIndex stays -1 until
-            // SelectedItem is assigned.
+            // The first item added becomes the selected one, as the first paint would make it.
             if (InnerList.Count == 1)
-                item.SetSelected(true);
+                SelectedItem = item;
 
             return item;
         }
@@ -132,7 +144,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
             List.Add(item);
 
             if (InnerList.Count == 1)
-                item.SetSelected(true);
+                SelectedItem = item;
 
             return item;
         }
@@ -150,7 +162,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                 List.Add(item);
 
                 if (InnerList.Count == 1)
-                    item.SetSelected(true);
+                    SelectedItem = item;
             }
         }
 
@@ -165,7 +177,7 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
                 List.Add(item);
 
                 if (InnerList.Count == 1)
-                    item.SetSelected(true);
+                    SelectedItem = item;
             }
         }
 

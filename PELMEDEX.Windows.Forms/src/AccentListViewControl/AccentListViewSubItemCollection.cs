@@ -34,8 +34,6 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         {
             get
             {
-                // No range check: a stale index after a removal can throw or return the wrong
-                // subitem.
                 if (_SelectedSubitemIndex != -1)
                 {
                         return (AccentListViewSubItem)InnerList[_SelectedSubitemIndex];
@@ -76,7 +74,18 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         public AccentListViewSubItem this[int i]
         {
             get { return (AccentListViewSubItem)InnerList[i]; }
-            set { InnerList[i] = value; }
+            set
+            {
+                // The replaced subitem is detached as Remove detaches it, and the new one takes its
+                // place, index and subscription as Add gives them.
+                this[i].SetOwner(null);
+                this[i].SetIndex(-1);
+                this[i].SubItemChanged -= new EventHandler(item_SubItemChanged);
+                value.SetIndex(i);
+                value.SetOwner(_Owner);
+                value.SubItemChanged += new EventHandler(item_SubItemChanged);
+                List[i] = value;
+            }
         }
 
         #endregion
@@ -140,11 +149,12 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         }
 
         /// <summary>
-        /// Resets each subitem's Index to -1 but leaves _SelectedSubitemIndex, and each subitem's
-        /// Selected flag, unchanged.
+        /// Resets each subitem's Index to -1 and leaves nothing selected; each subitem's Selected
+        /// flag is left unchanged.
         /// </summary>
         public void Clear()
         {
+            _SelectedSubitemIndex = -1;
             foreach (object o in InnerList)
             {
                 ((AccentListViewSubItem)o).SetIndex(-1);
@@ -168,11 +178,13 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
 
         public void Remove(AccentListViewSubItem item)
         {
+            AccentListViewSubItem selected = SelectedItem;
             item.SetOwner(null);
             item.SetIndex(-1);
             item.SubItemChanged -= new EventHandler(item_SubItemChanged);
             
             InnerList.Remove(item);
+            _SelectedSubitemIndex = InnerList.IndexOf(selected);
             for (int i = 0; i < InnerList.Count; i++)
                 ((AccentListViewSubItem)InnerList[i]).SetIndex(i);
 
@@ -184,9 +196,11 @@ namespace PELMEDEX.Windows.Forms.AccentListViewControl
         /// </summary>
         public void RemoveAt(int index)
         {
+            AccentListViewSubItem selected = SelectedItem;
             ((AccentListViewSubItem)InnerList[index]).SetOwner(null);
             ((AccentListViewSubItem)InnerList[index]).SubItemChanged -= new EventHandler(item_SubItemChanged);
             InnerList.RemoveAt(index);
+            _SelectedSubitemIndex = InnerList.IndexOf(selected);
             for (int i = 0; i < InnerList.Count; i++)
                 ((AccentListViewSubItem)InnerList[i]).SetIndex(i);
 

@@ -78,6 +78,9 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				AccentListViewItem first = view.Items.Add("A");
 				AccentListViewItem second = view.Items.Add("B");
 				AccentListViewItem third = view.Items.Add("C");
+				// Selecting another item clears the first, which was selected on adding.
+				view.Items.SelectedItem = second;
+				Assert.IsFalse(first.Selected);
 				third.Name = "AccentListViewItem4";
 				Assert.AreEqual("AccentListViewItem5", view.GetUniqueName());
 
@@ -86,7 +89,36 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				Assert.AreEqual(1, third.Index);
 				Assert.IsNull(first.Parent);
 				Assert.AreEqual("AccentListViewItem3", view.GetUniqueName());
+
+				// An item put in place through the indexer takes that place and reports its selection.
+				AccentListViewItem replacement = new AccentListViewItem("D", new string[] { "D1" });
+				view.Items[1] = replacement;
+				Assert.AreEqual(1, replacement.Index);
+				Assert.AreSame(view, replacement.Parent);
+				replacement.SubItems[0].Selected = true;
+				Assert.AreSame(replacement, view.Items.SelectedItem);
 			}
+		}
+
+		[Test()]
+		public void SubItemSelectionFollowsRemovalsClearAndReplacement()
+		{
+			AccentListViewSubItemCollection subItems = new AccentListViewItem("Mauna Kea", new string[] { "Keck I", "Keck II", "Subaru" }).SubItems;
+			subItems[2].Selected = true;
+			subItems.RemoveAt(0);
+			Assert.AreEqual("Subaru", subItems.SelectedItem.Text);
+			subItems.Remove(subItems[1]);
+			Assert.IsNull(subItems.SelectedItem);
+
+			subItems[0].Selected = true;
+			subItems.Clear();
+			Assert.IsNull(subItems.SelectedItem);
+
+			subItems.Add("Keck I");
+			AccentListViewSubItem gemini = new AccentListViewSubItem("Gemini");
+			subItems[0] = gemini;
+			gemini.Selected = true;
+			Assert.AreSame(gemini, subItems.SelectedItem);
 		}
 	}
 }
