@@ -254,7 +254,7 @@ namespace PELMEDEX.Windows.Forms
                     if (e.KeyChar != 8 && txtFirstByte.Text == "0")
                         txtFirstByte.SelectAll();
                     // are there already two digits and we didn't press the back space
-                    if (txtFirstByte.SelectionLength != txtFirstByte.Text.Length && txtFirstByte.Text.Length == 2)
+                    if (txtFirstByte.SelectionLength != txtFirstByte.Text.Length && txtFirstByte.Text.Length >= 2)
                     {
                         // remove the last digit and replace it with the new one.
                         if (e.KeyChar == 8)
@@ -266,7 +266,7 @@ namespace PELMEDEX.Windows.Forms
                         else
                         {
                             // Append the text and see if it should be moved to the next byte.
-                            if (IsValid(txtFirstByte.Text + e.KeyChar.ToString()) == false)
+                            if (IsValid(txtFirstByte.Text.Remove(txtFirstByte.SelectionStart, txtFirstByte.SelectionLength).Insert(txtFirstByte.SelectionStart, e.KeyChar.ToString())) == false)
                             {
                                 // A third digit that would push the value past 255 is refused, and
                                 // the whole octet is selected. For example, "26" followed by '0'
@@ -323,7 +323,7 @@ namespace PELMEDEX.Windows.Forms
                     // are there already two digits and we didn't press the back space
                     if (txtSecondByte.SelectionLength != txtSecondByte.Text.Length)
                     {
-                        if (txtSecondByte.Text.Length == 2)
+                        if (txtSecondByte.Text.Length >= 2)
                         {
                             if (e.KeyChar == 8)
                             {
@@ -333,7 +333,7 @@ namespace PELMEDEX.Windows.Forms
                             }
                             else
                             {
-                                if (IsValid(txtSecondByte.Text + e.KeyChar.ToString()) == false)
+                                if (IsValid(txtSecondByte.Text.Remove(txtSecondByte.SelectionStart, txtSecondByte.SelectionLength).Insert(txtSecondByte.SelectionStart, e.KeyChar.ToString())) == false)
                                 {
                                     txtSecondByte.SelectAll();
                                     e.Handled = true;
@@ -395,7 +395,7 @@ namespace PELMEDEX.Windows.Forms
                     // are there already two digits and we didn't press the back space
                     if (txtThirdByte.SelectionLength != txtThirdByte.Text.Length)
                     {
-                        if (txtThirdByte.Text.Length == 2)
+                        if (txtThirdByte.Text.Length >= 2)
                         {
                             if (e.KeyChar == 8)
                             {
@@ -403,7 +403,7 @@ namespace PELMEDEX.Windows.Forms
                             }
                             else
                             {
-                                if (IsValid(txtThirdByte.Text + e.KeyChar.ToString()) == false)
+                                if (IsValid(txtThirdByte.Text.Remove(txtThirdByte.SelectionStart, txtThirdByte.SelectionLength).Insert(txtThirdByte.SelectionStart, e.KeyChar.ToString())) == false)
                                 {
                                     txtThirdByte.SelectAll();
                                     e.Handled = true;
@@ -447,7 +447,7 @@ namespace PELMEDEX.Windows.Forms
                 // are there already two digits and we didn't press the back space
                 if (txtFourthByte.SelectionLength != txtFourthByte.Text.Length)
                 {
-                    if (txtFourthByte.Text.Length == 2)
+                    if (txtFourthByte.Text.Length >= 2)
                     {
                         if (e.KeyChar == 8)
                         {
@@ -457,7 +457,7 @@ namespace PELMEDEX.Windows.Forms
                         {
                             // No focus change happens after a valid third digit, since this is the
                             // last octet.
-                            if (IsValid(txtFourthByte.Text + e.KeyChar.ToString()) == false)
+                            if (IsValid(txtFourthByte.Text.Remove(txtFourthByte.SelectionStart, txtFourthByte.SelectionLength).Insert(txtFourthByte.SelectionStart, e.KeyChar.ToString())) == false)
                             {
                                 txtFourthByte.SelectAll();
                                 e.Handled = true;

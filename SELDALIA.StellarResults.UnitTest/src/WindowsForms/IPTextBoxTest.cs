@@ -72,6 +72,11 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 				Type(box, 2, 1, "a.");
 				Type(box, 4, 1, ".");
 				Assert.AreEqual(IPAddress.Parse("255.0.0.0"), box.Value);
+				// A full byte takes no fourth digit, and a digit typed in front is checked where it goes.
+				box.Value = IPAddress.Parse("192.12.0.0");
+				Type(box, 1, 3, "1");
+				Type(box, 2, 0, "9");
+				Assert.AreEqual(IPAddress.Parse("192.12.0.0"), box.Value);
 			}
 		}
 	}
