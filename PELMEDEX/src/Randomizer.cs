@@ -159,7 +159,7 @@ namespace PELMEDEX
         /// <returns>A <see cref="System.DateTime" /> object representing a random date and time.</returns>
         public static DateTime GenerateRandomDateTime()
         {
-            // The full DateTime range is used here, with min and max applied only by year.
+            // The full DateTime range is used here.
             return GenerateRandomDateTime(DateTime.MinValue, DateTime.MaxValue);
         }
 
@@ -182,20 +182,8 @@ namespace PELMEDEX
         /// <returns>A <see cref="DateTime" /> object representing a random date and time.</returns>
         public static DateTime GenerateRandomDateTime(DateTime min, DateTime max)
         {
-            // Only the years come from min and max. The year is drawn from min.Year to max.Year -
-            // 1, or is min.Year when the two are equal. The month and day are drawn over the whole
-            // year, so the result can fall before min or after max.
-            int year = m_Random.Next(min.Year, max.Year);
-            int month = m_Random.Next(1, 13);
-            // The day is limited by the days in the chosen month, so 29 February only appears in
-            // leap years.
-            int day = m_Random.Next(1, DateTime.DaysInMonth(year, month) + 1);
-            int hour = m_Random.Next(0, 24);
-            int minute = m_Random.Next(0, 60);
-            int second = m_Random.Next(0, 60);
-            int millisecond = m_Random.Next(0, 60);
-
-            return new DateTime(year, month, day, hour, minute, second, millisecond);
+            // The time is drawn evenly between min and max, so it never falls outside them.
+            return min.AddTicks((long)(m_Random.NextDouble() * (max - min).Ticks));
         }
 
         /// <summary>

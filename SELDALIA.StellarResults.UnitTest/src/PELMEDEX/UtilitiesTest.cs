@@ -28,6 +28,17 @@ namespace SELDALIA.StellarResults.UnitTest
 		}
 
 		[Test()]
+		public void RandomDateTimeStaysBetweenMinAndMax()
+		{
+			DateTime min = new DateTime(2026, 3, 10), max = new DateTime(2026, 5, 20);
+			for (int i = 0; i < 100; i++)
+			{
+				DateTime drawn = Randomizer.GenerateRandomDateTime(min, max);
+				Assert.That(drawn >= min && drawn <= max, drawn.ToString("o"));
+			}
+		}
+
+		[Test()]
 		public void StringUtilities()
 		{
 			Assert.AreEqual("Supernova Remnant", PELMEDEX.StringUtilities.ParsePascalCase("SupernovaRemnant"));
