@@ -57,12 +57,11 @@ namespace SELDALIA.StellarResults.Drawing
 		/// <returns></returns>
 		public static Point ConvertCoordinatesToPoint(Coordinates coordinates, decimal radius)
 		{
-			// The same radius serves as pixel scale and as view angle in degrees, so a point at
-			// that many degrees lands at radius pixels; a radius of 0 or 180 divides by zero.
+			// The radius is the pixel scale: a point at 90 degrees lands at radius pixels.
 			return new Point
 			{
-				X = (int)((double)radius * Math.Sin(coordinates.Longitude * Math.PI / 180) / Math.Sin((double)radius * Math.PI / 180)),
-				Y = (int)((double)radius * Math.Sin(coordinates.Latitude * Math.PI / 180) / Math.Sin((double)radius * Math.PI / 180))
+				X = (int)((double)radius * Math.Sin(coordinates.Longitude * Math.PI / 180)),
+				Y = (int)((double)radius * Math.Sin(coordinates.Latitude * Math.PI / 180))
 			};
 		}
 	}
