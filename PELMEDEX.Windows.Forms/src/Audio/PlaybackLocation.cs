@@ -450,7 +450,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             set
             {
                 this._startColor = value;
-                this.Recalculate();
+                this.OnSizeChanged(EventArgs.Empty);
             }
         }
 
@@ -469,7 +469,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             set
             {
                 this._endColor = value;
-                this.Recalculate();
+                this.OnSizeChanged(EventArgs.Empty);
             }
         }
 
@@ -487,7 +487,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             set
             {
                 this._mode = value;
-                this.Recalculate();
+                this.OnSizeChanged(EventArgs.Empty);
             }
         }
 
@@ -506,7 +506,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             set
             {
                 this._annotStartColor = value;
-                this.Recalculate();
+                this.OnSizeChanged(EventArgs.Empty);
             }
         }
 
@@ -525,7 +525,7 @@ namespace PELMEDEX.Windows.Forms.Audio
             set
             {
                 this._annotEndColor = value;
-                this.Recalculate();
+                this.OnSizeChanged(EventArgs.Empty);
             }
         }
 

@@ -48,6 +48,22 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
+		public void ColoursSetAfterSizingArePainted()
+		{
+			using (ClickableLocation location = NewLocation())
+			using (Bitmap bitmap = new Bitmap(200, 20))
+			{
+				location.Value = 1000;
+				location.StartColor = location.EndColor = Color.Red;
+				location.AnnotationStartColor = location.AnnotationEndColor = Color.Blue;
+
+				location.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 20));
+				Assert.AreEqual(Color.Red.ToArgb(), bitmap.GetPixel(20, 10).ToArgb());
+				Assert.AreEqual(Color.Blue.ToArgb(), bitmap.GetPixel(80, 10).ToArgb());
+			}
+		}
+
+		[Test()]
 		public void AClickNearAnAnnotationSnapsToItsStart()
 		{
 			using (ClickableLocation location = NewLocation())
