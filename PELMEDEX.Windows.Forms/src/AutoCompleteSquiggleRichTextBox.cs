@@ -250,7 +250,7 @@ namespace PELMEDEX.Windows.Forms
             {
                 // Example for "ab;cd;" at char index 4: the previous separator is at 2, so start
                 // is 3, the next is at 5, and the result is "cd". The last entry has no following
-                // separator and yields an empty string.
+                // separator and runs to the end of the text.
                 int startIndex = Text.LastIndexOf(TokenSeparator, selectionIndex);
                 int endIndex = Text.IndexOf(TokenSeparator, selectionIndex);
 
@@ -264,7 +264,7 @@ namespace PELMEDEX.Windows.Forms
                 if (endIndex >= startIndex)
                     return Text.Substring(startIndex, endIndex - startIndex).Trim();
 
-                return string.Empty;
+                return endIndex == -1 ? Text.Substring(startIndex).Trim() : string.Empty;
             }
 
             return string.Empty;

@@ -260,7 +260,7 @@ namespace PELMEDEX.Windows.Forms
                 else if (lastindexoftoken != 0)
                     lastindexoftoken++;
 
-                // The last entry, which has no separator after it, returns an empty string.
+                // The last entry, which has no separator after it, runs to the end of the text.
                 if (firstindexoftoken != -1)
                 {
 
@@ -268,7 +268,7 @@ namespace PELMEDEX.Windows.Forms
                                                 firstindexoftoken - lastindexoftoken);
                     return str.Trim();
                 }
-                return string.Empty;
+                return Text.Substring(lastindexoftoken).Trim();
             }
             return string.Empty;
         }

@@ -218,5 +218,16 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			Assert.AreEqual("planet:Venus", clicked[0].Tag);
 			Assert.AreEqual("Venus", box.SelectedText);
 		}
+
+		[Test()]
+		public void TheEntryUnderAPointIsReadUpToTheEnd()
+		{
+			var box = Add(new AutoCompleteTokenizedTextBox { TokenizeTextbox = true, Text = "Mars;Venus" });
+
+			Assert.AreEqual("Mars", box.GetSelectedTokenizedString(box.GetPositionFromCharIndex(1)));
+			Assert.AreEqual("Venus", box.GetSelectedTokenizedString(box.GetPositionFromCharIndex(7)));
+			var rich = Add(new AutoCompleteSquiggleRichTextBox { TokenizeTextbox = true, Text = "Mars;Venus" });
+			Assert.AreEqual("Venus", rich.GetSelectedTokenizedString(rich.GetPositionFromCharIndex(7)));
+		}
 	}
 }
