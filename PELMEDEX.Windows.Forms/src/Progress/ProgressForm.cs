@@ -151,6 +151,7 @@ namespace PELMEDEX.Windows.Forms.Progress
             // The elapsed count restarts with each run.
             m_SecondCount = 0;
             m_ProgressWorker.Execute(m_ProgressWorkerParameters);
+            e.Cancel = m_ExportBackgroundWorker.CancellationPending;
         }
 
         private void OnWorkerProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -79,6 +79,24 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
+		public void AJobCancelledWhileRunningDoesNotReportSuccess()
+		{
+			Worker worker = new Worker();
+			ProgressForm form = new ProgressForm(worker, null);
+			form.Show();
+			ProgressBar bar = Find<ProgressBar>(form, "m_ProgressBar");
+			PropertyButtonPanel buttons = Find<PropertyButtonPanel>(form, "m_PropertyButtonPanel");
+			Button open = Find<Button>(form, "btnOpen");
+			ClientDriver.PumpUntil(() => bar.Value == 50);
+
+			buttons.btnCancel.PerformClick();
+			worker.Go.Set();
+			ClientDriver.PumpUntil(() => buttons.btnCancel.Text == "Cancel");
+			Assert.AreEqual(" File export failed", buttons.Message);
+			Assert.IsFalse(open.Enabled);
+		}
+
+		[Test()]
 		public void AFailedJobCannotBeOpened()
 		{
 			Worker worker = new Worker();
