@@ -523,7 +523,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
         protected override void OnLostFocus(EventArgs e)
         {
             // Check to see if the intellisense is closed
-            if (!Focused && IsIntellisenseOpen && !_IntellisenseItemsControl.Focused && !_IntellisenseControlHost.Focused)
+            if (!base.Focused && IsIntellisenseOpen && !_IntellisenseItemsControl.Focused && !_IntellisenseControlHost.Focused)
             {
                 HideIntellisense();
             }
@@ -832,7 +832,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
 
                 bool showIntellisenseAfterReparse = false;
 
-                if (!_IsUndoOrRedoing)
+                if (!_IsUndoOrRedoing && Text != _LatestState.Text)
                 {
                     _RedoStack.Clear();
                     // The state pushed is the one captured after the previous parse, so each entry
@@ -919,8 +919,8 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                     if (errorLength == 1 || (errorText[errorLength - 1] != '\"'))
                                     {
                                         // In a string so don't autocomplete...
-                                        _UncompletedStringStart = cursorChar;
-                                        if (SelectionStart > cursorChar && SelectionStart <= (cursorChar + errorLength))
+                                        _UncompletedStringStart = lineStart + cursorChar;
+                                        if (SelectionStart > (lineStart + cursorChar) && SelectionStart <= (lineStart + cursorChar + errorLength))
                                         {
                                             showIntellisenseAfterReparse = true;
                                         }
@@ -967,7 +967,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                     else
                                     {
                                         // User is typing a string!
-                                        _UncompletedStringStart = cursorChar;
+                                        _UncompletedStringStart = lineStart + cursorChar;
                                     }
 
                                     // When there is no closing quote on this line, the string runs
@@ -982,9 +982,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                     AppendString(rtfStringBuilder, text.Substring(cursorChar, length), true);
 
                                     // The caret strictly inside a string hides intellisense.
-                                    // Positions are compared with line-relative indexes, so this
-                                    // check lines up with the caret only on the first line.
-                                    if (SelectionStart > cursorChar && SelectionStart < (cursorChar + length))
+                                    if (SelectionStart > (lineStart + cursorChar) && SelectionStart < (lineStart + cursorChar + length))
                                     {
                                         showIntellisenseAfterReparse = true;
                                     }
@@ -1075,8 +1073,8 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                                     // Emits whole lines in the classification's font
                                                     // until a line containing EndToken is reached.
                                                     // Advancing i here consumes those lines from the
-                                                    // outer loop, and lineStart is not updated for the
-                                                    // lines that are skipped.
+                                                    // outer loop, and lineStart is moved past each of
+                                                    // the lines that are skipped.
                                                     while (text.IndexOf(classification.EndToken, cursorChar) == -1 && i < lines.Length)
                                                     {
                                                         // Move to the next line
@@ -1087,6 +1085,7 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                                                         {
                                                             // Close last paragraph, and append next one to the rich text...
                                                             AppendString(rtfStringBuilder, "\\par\n", false);
+                                                            lineStart += lines[i - 1].Length + 1;
                                                             text = lines[i];
                                                             cursorChar = 0;
                                                         }
@@ -1311,9 +1310,9 @@ namespace PELMEDEX.Windows.Forms.TextEditor
                     }
 
                     int tokenStart = 0, stringStart = -1, subLength = 0;
-                    // The string scan walks the whole line but cuts pieces out of the segment's
-                    // text, so the two indexes agree only when the segment begins at column 0. The
-                    // catch blocks fall back to the whole segment when they do not agree.
+                    // The string scan walks the segment's own text, so its indexes match the
+                    // pieces cut out of it.
+                    line = keyValue.Key;
                     for (int i = 0; i < line.Length; i++)
                     {
                         if (line[i] == '\"')

@@ -95,6 +95,41 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 		}
 
 		[Test()]
+		public void SettingAnErrorAddsNoUndoStepAndKeepsRedo()
+		{
+			_Editor.Text = "Mars";
+			_Editor.Text = "Mars rises";
+			_Editor.Undo();
+
+			_Editor.SetError(0, 4, "Not visible");
+			Assert.IsTrue(_Editor.CanRedo);
+			_Editor.Undo();
+			Assert.AreEqual("", _Editor.Text);
+		}
+
+		[Test()]
+		public void ElementAfterAnErrorAndAStringIsColoured()
+		{
+			_Editor.Text = "bad \"x\" Mars";
+			_Editor.SetError(0, 3, "Unknown word");
+
+			Assert.AreEqual(Color.Blue.ToArgb(), ColorAt(8, 4).ToArgb());
+			Assert.AreEqual("Mars", _Editor.GetElementItemSelection(9).ElementItem.Text);
+		}
+
+		[Test()]
+		public void ElementAfterAMultiLineElementIsFoundAtItsOffset()
+		{
+			var comments = new ElementClassification("Comments", new ElementFont(_Editor.Font, Color.Blue), "*/", ElementLength.ToEndToken, ElementRecognition.WholeWord, false);
+			comments.Items.Add(new ElementItem("/*", "A comment"));
+			_Editor.ElementDefinitions.Add(comments);
+			_Editor.Text = "/* a\nb */\nMars";
+
+			Assert.IsNull(_Editor.GetElementItemSelection(6));
+			Assert.AreEqual("Mars", _Editor.GetElementItemSelection(11).ElementItem.Text);
+		}
+
+		[Test()]
 		public void SuggestionListShowsTheMatchingElementsAndReturnOrTabTakesOne()
 		{
 			_Editor.Text = "see S";
@@ -118,6 +153,31 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 			_Editor.ShowIntellisense();
 			ClientDriver.Press(Keys.Return);
 			Assert.AreEqual("see Sun Mars", _Editor.Text);
+		}
+
+		[Test()]
+		public void SuggestionListOpensBeforeAnUnclosedStringOnALaterLine()
+		{
+			_Editor.Text = "Mars\nsee S \"x";
+			_Editor.SelectionStart = 10;
+			_Editor.ShowIntellisense();
+
+			Assert.IsTrue(_Editor.IsIntellisenseOpen);
+		}
+
+		[Test()]
+		public void SuggestionListClosesWhenAnotherControlTakesTheFocus()
+		{
+			var other = new TextBox { Location = new Point(10, 120) };
+			_Form.Controls.Add(other);
+			_Editor.Text = "see S";
+			_Editor.SelectionStart = _Editor.Text.Length;
+			_Editor.ShowIntellisense();
+			Assert.IsTrue(_Editor.IsIntellisenseOpen);
+
+			other.Focus();
+			Application.DoEvents();
+			Assert.IsFalse(_Editor.IsIntellisenseOpen);
 		}
 
 		[Test()]
