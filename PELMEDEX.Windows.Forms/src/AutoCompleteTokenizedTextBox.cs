@@ -260,15 +260,16 @@ namespace PELMEDEX.Windows.Forms
                 else if (lastindexoftoken != 0)
                     lastindexoftoken++;
 
-                // The last entry, which has no separator after it, runs to the end of the text.
-                if (firstindexoftoken != -1)
+                // The last entry, which has no separator after it, runs to the end of the text; a
+                // point on a separator gives an empty string.
+                if (firstindexoftoken >= lastindexoftoken)
                 {
 
                     string str = Text.Substring(lastindexoftoken,
                                                 firstindexoftoken - lastindexoftoken);
                     return str.Trim();
                 }
-                return Text.Substring(lastindexoftoken).Trim();
+                return firstindexoftoken == -1 ? Text.Substring(lastindexoftoken).Trim() : string.Empty;
             }
             return string.Empty;
         }

@@ -226,6 +226,7 @@ namespace SELDALIA.StellarResults.UnitTest.WindowsForms
 
 			Assert.AreEqual("Mars", box.GetSelectedTokenizedString(box.GetPositionFromCharIndex(1)));
 			Assert.AreEqual("Venus", box.GetSelectedTokenizedString(box.GetPositionFromCharIndex(7)));
+			Assert.AreEqual("", box.GetSelectedTokenizedString(box.GetPositionFromCharIndex(4)));
 			var rich = Add(new AutoCompleteSquiggleRichTextBox { TokenizeTextbox = true, Text = "Mars;Venus" });
 			Assert.AreEqual("Venus", rich.GetSelectedTokenizedString(rich.GetPositionFromCharIndex(7)));
 		}
